@@ -1,0 +1,86 @@
+using UnityEngine;
+public class DataString : MonoBehaviour {
+    public static int coin;
+    public static int diamond;
+    public static int energy;
+    public static int bronze, silver, gold;
+    public static int scroll;
+    public static int gem;
+    public static int numberslotUnblock;
+    public static int currentChar;
+    public static int missionpass;
+    public static int currentday;
+    public static int cantakedailygift;
+    public static int bestwave;
+
+    public static int sound, music;
+    public static int raidpoint;
+    //PLAYER PREF KEY
+    public const string USERNAME = "username";
+    public const string COIN = "coin";
+    public const string RAIDPOINT = "raidpoint";
+    public const string DIAMOND = "diamond";
+    public const string ENERGY = "energy";
+    public const string BRONZE = "bronze";
+    public const string SILVER = "silver";
+    public const string GOLD = "gold";
+    public const string SCROLL = "scroll";
+    public const string GEM = "gem";
+    public const string NUMBERSLOTUNLOCK = "numberslotunlock";
+    public const string KEY_ITEM = "keyitem";
+    public const string KEY_ITEMSELECTEDCHAR = "keyitemselectedchar";
+    public const string MISSIONPASS = "missionpass";
+    public const string MISSIONINFO = "missioninfo";
+    public const string ARCHIVMENTINFO = "archivmentinfo";
+    public const string DAILYGIFTINFO = "dailygiftinfo";
+    public const string CURRENTCHAR = "currentchar";
+    public const string CHARINFO = "charinfo";
+    public const string CURRENTDAY = "currentday";
+    public const string TOTALTIMEWHENOUT = "totaltimewhenout";
+    public const string TIMEDAILY = "timedaily";
+    public const string BESTWAVE = "bestwave";
+    public const string ITEMSUPPORTLIST = "itemsupportlist";
+    public const string ITEMSUPPORTSELECTED = "itemsupportselected";
+    public const string SKILLSUPPORTLIST = "skillsupportlist";
+    public const string SKILLSUPPORTSELECTED = "skillsupportselected";
+    public const string ACTIVESKILL = "activeskill";
+    public const string UNLOCKMISSIONRAID = "unlockmissionraid";
+    public const string SOUND = "sound";
+    public const string MUSIC = "music";
+    public const string DAILYQUEST = "dailyquest";
+    //ERROR STRING
+    public const string COMMINGSOON = "Comming Soon";
+    public const string SELECT = "SELECT";
+    public const string SELECTED = "SELECTED";
+    public const string SELECTONE = "SELECT ONE";
+    public const string NOTENOUGH = "NOT ENOUGH";
+    public const string CONFIRMUNLOCKSLOT = "DO YOU WANT TO UNLOCK 4 SLOTS WITH 29 DIAMOND";
+    public const string CONFIRMCHANGEEQUIP = "DO YOU WANT TO CHANGE EQUIPMENT. CURRENT EQUIPMENT WILL BE DESTROY AND REPLACE BY NEW EQUIPMENT?";
+    public const string CONFIRMEQUIP = "DO YOU WANT TO EQUIP THIS EQUIPMENT?";
+    public const string EQUIPWRONGCHAR = "THE CHARACTER CAN NOT EQUIP THIS EQUIPMENT";
+    public const string CANNOTEQUIP = "CAN NOT EQUIP THIS ITEM";
+    public const string CANNOTADDEFFECT = "CAN NOT ADD EFFECT THIS ITEM";
+    public const string CANNOTUPGRADE = "CAN NOT UPGRADE THIS ITEM";
+    public const string SUCCESS = "SUCCESS";
+    public const string FAIL = "FAIL";
+    public const string CURRENTCER = "CURRENT RATE";
+    public const string MAXLEVEL = "MAX";
+    public const string NEXTLEVEL = "UPGRADDE TO LEVEL";
+    public const string INSCRESTATIC = "INCREASE STATISTIC";
+    public const string UNLOCKWARNING = "YOU MUST PASS MISSION REQUIRE TO UNLOCK";
+    public const string WARNINGSLOT = "INVENTORY IS FULL";
+    public const string NOGIFT = "DAILY GIFT NOT AVAILABLE";
+    public const string WARNINGFULLCANSELECT = "YOU ONLY CAN SELECT 3";
+    public const string WARNINGNOITEM = "DON'T HAVE ITEM";
+   
+   
+    public static string[] NAMEMAP = { "Darkess Jungle", "Darkess Jungle", "City Of Death", "City Of Death", "Fallen Dungeon", "Fallen Dungeon", "Coming Soon", "Coming Soon" };
+    public static string[] TYPEITEM = { "Fist", "Spear", "Necklace", "Armor" };
+    public static string[] NAMEITEM = { "Fronze", "Fire Dragon's", "Fallen Angel's", "Darkness", "Undead's", "Ragnarok", "Internal Flame", "Chaos Earth" };
+    public static string[] SPECIALABI = { "NONE", "DECREASES 15% SPECIAL SKILL’S COOLDOWN TIME.", "REVIVES 1 ONE TIME AFTER DIED (WITH 40% OF ALL STATS)", "COMING SOON", "COMING SOON" };
+    public static string[] EFFECTNAME = { "DECREASES 25% ENEMY’S DEF BY NORMAL ATTACK", "STUNS THE ENEMY BY NORMAL ATTACK (45% CHANCE)", "DECREASES 15% SKILL’S COOLDOWN TIME", "INCREASES 10% DAMAGE BY NORMAL ATTACK", "DECREASE 25% ENEMY’S ATTACK SPEED BY NORMAL ATTACK", "DECREASE 15% ENEMY’S DAMAGE BY NORMAL ATTACK" };
+    public const string FRONZE = "Fronze", FIRE = "Fire", FALLEN = "Fallen", DARKNESS = "Darkness", UNDEAD = "Undead", RAGNAROK = "Ragnarok", INTERNAL = "Internal", CHAOS = "Chaos";
+    public const string FIST = "Fist", SPEAR = "Spear", SWORD = "Sword",HAMMER = "Hammer", DB = "DB", NECKLACE = "Necklace", ARMOR = "Armor";
+    public const string TOTALDAILYQUESTDONE = "totaldailyquestdone";
+    public static int totaldailyquestdone;
+}

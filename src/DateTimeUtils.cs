@@ -1,0 +1,59 @@
+using UnityEngine;
+using System;
+
+public class DateTimeUtils : MonoBehaviour {
+    private static DateTimeUtils instance;
+    public static DateTimeUtils GetInstance () {
+        if (instance == null) {
+            instance = new DateTimeUtils ();
+        }
+        return instance;
+    }
+    void Start () {
+    }
+    string GetPutDateTime (string key) {
+        return PlayerPrefs.GetString (key, " ");
+    }
+    public void PutDateTime (DateTime dateInput, string key) {
+        string temp = dateInput.Year + "#" + dateInput.Month + "#" + dateInput.Day + "#" + dateInput.Hour + "#" + dateInput.Minute + "#" + dateInput.Second;
+        PlayerPrefs.SetString (key, temp);
+        PlayerPrefs.Save ();
+    }
+    public float GetDurationMinute (string key) {
+        if (PlayerPrefs.GetString (key).Trim ().Length > 1) {
+            string[] temp = GetPutDateTime (key).Split('#');
+            DateTime datestart = new DateTime(int.Parse(temp[0]), int.Parse(temp[1]), int.Parse(temp[2]), int.Parse(temp[3]), int.Parse(temp[4]), int.Parse(temp[5]));
+            TimeSpan time = datestart - DateTime.Now;
+            double check = time.TotalSeconds;
+            return (float)check;
+        } else {
+            DateTime datestart = DateTime.Now;
+            TimeSpan time = datestart - DateTime.Now;
+            double check = time.TotalSeconds;
+            return (float)check;
+        }
+    }
+    public string GetStringDateTime (float duration) {
+        TimeSpan time = TimeSpan.FromSeconds(duration);
+        string day = string.Empty;
+        string hourstring = string.Empty;
+        string minutestring = string.Empty;
+        string secondstring = string.Empty;
+        int second = time.Seconds;
+        int minute = time.Minutes;
+        int hour = time.Hours;
+        int days = time.Days;
+        if (days>0) {
+            day = ""+days+":";
+        } else if (hour >0) {
+            hourstring = "" + hour + ":";
+        }
+        minutestring = (minute>=10?""+minute:"0"+minute)+":";
+        secondstring = (second >= 10 ? "" + second : "0" + second)+"";
+        if (minute == 0) {
+            minutestring = "00:";
+        }
+        string stringtimeout = day + hourstring+  minutestring+ secondstring+"";
+        return stringtimeout;
+    }
+}
