@@ -1,0 +1,138 @@
+// What the Unity player does around the game's scripts: it registers the build's scenes, loads
+// the first, runs frames, turns a tap into the call its button's OnClick makes, and sends the
+// application messages. The screen is every active Text with its object's path.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Player
+    {
+        static Dictionary<string, string> shown = new Dictionary<string, string>();
+
+        // Starts the game as at launch: statics fresh, PlayerPrefs read anew, MainMenu loaded.
+        public static string Launch()
+        {
+            Statics.Reset(typeof(WaveController).Assembly);
+            shown.Clear();
+            SceneManager.Register("MainMenu", MainMenu.Build);
+            SceneManager.Load(0);
+            Engine.Tick();
+            return Screen();
+        }
+
+        // One typed line: `Object.Method [arg]` taps, `wait S` runs S seconds of frames.
+        public static string Run(string line)
+        {
+            string[] words = line.Trim().Split(' ', 2);
+            string said = "";
+            if (words[0] == "wait")
+                Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+            else if (words[0].Length > 0)
+            {
+                said = Tap(words[0], words.Length > 1 ? words[1].Trim() : null);
+                Engine.Tick();
+            }
+            return "> " + line.Trim() + "\n" + said + Screen();
+        }
+
+        public static void Wait(float seconds)
+        {
+            for (int i = 0; i < Math.Round(seconds / Engine.FrameTime); i++) Engine.Tick();
+        }
+
+        public static void Quit()
+        {
+            Engine.Broadcast("OnApplicationQuit");
+            PlayerPrefs.Save();
+        }
+
+        public static void Pause(bool pause) { Engine.Broadcast("OnApplicationPause", pause); }
+
+        public static void Focus(bool focus) { Engine.Broadcast("OnApplicationFocus", focus); }
+
+        // The object at the end of a path, one on screen before one that is not.
+        public static GameObject Find(string path)
+        {
+            return Objects().Where(o => Matches(o.Key, path)).OrderBy(o => o.Value.activeInHierarchy ? 0 : 1).FirstOrDefault().Value;
+        }
+
+        static string Tap(string target, string arg)
+        {
+            int dot = target.LastIndexOf('.');
+            if (dot < 0) return "can't tap " + target + ": say Object.Method\n";
+            string path = target.Substring(0, dot), method = target.Substring(dot + 1);
+            GameObject go = Find(path);
+            if (go == null) return "can't tap " + path + ": no such object\n";
+            if (!go.activeInHierarchy) return "can't tap " + path + ": not on screen\n";
+            Button button = go.GetComponent<Button>();
+            if (button != null && !button.interactable) return "can't tap " + path + ": not interactable\n";
+            foreach (Component c in go.components)
+            {
+                MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                if (m == null) continue;
+                object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+                try
+                {
+                    m.Invoke(c, args);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Engine.Report(e.InnerException);
+                }
+                return "";
+            }
+            return "can't tap " + path + ": nothing there handles " + method + (arg == null ? "()" : "(" + arg + ")") + "\n";
+        }
+
+        static bool Matches(string path, string asked) { return path == asked || path.EndsWith("/" + asked); }
+
+        // Every live object by its path; siblings of one name are told apart as Name[0], Name[1]...
+        static IEnumerable<KeyValuePair<string, GameObject>> Objects()
+        {
+            List<Transform> roots = Engine.objects.Where(o => o.transform.parent == null).Select(o => o.transform).ToList();
+            return Walk(roots, "");
+        }
+
+        static IEnumerable<KeyValuePair<string, GameObject>> Walk(List<Transform> level, string prefix)
+        {
+            var seen = new Dictionary<string, int>();
+            foreach (Transform t in level)
+            {
+                string name = t.gameObject.name;
+                seen[name] = seen.TryGetValue(name, out int n) ? n + 1 : 0;
+                string path = prefix + name + (level.Count(x => x.gameObject.name == name) > 1 ? "[" + seen[name] + "]" : "");
+                yield return new KeyValuePair<string, GameObject>(path, t.gameObject);
+                foreach (KeyValuePair<string, GameObject> below in Walk(t.children, path + "/")) yield return below;
+            }
+        }
+
+        // The screen: every active Text by its path, "*" where it changed since the last screen,
+        // "-" for a text gone; then the errors the game raised meanwhile.
+        public static string Screen()
+        {
+            var now = new Dictionary<string, string>();
+            var output = new StringBuilder();
+            foreach (KeyValuePair<string, GameObject> o in Objects())
+            {
+                Text text = o.Value.GetComponent<Text>();
+                if (text == null || !text.enabled || !o.Value.activeInHierarchy) continue;
+                now[o.Key] = text.text.Replace("\n", "\\n");
+                string mark = shown.TryGetValue(o.Key, out string before) && before == now[o.Key] ? "  " : "* ";
+                output.Append(mark + o.Key + ": " + now[o.Key] + "\n");
+            }
+            foreach (string gone in shown.Keys.Where(k => !now.ContainsKey(k))) output.Append("- " + gone + "\n");
+            foreach (string error in Engine.errors) output.Append("! " + error + "\n");
+            Engine.errors.Clear();
+            shown = now;
+            return output.ToString();
+        }
+    }
+}

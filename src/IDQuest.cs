@@ -1,0 +1,4 @@
+public static class IDQuest
+{
+    public const int firsttime = 6;
+}

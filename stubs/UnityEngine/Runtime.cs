@@ -1,0 +1,56 @@
+// Stand-in for UnityEngine's static services: Time (advanced by Engine's frames), Random
+// (System.Random), Mathf, Debug (to standard error) and Application (a phone on Wi-Fi).
+using System;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time;
+        public static float deltaTime;
+        public static float unscaledTime;
+        public static float unscaledDeltaTime;
+        public static float timeScale = 1;
+
+        internal static void Advance(float frameTime)
+        {
+            unscaledDeltaTime = frameTime;
+            unscaledTime += frameTime;
+            deltaTime = frameTime * timeScale;
+            time += deltaTime;
+        }
+    }
+
+    public static class Random
+    {
+        static System.Random generator = new System.Random();
+
+        // An int from min up to max, max left out.
+        public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
+
+        // A float from min to max, both in.
+        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
+    }
+
+    public static class Mathf
+    {
+        public static int Min(int a, int b) { return a < b ? a : b; }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Console.Error.WriteLine(message); }
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
+    public static class Application
+    {
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+    }
+}

@@ -1,0 +1,72 @@
+using System.IO;
+using Host;
+using Xunit;
+
+public class StartAndSaveTests : GameTest
+{
+    [Fact]
+    public void FirstStartWritesTheDefaultsLoadsTheDataAndShowsTheCounters()
+    {
+        Assert.Contains("Menu/Coin: 300\n", screen);
+        Assert.Contains("Menu/Diamond: 0\n", screen);
+        Assert.Contains("Menu/Hero: Dragon Fist Lv.1\n", screen);
+        Assert.DoesNotContain("! ", screen);
+        Assert.Equal(8, DataString.numberslotUnblock);
+        Assert.Equal(1, WaveController.missions[0].unlock);
+        Assert.Equal(0, WaveController.missions[1].unlock);
+        Assert.Equal(-1, WaveController.missions[60].unlock);
+        Assert.Equal(new[] { 80, 5, 25, 6, 15, 28, 40, 5 }, new[] { WaveController.missions.Count, WaveController.charinfos.Count,
+            WaveController.activeSkills.Count, WaveController.skillsupports.Count, WaveController.enemys.Count,
+            WaveController.dailygifts.Count, WaveController.archis.Count, WaveController.dqtemps.Count });
+        Assert.Equal(new[] { 120, 24, 24 }, WaveController.allitemInShop.ConvertAll(l => l.alliteminShops.Count));
+    }
+
+    [Fact]
+    public void QuitSavesTheProgressAndTheNextStartReadsItBack()
+    {
+        DataString.coin = 1234;
+        DataString.diamond = 7;
+        WaveController.items.Add(new Item { name = "Fronze Fist", type = 0, rare = 2, level = 3, damage = 12.5, pricesell = 60 });
+        WaveController.liecs[0].itemSelectedChar[1] = new Item { name = "Fronze Armor", type = 5, rare = 1, level = 1, HP = 55 };
+        WaveController.missions[1].unlock = 1;
+        WaveController.archis[15].numbercurrent = 1;
+        WaveController.dailygifts[0].done = 1;
+        WaveController.activeSkills[3].level = 2;
+        WaveController.dqtemps[0].current = 2;
+        WaveController.charinfos[1].unlock = 1;
+        WaveController.skillsupportselected.Add(4);
+        Player.Quit();
+
+        screen = Player.Launch();
+
+        Assert.Contains("Menu/Coin: 1234\n", screen);
+        Assert.Contains("Menu/Diamond: 7\n", screen);
+        Item item = Assert.Single(WaveController.items);
+        Assert.Equal(("Fronze Fist", 0, 2, 3, 12.5, 60), (item.name, item.type, item.rare, item.level, item.damage, item.pricesell));
+        Assert.Equal(100, item.priceUpgrade[0]);
+        Assert.Equal(55, WaveController.liecs[0].itemSelectedChar[1].HP);
+        Assert.Equal(1, WaveController.missions[1].unlock);
+        Assert.Equal(1, WaveController.archis[15].numbercurrent);
+        Assert.Equal(1, WaveController.dailygifts[0].done);
+        Assert.Equal(2, WaveController.activeSkills[3].level);
+        Assert.Equal(2, WaveController.dqtemps[0].current);
+        Assert.Equal(1, WaveController.charinfos[1].unlock);
+        Assert.Equal(new[] { 4 }, WaveController.skillsupportselected);
+    }
+
+    [Fact]
+    public void PauseAndFocusLossSaveButResumingDoesNot()
+    {
+        Player.Pause(false);
+        Player.Focus(true);
+        Assert.False(File.Exists(prefsFile));
+
+        DataString.coin = 500;
+        Player.Pause(true);
+        Assert.Contains("\"coin\": 500", File.ReadAllText(prefsFile));
+
+        DataString.coin = 600;
+        Player.Focus(false);
+        Assert.Contains("\"coin\": 600", File.ReadAllText(prefsFile));
+    }
+}
