@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    static class MainMenu
+    static partial class MainMenu
     {
         static readonly string[] Kinds = { "Fist", "Spear", "Sword", "Hammer", "DB", "Armor", "Necklace" };
         static readonly string[] Heroes = { "DragonFist", "SilverThunder", "LadyOfDeath", "ShadowBlade", "IronMonk" };
@@ -38,6 +38,10 @@ namespace Host
             mc.warningCanvas = Ui.Obj("Warning", null, false);
             mc.warningText = Ui.Label("Message", mc.warningCanvas);
             mc.videoUnitId = "menu-rewarded-video";
+            mc.InventoryPanel = Ui.Add<InventoryController>("Inventory", null, false);
+            Shop(menu, mc);
+            RaidShop(menu, mc);
+            Packs(menu, mc);
         }
 
         // WaveController's inspector values: the item, skill and support art and the price lists.

@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -15,6 +16,8 @@ namespace Host
 {
     public static class Player
     {
+        // What the ad network's rewarded video gives, as its ad unit is set up.
+        public const int VideoReward = 20;
         static Dictionary<string, string> shown = new Dictionary<string, string>();
 
         // Starts the game as at launch: statics fresh, PlayerPrefs read anew, MainMenu loaded.
@@ -22,13 +25,14 @@ namespace Host
         {
             Statics.Reset(typeof(WaveController).Assembly);
             shown.Clear();
+            RewardBasedVideoAd.Instance.reward = new Reward { Type = "reward", Amount = VideoReward };
             SceneManager.Register("MainMenu", MainMenu.Build);
             SceneManager.Load(0);
             Engine.Tick();
             return Screen();
         }
 
-        // One typed line: `Object.Method [arg]` taps, `wait S` runs S seconds of frames.
+        // One typed line: `Object.Method [arg]` taps a button, `wait S` runs S seconds of frames.
         public static string Run(string line)
         {
             string[] words = line.Trim().Split(' ', 2);
@@ -64,32 +68,34 @@ namespace Host
             return Objects().Where(o => Matches(o.Key, path)).OrderBy(o => o.Value.activeInHierarchy ? 0 : 1).FirstOrDefault().Value;
         }
 
+        // A tap on a button on screen whose OnClick calls Method(arg) on the object at `path`
+        // (the object it calls may be hidden, as a panel the button opens).
         static string Tap(string target, string arg)
         {
             int dot = target.LastIndexOf('.');
-            if (dot < 0) return "can't tap " + target + ": say Object.Method\n";
+            if (dot < 0) return "can't tap " + target + ": say Object.Method [arg]\n";
             string path = target.Substring(0, dot), method = target.Substring(dot + 1);
-            GameObject go = Find(path);
-            if (go == null) return "can't tap " + path + ": no such object\n";
-            if (!go.activeInHierarchy) return "can't tap " + path + ": not on screen\n";
-            Button button = go.GetComponent<Button>();
-            if (button != null && !button.interactable) return "can't tap " + path + ": not interactable\n";
-            foreach (Component c in go.components)
+            Dictionary<GameObject, string> paths = Objects().ToDictionary(o => o.Value, o => o.Key);
+            List<Button> buttons = paths.Keys.Select(o => o.GetComponent<Button>())
+                .Where(b => b != null && b.target != null && b.method == method && string.Equals(b.argument, arg, StringComparison.OrdinalIgnoreCase)
+                    && Matches(paths[b.target as GameObject ?? ((Component)b.target).gameObject], path)).ToList();
+            Button button = buttons.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.interactable);
+            if (button == null)
             {
-                MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-                if (m == null) continue;
-                object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-                try
-                {
-                    m.Invoke(c, args);
-                }
-                catch (TargetInvocationException e)
-                {
-                    Engine.Report(e.InnerException);
-                }
-                return "";
+                string why = buttons.Count == 0 ? "no button does that" : buttons.Any(b => b.gameObject.activeInHierarchy) ? "not interactable" : "not on screen";
+                return "can't tap " + target + (arg == null ? "" : " " + arg) + ": " + why + "\n";
             }
-            return "can't tap " + path + ": nothing there handles " + method + (arg == null ? "()" : "(" + arg + ")") + "\n";
+            MethodInfo m = button.target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+            object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+            try
+            {
+                m.Invoke(button.target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Engine.Report(e.InnerException);
+            }
+            return "";
         }
 
         static bool Matches(string path, string asked) { return path == asked || path.EndsWith("/" + asked); }

@@ -1,4 +1,5 @@
 // Helpers for building a scene's objects in code, as a scene file would hold them.
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,6 +18,26 @@ namespace Host
         public static T Add<T>(string name, GameObject parent, bool active = true) where T : Component
         {
             return Obj(name, parent, active).AddComponent<T>();
+        }
+
+        // A button whose OnClick calls method(arg) on target, a component or a GameObject.
+        public static GameObject Button(string name, GameObject parent, UnityEngine.Object target, string method, object arg = null, bool active = true)
+        {
+            GameObject go = Obj(name, parent, active);
+            go.AddComponent<Image>();
+            UnityEngine.UI.Button button = go.AddComponent<UnityEngine.UI.Button>();
+            button.target = target;
+            button.method = method;
+            button.argument = arg?.ToString();
+            return go;
+        }
+
+        // A prefab: objects that wait outside the scene for Instantiate to clone them.
+        public static T Prefab<T>(Func<T> make)
+        {
+            T made = default(T);
+            Engine.Build(() => made = make());
+            return made;
         }
 
         public static Text Label(string name, GameObject parent, string text = "", bool active = true)

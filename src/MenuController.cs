@@ -63,11 +63,55 @@ public class MenuController : MonoBehaviour
     void Start()
     {
         DisplayInfoChar();
+        StartCoroutine(InitPanels());
         if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
         {
             rewardBasedVideo = RewardBasedVideoAd.Instance;
             rewardBasedVideo.OnAdRewarded += HandleAdRewarded;
             RequestRewardedVideo();
+        }
+    }
+
+    IEnumerator InitPanels()
+    {
+        yield return null;
+        ShopPanel.InitAll();
+        ShopRaidPanel.InitAll();
+    }
+
+    void Update()
+    {
+        if (CheckMaterialAndGemPanel.activeSelf)
+        {
+            DataString.diamond -= iapPanel.bouderIap.price;
+            CheckMaterialAndGem(CheckMaterialAndGemPanel);
+            DisplayResources();
+            DisplayWarningText(iapPanel.transform.position, DataString.SUCCESS);
+        }
+    }
+
+    public void BtnConfirmBuyNewItem(int i)
+    {
+        SoundController.instance.PlaySound(SoundController.soundGame.buttonclick);
+        if (i == 0)
+        {
+            int count = WaveController.items.Count;
+            if (shop == 0)
+            {
+                ShopPanel.ibis.BuyItem(buybycoinordiamond);
+            }
+            else
+            {
+                ShopRaidPanel.ibis.BuyItem();
+            }
+            if (WaveController.items.Count > count)
+            {
+                confirmbuyNewitem.SetActive(false);
+            }
+        }
+        else
+        {
+            confirmbuyNewitem.SetActive(false);
         }
     }
 
@@ -179,6 +223,15 @@ public class MenuController : MonoBehaviour
     public void checkBtnVideoFree()
     {
         btnVideoFree.interactable = rewardBasedVideo != null && rewardBasedVideo.IsLoaded();
+    }
+
+    public void BtnVideoFree()
+    {
+        SoundController.instance.PlaySound(SoundController.soundGame.buttonclick);
+        if (rewardBasedVideo.IsLoaded())
+        {
+            rewardBasedVideo.Show();
+        }
     }
 
     public void RequestRewardedVideo()

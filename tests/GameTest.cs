@@ -2,6 +2,7 @@
 // game's statics as at launch. Tests run one at a time, as the game keeps its state in statics.
 using System;
 using System.IO;
+using System.Linq;
 using Host;
 using Xunit;
 
@@ -22,6 +23,12 @@ public abstract class GameTest : IDisposable
     protected string Run(string line)
     {
         return screen = Player.Run(line);
+    }
+
+    // Whether a text on the screen (not one that went away) holds this.
+    protected bool OnScreen(string part)
+    {
+        return screen.Split('\n').Any(line => (line.StartsWith("  ") || line.StartsWith("* ")) && line.Contains(part));
     }
 
     public void Dispose()

@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.UI: the plain components the scripts set, holding their values.
-// Nothing is drawn; Host prints every active Text as the screen.
+// Nothing is drawn; Host prints every active Text as the screen. A Button holds its OnClick
+// persistent call (target, method, argument) as a scene file sets it; Host makes the call when
+// the button is tapped.
 namespace UnityEngine.UI
 {
     public class Text : MonoBehaviour
@@ -16,6 +18,9 @@ namespace UnityEngine.UI
     public class Button : MonoBehaviour
     {
         public bool interactable = true;
+        [SerializeField] internal Object target;
+        [SerializeField] internal string method;
+        [SerializeField] internal string argument;
     }
 
     public class Slider : MonoBehaviour
