@@ -69,27 +69,33 @@ namespace Host
         }
 
         // A tap on a button on screen whose OnClick calls Method(arg) on the object at `path`
-        // (the object it calls may be hidden, as a panel the button opens).
+        // (the object it calls may be hidden, as a panel the button opens); on a slider, the
+        // argument is the value it is dragged to before its OnValueChanged calls Method().
         static string Tap(string target, string arg)
         {
             int dot = target.LastIndexOf('.');
             if (dot < 0) return "can't tap " + target + ": say Object.Method [arg]\n";
             string path = target.Substring(0, dot), method = target.Substring(dot + 1);
             Dictionary<GameObject, string> paths = Objects().ToDictionary(o => o.Value, o => o.Key);
-            List<Button> buttons = paths.Keys.Select(o => o.GetComponent<Button>())
-                .Where(b => b != null && b.target != null && b.method == method && string.Equals(b.argument, arg, StringComparison.OrdinalIgnoreCase)
-                    && Matches(paths[b.target as GameObject ?? ((Component)b.target).gameObject], path)).ToList();
-            Button button = buttons.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.interactable);
-            if (button == null)
+            List<Selectable> controls = paths.Keys.Select(o => o.GetComponent<Selectable>())
+                .Where(c => c != null && c.target != null && c.method == method && (c is Slider || string.Equals(c.argument, arg, StringComparison.OrdinalIgnoreCase))
+                    && Matches(paths[c.target as GameObject ?? ((Component)c.target).gameObject], path)).ToList();
+            Selectable control = controls.FirstOrDefault(c => c.gameObject.activeInHierarchy && c.interactable);
+            if (control == null)
             {
-                string why = buttons.Count == 0 ? "no button does that" : buttons.Any(b => b.gameObject.activeInHierarchy) ? "not interactable" : "not on screen";
+                string why = controls.Count == 0 ? "no button does that" : controls.Any(c => c.gameObject.activeInHierarchy) ? "not interactable" : "not on screen";
                 return "can't tap " + target + (arg == null ? "" : " " + arg) + ": " + why + "\n";
             }
-            MethodInfo m = button.target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+            if (control is Slider slider)
+            {
+                slider.value = float.Parse(arg, CultureInfo.InvariantCulture);
+                arg = null;
+            }
+            MethodInfo m = control.target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
             object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
             try
             {
-                m.Invoke(button.target, args);
+                m.Invoke(control.target, args);
             }
             catch (TargetInvocationException e)
             {

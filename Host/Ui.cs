@@ -40,6 +40,15 @@ namespace Host
             return made;
         }
 
+        // A slider whose OnValueChanged calls method() on target.
+        public static Slider Slider(string name, GameObject parent, UnityEngine.Object target, string method)
+        {
+            Slider slider = Add<Slider>(name, parent);
+            slider.target = target;
+            slider.method = method;
+            return slider;
+        }
+
         public static Text Label(string name, GameObject parent, string text = "", bool active = true)
         {
             Text label = Add<Text>(name, parent, active);

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI: the plain components the scripts set, holding their values.
-// Nothing is drawn; Host prints every active Text as the screen. A Button holds its OnClick
-// persistent call (target, method, argument) as a scene file sets it; Host makes the call when
-// the button is tapped.
+// Nothing is drawn; Host prints every active Text as the screen. A Button or Slider holds the
+// persistent call of its OnClick or OnValueChanged (target, method, argument) as a scene file
+// sets it; Host makes the call when the button is tapped or the slider dragged.
 namespace UnityEngine.UI
 {
     public class Text : MonoBehaviour
@@ -15,7 +15,7 @@ namespace UnityEngine.UI
         public float fillAmount = 1;
     }
 
-    public class Button : MonoBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
         [SerializeField] internal Object target;
@@ -23,7 +23,11 @@ namespace UnityEngine.UI
         [SerializeField] internal string argument;
     }
 
-    public class Slider : MonoBehaviour
+    public class Button : Selectable
+    {
+    }
+
+    public class Slider : Selectable
     {
         public float minValue;
         public float maxValue = 1;
