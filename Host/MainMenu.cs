@@ -45,7 +45,7 @@ namespace Host
         }
 
         // WaveController's inspector values: the item, skill and support art and the price lists.
-        static void Data(WaveController wc)
+        internal static void Data(WaveController wc)
         {
             wc.itemSprites = new List<ItemSprite>();
             for (int type = 0; type < Kinds.Length; type++)

@@ -19,14 +19,18 @@ namespace Host
         // What the ad network's rewarded video gives, as its ad unit is set up.
         public const int VideoReward = 20;
         static Dictionary<string, string> shown = new Dictionary<string, string>();
+        static int interstitials;
 
         // Starts the game as at launch: statics fresh, PlayerPrefs read anew, MainMenu loaded.
         public static string Launch()
         {
             Statics.Reset(typeof(WaveController).Assembly);
             shown.Clear();
+            interstitials = 0;
             RewardBasedVideoAd.Instance.reward = new Reward { Type = "reward", Amount = VideoReward };
             SceneManager.Register("MainMenu", MainMenu.Build);
+            SceneManager.Register("GamePlay", GamePlay.Build);
+            GamePlay.Prefabs();
             SceneManager.Load(0);
             Engine.Tick();
             return Screen();
@@ -45,6 +49,15 @@ namespace Host
                 Engine.Tick();
             }
             return "> " + line.Trim() + "\n" + said + Screen();
+        }
+
+        // Loads a scene as a button that opens it would, and runs frames until it is there.
+        public static string LoadScene(string name)
+        {
+            AsyncOperation loading = SceneManager.LoadSceneAsync(name);
+            while (!loading.isDone) Engine.Tick();
+            Engine.Tick();
+            return Screen();
         }
 
         public static void Wait(float seconds)
@@ -80,7 +93,7 @@ namespace Host
             List<Selectable> controls = paths.Keys.Select(o => o.GetComponent<Selectable>())
                 .Where(c => c != null && c.target != null && c.method == method && (c is Slider || string.Equals(c.argument, arg, StringComparison.OrdinalIgnoreCase))
                     && Matches(paths[c.target as GameObject ?? ((Component)c.target).gameObject], path)).ToList();
-            Selectable control = controls.FirstOrDefault(c => c.gameObject.activeInHierarchy && c.interactable);
+            Selectable control = controls.FirstOrDefault(c => c.gameObject.activeInHierarchy && c.interactable && c.GetComponent<Image>()?.raycastTarget != false);
             if (control == null)
             {
                 string why = controls.Count == 0 ? "no button does that" : controls.Any(c => c.gameObject.activeInHierarchy) ? "not interactable" : "not on screen";
@@ -140,6 +153,10 @@ namespace Host
                 string mark = shown.TryGetValue(o.Key, out string before) && before == now[o.Key] ? "  " : "* ";
                 output.Append(mark + o.Key + ": " + now[o.Key] + "\n");
             }
+            if (BannerView.views.Any(v => v.visible)) now["Ad/Banner"] = "showing";
+            if (InterstitialAd.shown != interstitials) now["Ad/Interstitial"] = "shown";
+            interstitials = InterstitialAd.shown;
+            foreach (string ad in now.Keys.Where(k => k.StartsWith("Ad/"))) output.Append((shown.ContainsKey(ad) ? "  " : "* ") + ad + ": " + now[ad] + "\n");
             foreach (string gone in shown.Keys.Where(k => !now.ContainsKey(k))) output.Append("- " + gone + "\n");
             foreach (string error in Engine.errors) output.Append("! " + error + "\n");
             Engine.errors.Clear();

@@ -217,7 +217,7 @@ public class GameControler : MonoBehaviour
                         if (i == 13)
                         {
                             chkUnlockSkill = 9;
-                            if (CharAnimCtrl.ca.buffShield_Char3.fillAmount == 1f)
+                            if (CharAnimCtrl.ca.isSkill3_Char3.fillAmount == 1f)
                             {
                                 sp3_Char3.transform.GetChild(0).GetComponent<Image>().raycastTarget = true;
                                 sp3_Char3.transform.GetChild(1).gameObject.SetActive(false);
@@ -228,7 +228,7 @@ public class GameControler : MonoBehaviour
                         if (i == 14)
                         {
                             chkUnlockSkill = 10;
-                            if (CharAnimCtrl.ca.isSkill3_Char3.fillAmount == 1f)
+                            if (CharAnimCtrl.ca.buffShield_Char3.fillAmount == 1f)
                             {
                                 spShield_char3.transform.GetChild(0).GetComponent<Image>().raycastTarget = true;
                                 spShield_char3.transform.GetChild(1).gameObject.SetActive(false);

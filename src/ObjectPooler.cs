@@ -30,7 +30,7 @@ public class ObjectPooler : MonoBehaviour
 		this.pooledObjects = new List<GameObject>();
 	}
 
-	public GameObject GetPooledObject(string tag, Transform parent)
+	public GameObject GetPooledObject(string tag, Transform parent = null)
 	{
 		for (int i = 0; i < this.pooledObjects.Count; i++)
 		{

@@ -1,7 +1,10 @@
-// Stand-in for the Google Mobile Ads network (GoogleMobileAds.Api): no ads are fetched or shown.
-// A rewarded video is loaded as soon as it is asked for, and showing a loaded one rewards the
-// player at once with the reward set for its ad unit (Host sets it), then needs loading again.
+// Stand-in for the Google Mobile Ads network (GoogleMobileAds.Api): no ads are fetched. An ad is
+// loaded as soon as it is asked for. A banner is shown or hidden over the game (Host prints it);
+// an interstitial is shown and closed at once, and counted; showing a loaded rewarded video
+// rewards the player at once with the reward set for its ad unit (Host sets it). A shown ad
+// needs loading again.
 using System;
+using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -16,6 +19,49 @@ namespace GoogleMobileAds.Api
         public class Builder
         {
             public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public enum AdSize
+    {
+        Banner
+    }
+
+    public enum AdPosition
+    {
+        Bottom
+    }
+
+    public class BannerView
+    {
+        internal static List<BannerView> views = new List<BannerView>();
+        internal bool loaded, visible = true;
+
+        public BannerView(string adUnitId, AdSize size, AdPosition position) { views.Add(this); }
+
+        public void LoadAd(AdRequest request) { loaded = true; }
+
+        public void Show() { visible = true; }
+
+        public void Hide() { visible = false; }
+    }
+
+    public class InterstitialAd
+    {
+        internal static int shown;
+        bool loaded;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request) { loaded = true; }
+
+        public bool IsLoaded() { return loaded; }
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            shown++;
         }
     }
 

@@ -12,6 +12,8 @@ namespace UnityEngine
         [SerializeField] internal float length = 1;
         [SerializeField] internal string state;
 
+        public void Play(string stateName) { state = stateName; }
+
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = length }; }

@@ -7,6 +7,8 @@ namespace UnityEngine
         public AudioClip clip;
         internal AudioClip lastPlayed;
 
+        public void Play() { lastPlayed = clip; }
+
         public void PlayOneShot(AudioClip oneShot) { lastPlayed = oneShot; }
     }
 }

@@ -21,7 +21,7 @@ namespace UnityEngine
         static List<GameObject> built;
         static List<Behaviour> starting = new List<Behaviour>();
         static List<Coroutine> coroutines = new List<Coroutine>();
-        static List<Object> doomed = new List<Object>();
+        static List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         internal static void Created(GameObject go)
@@ -182,11 +182,12 @@ namespace UnityEngine
             return value;
         }
 
-        internal static void Destroy(Object obj, bool now)
+        // Destroy waits for the end of the frame, or `delay` seconds of game time.
+        internal static void Destroy(Object obj, bool now, float delay = 0)
         {
             if (obj == null) return;
             if (now) Kill(obj);
-            else if (!doomed.Contains(obj)) doomed.Add(obj);
+            else doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
         }
 
         static void Kill(Object obj)
@@ -295,8 +296,9 @@ namespace UnityEngine
             return false;
         }
 
-        // One frame: Start for the behaviours that have not started, Update, coroutines,
-        // LateUpdate, then the objects destroyed during the frame and a scene waiting to load.
+        // One frame: Start for the behaviours that have not started, bodies moved by their
+        // velocity, Update, coroutines, LateUpdate, then the objects whose destruction is due and
+        // a scene waiting to load.
         internal static void Tick()
         {
             frame++;
@@ -308,12 +310,19 @@ namespace UnityEngine
                     b.started = true;
                     Send(b, "Start");
                 }
+            foreach (GameObject go in objects.ToArray())
+                if (go.activeInHierarchy && go.GetComponent<Rigidbody2D>() is Rigidbody2D body)
+                    go.transform.position += (Vector3)body.velocity * Time.deltaTime;
             foreach (Behaviour b in Running()) Send(b, "Update");
             foreach (Coroutine c in coroutines.ToArray())
                 if (!c.done && !Waiting(c)) Step(c);
             foreach (Behaviour b in Running()) Send(b, "LateUpdate");
-            foreach (Object obj in doomed.ToArray()) Kill(obj);
-            doomed.Clear();
+            foreach (KeyValuePair<Object, float> doom in doomed.ToArray())
+                if (doom.Value <= Time.time + 0.0001f)
+                {
+                    doomed.Remove(doom);
+                    Kill(doom.Key);
+                }
             SceneManagement.SceneManager.Activate();
         }
 

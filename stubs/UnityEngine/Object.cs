@@ -40,6 +40,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
 
+        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, false, t); }
+
         public static void DestroyImmediate(Object obj) { Engine.Destroy(obj, true); }
 
         public static void DontDestroyOnLoad(Object target)

@@ -31,7 +31,11 @@ namespace UnityEngine
             set { localPosition = parentTransform == null ? value : Vector3.Unscale(value - parentTransform.position, parentTransform.lossyScale); }
         }
 
-        public void SetParent(Transform newParent)
+        public void SetParent(Transform newParent) { SetParent(newParent, true); }
+
+        // With worldPositionStays the object keeps its place and size in the world, else its
+        // local position and scale.
+        public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == parentTransform) return;
             Vector3 worldPosition = position;
@@ -40,8 +44,11 @@ namespace UnityEngine
             parentTransform?.children.Remove(this);
             parentTransform = newParent;
             newParent?.children.Add(this);
-            position = worldPosition;
-            localScale = newParent == null ? worldScale : Vector3.Unscale(worldScale, newParent.lossyScale);
+            if (worldPositionStays)
+            {
+                position = worldPosition;
+                localScale = newParent == null ? worldScale : Vector3.Unscale(worldScale, newParent.lossyScale);
+            }
             Engine.HierarchyChanged(gameObject, was);
         }
     }

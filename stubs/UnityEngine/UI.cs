@@ -13,6 +13,7 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public float fillAmount = 1;
+        public bool raycastTarget = true;
     }
 
     public class Selectable : MonoBehaviour
@@ -25,6 +26,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
+        public Image image { get { return GetComponent<Image>(); } }
     }
 
     public class Slider : Selectable

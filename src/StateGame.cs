@@ -1,0 +1,7 @@
+public enum StateGame
+{
+    Begin,
+    Pause,
+    Win,
+    Lose
+}
