@@ -53,7 +53,7 @@ public class BouderArchivment : MonoBehaviour {
             displayrewardImg.gameObject.SetActive(false);
             bouderprogress.SetActive(false);
             doneObj.SetActive(true);
-            MenuController.mc.DisplayWarningText(transform.position, "+"+WaveController.archis[index].numberget+" Diamond");
+            MenuController.mc.DisplayWarningText(transform.position, "+"+WaveController.archis[index].numberget+(WaveController.archis[index].namereward == "coin" ? " Coin" : " Diamond"));
             MenuController.mc.DisplayResources();
             MenuController.mc.CheckWarningArchivment();
         }
