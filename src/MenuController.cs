@@ -24,6 +24,8 @@ public class MenuController : MonoBehaviour
     public ShopRaidPanel ShopRaidPanel;
     public IAPPanel iapPanel;
     public MissionInfoPanel missioninfoPanel;
+    public DailyGiftPanel dailygiftPanel;
+    public ArchivmentPanel archivmentPanel;
 
     public Text coinText, diamondText;
     public GameObject warningCanvas;
@@ -77,10 +79,39 @@ public class MenuController : MonoBehaviour
         yield return null;
         ShopPanel.InitAll();
         ShopRaidPanel.InitAll();
+        CheckDailyGift();
+        dailygiftPanel.InitDailyGift();
+        archivmentPanel.InitArchivment();
+    }
+
+    void CheckDailyGift()
+    {
+        if (PlayerPrefs.GetString(DataString.TIMEDAILY) != "" && DateTimeUtils.GetInstance().GetDurationMinute(DataString.TIMEDAILY) <= 0)
+        {
+            PlayerPrefs.SetString(DataString.TIMEDAILY, "");
+            WaveController.wc.RandomDailyQuest();
+            for (int i = 0; i < WaveController.dqtemps.Count; i++)
+            {
+                WaveController.dqtemps[i].current = WaveController.dqtemps[i].done = 0;
+            }
+            DataString.totaldailyquestdone = 0;
+            if (DataString.currentday > WaveController.dailygifts.Count)
+            {
+                DataString.currentday = 1;
+                for (int i = 0; i < WaveController.dailygifts.Count; i++)
+                {
+                    WaveController.dailygifts[i].done = 0;
+                }
+            }
+        }
+        DataString.cantakedailygift = DateTimeUtils.GetInstance().GetDurationMinute(DataString.TIMEDAILY) <= 0 ? 1 : 0;
+        warningDailygift.SetActive(DataString.cantakedailygift == 1);
     }
 
     void Update()
     {
+        CheckWarningArchivment();
+        CheckWarningDailyQuest();
         if (CheckMaterialAndGemPanel.activeSelf)
         {
             DataString.diamond -= iapPanel.bouderIap.price;
