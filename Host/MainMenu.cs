@@ -35,6 +35,7 @@ namespace Host
             }
             mc.warningArchivment = Ui.Label("AchievementBadge", menu, "!", false).gameObject;
             mc.warningDailyQuest = Ui.Label("DailyQuestBadge", menu, "!", false).gameObject;
+            mc.warningDailygift = Ui.Label("DailyGiftBadge", menu, "!", false).gameObject;
             mc.warningCanvas = Ui.Obj("Warning", null, false);
             mc.warningText = Ui.Label("Message", mc.warningCanvas);
             mc.videoUnitId = "menu-rewarded-video";
@@ -42,6 +43,7 @@ namespace Host
             Shop(menu, mc);
             RaidShop(menu, mc);
             Packs(menu, mc);
+            Daily(menu, mc);
         }
 
         // WaveController's inspector values: the item, skill and support art and the price lists.
