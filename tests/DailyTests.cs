@@ -1,0 +1,138 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class DailyTests : GameTest
+{
+    // A time stored under "timedaily" that has passed: a day has gone by since the last gift.
+    const string Yesterday = "2020#1#1#0#0#0";
+
+    void NextDay()
+    {
+        PlayerPrefs.SetString("timedaily", Yesterday);
+        Player.Quit();
+        screen = Player.Launch();
+        Run("wait 0.1");
+    }
+
+    void Buy(int card)
+    {
+        Run("FistList/Grid/ItemCard(Clone)[" + card + "].BtnShowConfirm 0");
+        Run("Menu.BtnConfirmBuyNewItem 0");
+    }
+
+    [Fact]
+    public void TodaysGiftIsTakenOnceAndTheNextDaysGiftADayLater()
+    {
+        Run("wait 0.1");
+        Assert.True(OnScreen("Menu/DailyGiftBadge: !"));
+        Run("DailyGift.SetActive true");
+        Assert.False(OnScreen("GiftCard(Clone)[0]/Lock"));
+        Assert.Contains("GiftCard(Clone)[1]/Lock: LOCKED\n", screen);
+        Run("DailyGift.BtnGetReward");
+        Assert.Contains("Menu/Coin: 400\n", screen);
+        Assert.Contains("GiftCard(Clone)[0]/Done: DONE\n", screen);
+        Assert.False(OnScreen("DailyGiftBadge"));
+        Run("wait 1.1");
+        Run("DailyGift.BtnGetReward");
+        Assert.Contains("Warning/Message: DAILY GIFT NOT AVAILABLE\n", screen);
+        Assert.Contains("Menu/Coin: 400\n", screen);
+
+        NextDay();
+        Run("DailyGift.SetActive true");
+        Assert.False(OnScreen("GiftCard(Clone)[1]/Lock"));
+        Run("DailyGift.BtnGetReward");
+        Assert.Contains("Menu/Coin: 525\n", screen);
+        Assert.Contains("GiftCard(Clone)[1]/Done: DONE\n", screen);
+    }
+
+    [Fact]
+    public void AnAchievementFilledByPlayIsClaimedForItsCoinsAndMarkedDone()
+    {
+        Run("Shop.Display 0");
+        Run("Shop.Display 1");
+        Buy(0);
+        Assert.Contains("Menu/AchievementBadge: !\n", screen);
+        MenuController.mc.DoArchivment(20, 40);
+        Run("Achievements.SetActive true");
+        Assert.Contains("AchievementCard(Clone)[16]/Progress/Text: 1/5\n", screen);
+        Assert.Contains("AchievementCard(Clone)[20]/Progress/Text: 40/100\n", screen);
+        Run("AchievementCard(Clone)[15].BtnGet");
+        Assert.Contains("Warning/Message: +200 Coin\n", screen);
+        Assert.Contains("Menu/Coin: 350\n", screen);
+        Assert.Contains("AchievementCard(Clone)[15]/Done: DONE\n", screen);
+        Assert.False(OnScreen("AchievementBadge"));
+    }
+
+    [Fact]
+    public void DailyQuestsFilledByPlayAreClaimedAndTheFifthEnablesTheBonus()
+    {
+        DataString.coin = 2000;
+        Run("Shop.Display 0");
+        Run("Shop.Display 1");
+        Buy(0);
+        Buy(1);
+        Buy(1);
+        Assert.Contains("Menu/DailyQuestBadge: !\n", screen);
+        MenuController.mc.DoDailyQuest(3, 30);
+        MenuController.mc.DoDailyQuest(IDQuest.firsttime, 3);
+        Run("DailyQuests.SetActive true");
+        Assert.Contains("DailyQuests/List/Quest1/Progress/Text: 1000/1000\n", screen);
+        for (int i = 0; i < 4; i++) Run("Quest" + i + ".BtnGet");
+        Assert.False(MenuController.mc.btnget2Diamond.interactable);
+        Run("Quest4.BtnGet");
+        Assert.True(MenuController.mc.btnget2Diamond.interactable);
+        Assert.Contains("Menu/Diamond: 15\n", screen);
+        Assert.Contains("DailyQuests/List/Quest4/Done: DONE\n", screen);
+        Assert.False(OnScreen("DailyQuestBadge"));
+    }
+
+    [Fact]
+    public void TheDayAfterTheLastGiftStartsTheGiftsAgain()
+    {
+        DataString.currentday = 28;
+        Run("wait 0.1");
+        Run("DailyGift.SetActive true");
+        Run("DailyGift.BtnGetReward");
+        Assert.Contains("Menu/Diamond: 20\n", screen);
+
+        NextDay();
+        Run("DailyGift.SetActive true");
+        Run("DailyGift.BtnGetReward");
+        Assert.Contains("Menu/Coin: 400\n", screen);
+        Assert.Contains("GiftCard(Clone)[27]/Lock: LOCKED\n", screen);
+        Assert.DoesNotContain("! ", screen);
+    }
+
+    [Fact]
+    public void ANewDayDrawsFreshQuestsOnceAndTheCountStartsAgain()
+    {
+        foreach (DailyQuest quest in WaveController.dqtemps) quest.current = quest.done = 1;
+        DataString.totaldailyquestdone = 5;
+        NextDay();
+        Assert.Equal(0, DataString.totaldailyquestdone);
+        Assert.Equal(5, WaveController.dqtemps.Select(q => q.index).Distinct().Count());
+        Assert.All(WaveController.dqtemps, q => Assert.Equal((0, 0), (q.current, q.done)));
+
+        MenuController.mc.DoDailyQuest(WaveController.dqtemps[0].index, 1);
+        Player.Quit();
+        screen = Player.Launch();
+        Run("wait 0.1");
+        Assert.Equal(1, WaveController.dqtemps[0].current);
+    }
+
+    [Fact]
+    public void QuestProgressGoesOnlyToItsIdUpToItsTotal()
+    {
+        MenuController.mc.DoDailyQuest(3, 50);
+        Assert.Equal(new[] { 0, 0, 30, 0, 0 }, WaveController.dqtemps.Select(q => q.current));
+    }
+
+    [Fact]
+    public void AchievementProgressFillsEachTierOfItsGroupOnly()
+    {
+        MenuController.mc.DoArchivment(20, 150);
+        Assert.Equal(new[] { 0, 100, 150, 150, 150, 150, 0 }, WaveController.archis.Skip(19).Take(7).Select(a => a.numbercurrent));
+    }
+}
