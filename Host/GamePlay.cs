@@ -88,6 +88,54 @@ namespace Host
             });
         }
 
+        // A hit number: its text shows the hero's last damage, then it goes off by itself.
+        static GameObject HitNumber<T>(string tag, System.Action<T, Text> text) where T : Component
+        {
+            return Ui.Prefab(() =>
+            {
+                GameObject go = Effect(tag, null);
+                go.SetActive(true);
+                go.tag = tag;
+                text(go.AddComponent<T>(), Ui.Label("Text", go));
+                return go;
+            });
+        }
+
+        // Enemy1..Enemy15: one Enemy script on each, its kind's stats read from the game data.
+        static Enemy EnemyPrefab(int type)
+        {
+            return Ui.Prefab(() =>
+            {
+                Enemy enemy = Ui.Add<Enemy>("Enemy" + type, null, false);
+                GameObject go = enemy.gameObject;
+                enemy.typeE = type;
+                enemy.speed = 2 + type % 3 * 0.5f;
+                enemy.allAnimEne = go.AddComponent<Spine.Unity.SkeletonAnimation>();
+                go.AddComponent<MeshRenderer>();
+                enemy.rid2d = go.AddComponent<Rigidbody2D>();
+                enemy.boxEne = go.AddComponent<BoxCollider2D>();
+                enemy.boxEne.size = new Vector2(1, 2);
+                enemy.adventAnimation = "advent";
+                enemy.idleAnimation = "idle";
+                enemy.walkAnimation = "walk";
+                enemy.attackAnimation = "attack";
+                enemy.dieAnimation = "die";
+                enemy.spawnHit = Ui.Obj("SpawnHit", go).transform;
+                enemy.spawnHit.localPosition = new Vector3(0, 2, 0);
+                return enemy;
+            });
+        }
+
+        // The spawn points (0-8 on the ground, 10-18 in the air), the enemies and the spawners.
+        static void Spawn(SpawnEnemyCtrl spawn)
+        {
+            spawn.enemys = Enumerable.Range(1, 15).Select(EnemyPrefab).ToList();
+            GameObject points = Ui.Obj("Points", spawn.gameObject);
+            spawn.points = Enumerable.Range(0, 19).Select(i => Ui.Obj("Point" + i, points).transform).ToList();
+            for (int i = 0; i < 19; i++) spawn.points[i].position = new Vector3(-12 + 3 * (i % 10), i < 10 ? 0 : 3, 0);
+            spawn.spawners = Enumerable.Range(0, 4).Select(i => Ui.Add<SpawnController>("Spawner" + i, spawn.gameObject, false)).ToList();
+        }
+
         public static void Build()
         {
             GameObject camera = Ui.Obj("Main Camera", null);
@@ -99,10 +147,13 @@ namespace Host
             AdsController ads = Ui.Add<AdsController>("AdsController", null);
             ads.bannerId = "gameplay-banner";
             ads.interstitialId = "gameplay-interstitial";
-            Ui.Add<SpawnEnemyCtrl>("SpawnEnemyCtrl", null);
+            Spawn(Ui.Add<SpawnEnemyCtrl>("SpawnEnemyCtrl", null));
             ObjectPooler pooler = Ui.Add<ObjectPooler>("ObjectPooler", null);
+            string[] effects = { "EfAppearEnemy", "EffectExplosive", "ExplosionChar2", "ExplosionChar3", "ice_skill_area" };
             pooler.itemsToPool = Enumerable.Range(1, 6).Select(i => Pooled("SkillSp" + i, true))
                 .Concat(Enumerable.Range(1, 6).Select(i => Pooled("ItemSp" + i, false)))
+                .Concat(effects.Select(e => Pooled(e, true)))
+                .Concat(new[] { HitNumber<NbHit>("NumBerHit", (n, t) => n.txtHit = t), HitNumber<NbCritHit>("NumBerCritHit", (n, t) => n.txtCritHit = t) })
                 .Select(prefab => new ObjectPooler.ObjectPoolItem { amountToPool = 1, objectToPool = prefab, shouldExpand = true }).ToList();
 
             ScrollMap background = Ui.Add<ScrollMap>("Background", null);

@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -81,6 +82,12 @@ namespace Host
             return Objects().Where(o => Matches(o.Key, path)).OrderBy(o => o.Value.activeInHierarchy ? 0 : 1).FirstOrDefault().Value;
         }
 
+        // Every object on screen at the end of a path.
+        public static List<GameObject> FindAll(string path)
+        {
+            return Objects().Where(o => Matches(o.Key, path) && o.Value.activeInHierarchy).Select(o => o.Value).ToList();
+        }
+
         // A tap on a button on screen whose OnClick calls Method(arg) on the object at `path`
         // (the object it calls may be hidden, as a panel the button opens); on a slider, the
         // argument is the value it is dragged to before its OnValueChanged calls Method().
@@ -117,7 +124,12 @@ namespace Host
             return "";
         }
 
-        static bool Matches(string path, string asked) { return path == asked || path.EndsWith("/" + asked); }
+        // A path matches the end of an object's; without [n] it stands for any of the same name.
+        static bool Matches(string path, string asked)
+        {
+            string plain = asked.Contains('[') ? path : Regex.Replace(path, @"\[\d+\]", "");
+            return plain == asked || plain.EndsWith("/" + asked);
+        }
 
         // Every live object by its path; siblings of one name are told apart as Name[0], Name[1]...
         static IEnumerable<KeyValuePair<string, GameObject>> Objects()

@@ -1,12 +1,111 @@
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class SpawnEnemyCtrl : MonoBehaviour
 {
     public static SpawnEnemyCtrl sec;
+    public List<Enemy> enemys;
+    public List<Transform> points;
+    public List<SpawnController> spawners;
+    public float timeSpawn = 1.5f, timeWave = 2f;
     public int totalwave;
+    public bool chkMiniBoss1;
+    public int numberCheck;
+    public bool chkRevival_Char3;
+    List<Enemy> spawned = new List<Enemy>();
+    Mission mission;
+    int killWave;
+    bool nextWave;
 
     void Awake()
     {
         sec = this;
+    }
+
+    void Start()
+    {
+        GameControler.stateGame = StateGame.Begin;
+        mission = WaveController.missions[MenuController.currentMission];
+        StartCoroutine(BeginWave());
+    }
+
+    void Update()
+    {
+        if (nextWave || GameControler.stateGame == StateGame.Win || GameControler._gc.currentEnemy < killWave)
+        {
+            return;
+        }
+        if (MenuController.mode == 2 || totalwave < mission.waves.Count)
+        {
+            StartCoroutine(BeginWave());
+        }
+        else
+        {
+            GameControler.stateGame = StateGame.Win;
+            GameControler._gc.WinState();
+        }
+    }
+
+    // The next wave: one spawner for each kind of enemy in it. Survival goes through the
+    // missions' first waves one after another.
+    IEnumerator BeginWave()
+    {
+        nextWave = true;
+        Wave wave = MenuController.mode == 2 ? WaveController.missions[totalwave % 60].waves[0] : mission.waves[totalwave];
+        totalwave++;
+        killWave += wave.totalkill;
+        yield return new WaitForSeconds(timeWave);
+        for (int i = 0; i < wave.nameUnit.Count; i++)
+        {
+            spawners[i].typeE = wave.nameUnit[i];
+            spawners[i].number = wave.numberUnit[i];
+            spawners[i].levels = wave.levelUnit[i].leveleachUnit;
+            spawners[i].time = timeSpawn;
+            spawners[i].gameObject.SetActive(true);
+        }
+        nextWave = false;
+    }
+
+    // Enemy prefab `index` at spawn point `point`, at the level of the spawner of its kind; a
+    // dead one of the same kind comes back from the pool.
+    public void InsEnemy(int index, string name, int point)
+    {
+        Enemy enemy = spawned.Find(e => e.name == name && !e.gameObject.activeSelf);
+        if (enemy == null)
+        {
+            enemy = Instantiate(enemys[index]);
+            enemy.name = name;
+            spawned.Add(enemy);
+        }
+        enemy.levelEnemy = spawners.Find(s => s.typeE == index + 1 && s.gameObject.activeSelf).lv;
+        enemy.transform.position = points[point].position;
+        enemy.gameObject.SetActive(true);
+        if (point >= 10)
+        {
+            enemy.BeginEnemyFly();
+        }
+        else if (point >= 5)
+        {
+            enemy.BeginDown();
+        }
+        else
+        {
+            enemy.BeginUp();
+        }
+    }
+
+    public void CharDie()
+    {
+        if (MenuController.mode == 2)
+        {
+            GameControler.stateGame = StateGame.Win;
+            GameControler._gc.WinState();
+        }
+        else
+        {
+            GameControler.stateGame = StateGame.Lose;
+            GameControler._gc.LoseState();
+        }
     }
 }

@@ -23,6 +23,7 @@ namespace UnityEngine
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         internal static void Created(GameObject go)
         {
@@ -249,6 +250,12 @@ namespace UnityEngine
             coroutines.Remove(c);
         }
 
+        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            foreach (Coroutine c in coroutines.ToArray())
+                if (c.owner == owner && c.stack.Last() == routine) StopCoroutine(c);
+        }
+
         internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.ToArray())
@@ -313,6 +320,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (go.activeInHierarchy && go.GetComponent<Rigidbody2D>() is Rigidbody2D body)
                     go.transform.position += (Vector3)body.velocity * Time.deltaTime;
+            Triggers();
             foreach (Behaviour b in Running()) Send(b, "Update");
             foreach (Coroutine c in coroutines.ToArray())
                 if (!c.done && !Waiting(c)) Step(c);
@@ -324,6 +332,26 @@ namespace UnityEngine
                     Kill(doom.Key);
                 }
             SceneManagement.SceneManager.Activate();
+        }
+
+        // OnTriggerEnter2D to both objects when two colliders of different bodies start to overlap.
+        static void Triggers()
+        {
+            List<Collider2D> colliders = objects.Where(o => o.activeInHierarchy)
+                .SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider2D a = colliders[i], b = colliders[j];
+                    Rigidbody2D bodyA = a.Body, bodyB = b.Body;
+                    if ((bodyA == null && bodyB == null) || bodyA == bodyB || !a.Overlaps(b)) continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b))) continue;
+                    foreach (Component c in a.gameObject.components.ToArray()) if (c is MonoBehaviour) Send(c, "OnTriggerEnter2D", b);
+                    foreach (Component c in b.gameObject.components.ToArray()) if (c is MonoBehaviour) Send(c, "OnTriggerEnter2D", a);
+                }
+            touching = now;
         }
 
         static List<Behaviour> Running()

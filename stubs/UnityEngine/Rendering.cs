@@ -8,6 +8,28 @@ namespace UnityEngine
         public float r, g, b, a;
 
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+        public static Color white { get { return new Color(1, 1, 1, 1); } }
+    }
+
+    public static class Shader
+    {
+        static System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+
+        public static int PropertyToID(string name)
+        {
+            if (!names.Contains(name)) names.Add(name);
+            return names.IndexOf(name) + 1;
+        }
+    }
+
+    public class MaterialPropertyBlock
+    {
+        internal System.Collections.Generic.Dictionary<int, object> values = new System.Collections.Generic.Dictionary<int, object>();
+
+        public void SetFloat(int nameID, float value) { values[nameID] = value; }
+
+        public void SetColor(int nameID, Color value) { values[nameID] = value; }
     }
 
     public struct Bounds
@@ -27,6 +49,13 @@ namespace UnityEngine
         public Material material = new Material();
 
         public Bounds bounds { get { return new Bounds { size = Vector3.Scale(size, transform.lossyScale) }; } }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+        internal MaterialPropertyBlock block;
+
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { block = properties; }
     }
 
     public class SpriteRenderer : Renderer

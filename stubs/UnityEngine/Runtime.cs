@@ -35,6 +35,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int Min(int a, int b) { return a < b ? a : b; }
+
+        public static float Abs(float f) { return f < 0 ? -f : f; }
     }
 
     public static class Debug

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Transform and RectTransform: the parent/child tree with local
-// position and scale (rotation is not modelled); the world position is the parent's position
-// plus the local position scaled by the parent's world scale.
+// position and scale (a rotation is kept but not applied); the world position is the parent's
+// position plus the local position scaled by the parent's world scale.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,6 +11,7 @@ namespace UnityEngine
         Transform parentTransform;
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
+        public Quaternion rotation;
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 
@@ -30,6 +31,8 @@ namespace UnityEngine
             get { return parentTransform == null ? localPosition : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPosition); }
             set { localPosition = parentTransform == null ? value : Vector3.Unscale(value - parentTransform.position, parentTransform.lossyScale); }
         }
+
+        public void Translate(Vector3 translation) { position += translation; }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
 

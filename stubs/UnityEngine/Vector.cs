@@ -9,11 +9,25 @@ namespace UnityEngine
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
 
+        public static Vector2 left { get { return new Vector2(-1, 0); } }
+
+        public static Vector2 right { get { return new Vector2(1, 0); } }
+
+        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
         public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
+    }
+
+    public struct Quaternion
+    {
+        public float x, y, z;
+
+        // Only the Euler angles are kept: nothing is rotated here.
+        public static Quaternion Euler(float x, float y, float z) { return new Quaternion { x = x, y = y, z = z }; }
     }
 
     public struct Vector3

@@ -1,0 +1,67 @@
+// Stand-in for the Spine animation runtime (Spine and Spine.Unity): nothing is drawn or posed.
+// A SkeletonAnimation's AnimationState keeps the clip set on each track by name; every clip
+// lasts the skeleton's `length` in seconds, 1 unless Host sets it. The Skeleton keeps its flip.
+using System;
+using System.Collections.Generic;
+
+namespace Spine
+{
+    public class Animation
+    {
+        internal string name;
+        internal float duration;
+
+        public float Duration { get { return duration; } }
+    }
+
+    public class TrackEntry
+    {
+        internal Animation animation;
+
+        public Animation Animation { get { return animation; } }
+    }
+
+    public class AnimationState
+    {
+        internal Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
+        internal float length = 1;
+
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            return tracks[trackIndex] = new TrackEntry { animation = new Animation { name = animationName, duration = length } };
+        }
+
+        public TrackEntry GetCurrent(int trackIndex)
+        {
+            return tracks.TryGetValue(trackIndex, out TrackEntry entry) ? entry : null;
+        }
+    }
+
+    public class Skeleton
+    {
+        public bool FlipX;
+    }
+}
+
+namespace Spine.Unity
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SpineAnimation : Attribute
+    {
+    }
+
+    public class SkeletonAnimation : UnityEngine.MonoBehaviour
+    {
+        [UnityEngine.SerializeField] internal float length = 1;
+        [NonSerialized] public AnimationState state = new AnimationState();
+        [NonSerialized] public Skeleton skeleton = new Skeleton();
+
+        public AnimationState AnimationState { get { return state; } }
+
+        void Awake() { state.length = length; }
+
+        public Skeleton Skeleton { get { return skeleton; } }
+
+        public string AnimationName { get { return state.GetCurrent(0)?.animation.name; } }
+    }
+}
