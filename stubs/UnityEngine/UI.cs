@@ -6,7 +6,10 @@ namespace UnityEngine.UI
 {
     public class Text : MonoBehaviour
     {
-        public string text = "";
+        [SerializeField] string current = "";
+
+        // As in Unity, a null text is kept as an empty one.
+        public string text { get { return current; } set { current = value ?? ""; } }
     }
 
     public class Image : MonoBehaviour
