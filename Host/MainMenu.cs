@@ -38,8 +38,8 @@ namespace Host
             mc.warningCanvas = Ui.Obj("Warning", null, false);
             mc.warningText = Ui.Label("Message", mc.warningCanvas);
             mc.videoUnitId = "menu-rewarded-video";
-            mc.InventoryPanel = Ui.Add<InventoryController>("Inventory", null, false);
             Shop(menu, mc);
+            Inventory(menu, mc);
             RaidShop(menu, mc);
             Packs(menu, mc);
         }
