@@ -233,4 +233,80 @@ public class InventoryTests : GameTest
         Run("Support3.Select");
         Assert.Equal(new[] { 0, 2, 3 }, WaveController.skillsupportselected);
     }
+
+    [Fact]
+    public void WithoutEnoughDiamondsNoSlotIsUnlockedAndOnlyTheNextFourOfferIt()
+    {
+        DataString.diamond = 28;
+        Run("Inventory.SetActive true");
+        Run("Inventory.BtnChangePage 0");
+        Run("Slot12.SelectSlot");
+        Assert.False(OnScreen("UnlockConfirm"));
+        Run("Slot8.SelectSlot");
+        Run("Inventory.BtnConfirmUnlock 0");
+        Assert.Equal((28, 8), (DataString.diamond, DataString.numberslotUnblock));
+        Assert.Contains("Slot8/Lock: LOCKED\n", screen);
+        Assert.True(OnScreen("UnlockConfirm/Text"));
+        Run("Inventory.BtnConfirmUnlock 1");
+        Assert.False(OnScreen("UnlockConfirm"));
+    }
+
+    [Fact]
+    public void AnUpgradeIsRefusedWithoutCoinsAtLevel12AndForAMaterial()
+    {
+        DataString.coin = 50;
+        Item bronze = Stack(7, 1);
+        WaveController.items.AddRange(new[] { Gear("Fronze Fist", 0), Gear("Fronze Armor", 5, level: 12), bronze });
+        Run("Inventory.SetActive true");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Run("UpgradePanel.BtnUpgrade");
+        Assert.Contains("Warning/Message: NOT ENOUGH\n", screen);
+        Assert.Equal((1, 50, 1), (bronze.number, DataString.coin, WaveController.items[0].level));
+        Run("Inventory.BtnShowUpgradePanel 1");
+
+        Run("Slot1.SelectSlot");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Assert.Contains("Warning/Message: MAX\n", screen);
+        Run("Slot2.SelectSlot");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Assert.Contains("Warning/Message: CAN NOT UPGRADE THIS ITEM\n", screen);
+        Assert.False(OnScreen("UpgradePanel"));
+    }
+
+    [Fact]
+    public void TheAddEffectGoesOffAfterPlayingSoASecondEffectCanBeAdded()
+    {
+        DataString.coin = 1000;
+        Item fist = Gear("Fronze Fist", 0);
+        WaveController.items.AddRange(new[] { fist, Stack(8, 4) });
+        Run("Inventory.SetActive true");
+        Run("Inventory.BtnShowAddEffectPanel 0");
+        Run("EffectPanel.BtnAddEffect");
+        Assert.True(Player.Find("EffectPanel/Fx").activeSelf);
+        Run("wait 1.1");
+        Assert.False(Player.Find("EffectPanel/Fx").activeSelf);
+        Run("EffectPanel.BtnAddEffect");
+        Assert.Contains("Menu/Coin: 0\n", screen);
+        Assert.Equal(new[] { fist }, WaveController.items);
+        Assert.Contains("EffectPanel/Scrolls: 2/0\n", screen);
+    }
+
+    [Fact]
+    public void AMaterialCannotBeEquippedAndAnEquippedItemIsNeitherSoldNorEquippedAgain()
+    {
+        WaveController.items.AddRange(new[] { Stack(7, 3), Gear("Fronze Spear", 1) });
+        WaveController.liecs[0].itemSelectedChar[1] = Gear("Fronze Armor", 5);
+        Run("Inventory.SetActive true");
+        Run("Inventory.BtnShowConfirmSelectItem 0");
+        Assert.Contains("Warning/Message: CAN NOT EQUIP THIS ITEM\n", screen);
+
+        Run("Inventory.ClickItemSelected 1");
+        Run("Inventory.BtnShowPanelSell 0");
+        Assert.Contains("Warning/Message: SELECT ONE\n", screen);
+        Run("Inventory.BtnShowConfirmSelectItem 0");
+        Assert.False(OnScreen("SellConfirm") || OnScreen("EquipConfirm"));
+        Run("Inventory.BtnShowInfoItem 0");
+        Assert.Contains("ItemInfo/Box/Hp: 60\n", screen);
+        Assert.Equal(2, WaveController.items.Count);
+    }
 }
