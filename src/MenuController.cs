@@ -110,6 +110,7 @@ public class MenuController : MonoBehaviour
 
     void Update()
     {
+        DisplayResources();
         CheckWarningArchivment();
         CheckWarningDailyQuest();
         if (CheckMaterialAndGemPanel.activeSelf)

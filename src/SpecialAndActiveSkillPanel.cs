@@ -101,7 +101,6 @@ public class SpecialAndActiveSkillPanel : MonoBehaviour
 				if (DataString.coin >= WaveController.wc.priceUpgardeActiveSkill[WaveController.activeSkills[asbcurrent.index].level-1]) {
 					DataString.coin -= WaveController.wc.priceUpgardeActiveSkill[WaveController.activeSkills[asbcurrent.index].level - 1];
 					MenuController.mc.DoDailyQuest(2, WaveController.wc.priceUpgardeActiveSkill[WaveController.activeSkills[asbcurrent.index].level - 1]);
-					MenuController.mc.DisplayResources();
 					
 					WaveController.activeSkills[asbcurrent.index].level++;
 					DisplayPriceAgain();
