@@ -2695,7 +2695,7 @@ public class GameControler : MonoBehaviour
                     {
                         if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("Necklace"))
                         {
-                            btntakeGifts[i].image.sprite = Resources.Load<Sprite>("Item/Necklace/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rareweapon);
+                            btntakeGifts[i].image.sprite = Resources.Load<Sprite>("Item/Necklace/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rarejewelry);
                         }
                         else if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("Fist"))
                         {
@@ -2707,7 +2707,7 @@ public class GameControler : MonoBehaviour
                         }
                         else if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("Armor"))
                         {
-                            btntakeGifts[i].image.sprite = Resources.Load<Sprite>("Item/Armor/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rareweapon);
+                            btntakeGifts[i].image.sprite = Resources.Load<Sprite>("Item/Armor/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rarearmor);
                         }
                         else if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("Hammer"))
                         {

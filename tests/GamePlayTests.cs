@@ -6,16 +6,6 @@ using Xunit;
 
 public class GamePlayTests : GameTest
 {
-    // Opens GamePlay for a campaign mission, past the first run's tutorial.
-    void Play(int mission, int character = 0)
-    {
-        MenuController.mode = 1;
-        MenuController.currentMission = mission;
-        DataString.currentChar = character;
-        PlayerPrefs.SetInt("tut4", 1);
-        screen = Player.LoadScene("GamePlay");
-    }
-
     [Fact]
     public void TheFirstMissionShowsTheTutorialFrozenUntilItsBackButton()
     {

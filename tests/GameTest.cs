@@ -2,6 +2,7 @@
 // game's statics as at launch. Tests run one at a time, as the game keeps its state in statics.
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using Xunit;
@@ -23,6 +24,45 @@ public abstract class GameTest : IDisposable
     protected string Run(string line)
     {
         return screen = Player.Run(line);
+    }
+
+    // Opens GamePlay for a mission in a mode, past the first run's tutorial.
+    protected void Play(int mission, int mode = 1, int character = 0)
+    {
+        MenuController.mode = mode;
+        MenuController.currentMission = mission;
+        DataString.currentChar = character;
+        UnityEngine.PlayerPrefs.SetInt("tut4", 1);
+        screen = Player.LoadScene("GamePlay");
+        MenuController.mc.rewardBasedVideo.OnAdRewarded -= MenuController.mc.HandleAdRewarded;
+    }
+
+    protected static List<Enemy> Enemies()
+    {
+        return Enumerable.Range(1, 15).SelectMany(k => Player.FindAll("Enemy" + k)).Select(g => g.GetComponent<Enemy>()).ToList();
+    }
+
+    // Plays as a player would until `done`: turns to the nearest enemy and attacks.
+    protected void Fight(Func<bool> done, float seconds = 120)
+    {
+        for (float time = 0; time < seconds && !done(); time += 0.5f)
+        {
+            float x = CharControl._char.transform.position.x;
+            Enemy near = Enemies().OrderBy(e => Math.Abs(e.transform.position.x - x)).FirstOrDefault();
+            if (near != null && near.transform.position.x < x == CharAnimCtrl.ca.chkFace)
+            {
+                Run("HUD.Move " + (near.transform.position.x < x ? -1 : 1));
+                Run("HUD.Move 0");
+            }
+            Run("HUD.Attack");
+            Run("wait 0.4");
+        }
+    }
+
+    // Lets the game run, the hero standing still, until `done`.
+    protected void WaitFor(Func<bool> done, float seconds = 120)
+    {
+        for (float time = 0; time < seconds && !done(); time += 0.5f) Run("wait 0.5");
     }
 
     // Whether a text on the screen (not one that went away) holds this.
