@@ -46,6 +46,7 @@ namespace Host
             {
                 var go = new GameObject(name);
                 go.layer = CharacterLayer;
+                go.tag = "Char" + type;
                 go.AddComponent<Rigidbody2D>();
                 CharControl control = go.AddComponent<CharControl>();
                 control.typeChar = type;
@@ -66,7 +67,9 @@ namespace Host
             GameObject box = Ui.Obj(name, parent, false);
             box.tag = tag;
             box.transform.localPosition = new Vector3(x, 0, 0);
-            box.AddComponent<BoxCollider2D>().size = new Vector2(width, 2);
+            BoxCollider2D collider = box.AddComponent<BoxCollider2D>();
+            collider.size = new Vector2(width, 2);
+            collider.isTrigger = true;
             return box;
         }
 

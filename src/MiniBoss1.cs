@@ -481,7 +481,7 @@ public class MiniBoss1 : MiniBossControl
         int rate = Random.Range(0, 100);
         if (rate <= CharControl._char.critRate)
         {
-            CharControl._char.dameChar = (WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100)) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
+            CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100)) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
             CharControl._char.dameChar += CharControl._char.dameChar / 100 * CharControl._char.critHit;
             AppearTextCrit();
             healthMnBo1.value -= CharControl._char.dameChar;
@@ -492,7 +492,7 @@ public class MiniBoss1 : MiniBossControl
         }
         else
         {
-            CharControl._char.dameChar = (WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100)) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
+            CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100)) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
             AppearText();
             healthMnBo1.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive == true)

@@ -119,7 +119,7 @@ public class MiniBoss3 : MiniBossControl {
 	IEnumerator DellayAtMnBoss3(){
         yield return new WaitForSeconds (2f);
 
-		if (chkAtLeft || chkAtRight && !checkIce == true) {
+		if ((chkAtLeft || chkAtRight) && !checkIce == true) {
 			
 			if (animMiniBoss.AnimationName == idleAnimation) {
 				checkAt = true;

@@ -130,7 +130,7 @@ public class MiniBoss4 : MiniBossControl
     IEnumerator DellayAtMnBoss4()
     {
         yield return new WaitForSeconds(3f);
-        if (chkAtLeft || chkAtRight && !checkIce)
+        if ((chkAtLeft || chkAtRight) && !checkIce)
         {
             if (animMiniBoss.AnimationName == idleAnimation)
             {

@@ -130,7 +130,7 @@ public class MiniBoss6 : MiniBossControl {
 	{
 		yield return new WaitForSeconds (Random.Range (1, 3));
 		// attack
-		if (chkAtLeft || chkAtRight && !checkIce) {
+		if ((chkAtLeft || chkAtRight) && !checkIce) {
 			if (animMiniBoss.AnimationName == idleAnimation) {
 				checkAt = true;
 				switch (Random.Range (0, 5)) {
@@ -522,7 +522,7 @@ public class MiniBoss6 : MiniBossControl {
 		int critRate = Random.Range (0, 100);
 		MutilKill._mtk.Combo ();
 		if (critRate <= CharControl._char.critRate) {
-			CharControl._char.dameChar = (WaveController.charinfos [DataString.currentChar].damage + (int)(WaveController.liecs [DataString.currentChar].itemSelectedChar [0].damage) * 80 / 100) * (dameSpecial) * (dameSkillPassive) * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
+			CharControl._char.dameChar = (float)(WaveController.charinfos [DataString.currentChar].damage + (int)(WaveController.liecs [DataString.currentChar].itemSelectedChar [0].damage) * 80 / 100) * (dameSpecial) * (dameSkillPassive) * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
 			CharControl._char.dameChar += (CharControl._char.dameChar / 100) * (CharControl._char.critHit);
 			AppearTextCrit ();
 			healthMnBo6.value -= CharControl._char.dameChar;
@@ -530,7 +530,7 @@ public class MiniBoss6 : MiniBossControl {
 				CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
 			}
 		} else {
-			CharControl._char.dameChar = (WaveController.charinfos [DataString.currentChar].damage + (int)(WaveController.liecs [DataString.currentChar].itemSelectedChar [0].damage) * 80 / 100) * (dameSpecial) * (dameSkillPassive) * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
+			CharControl._char.dameChar = (float)(WaveController.charinfos [DataString.currentChar].damage + (int)(WaveController.liecs [DataString.currentChar].itemSelectedChar [0].damage) * 80 / 100) * (dameSpecial) * (dameSkillPassive) * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
 			AppearText ();
 			healthMnBo6.value -= CharControl._char.dameChar;
 			if (GameControler._gc.chkAddHpPssive) {

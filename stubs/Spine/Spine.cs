@@ -19,6 +19,10 @@ namespace Spine
         internal Animation animation;
 
         public Animation Animation { get { return animation; } }
+
+        public float AttachmentThreshold { get; set; }
+
+        public float MixDuration { get; set; }
     }
 
     public class AnimationState
@@ -31,6 +35,12 @@ namespace Spine
             return tracks[trackIndex] = new TrackEntry { animation = new Animation { name = animationName, duration = length } };
         }
 
+        // Nothing plays on the track afterwards (the delay and the mix are not timed here).
+        public TrackEntry AddEmptyAnimation(int trackIndex, float mixDuration, float delay)
+        {
+            return tracks[trackIndex] = new TrackEntry { animation = new Animation { name = null }, MixDuration = mixDuration };
+        }
+
         public TrackEntry GetCurrent(int trackIndex)
         {
             return tracks.TryGetValue(trackIndex, out TrackEntry entry) ? entry : null;
@@ -39,7 +49,9 @@ namespace Spine
 
     public class Skeleton
     {
-        public bool FlipX;
+        internal bool flipX;
+
+        public bool FlipX { get { return flipX; } set { flipX = value; } }
     }
 }
 
@@ -47,6 +59,11 @@ namespace Spine.Unity
 {
     [AttributeUsage(AttributeTargets.Field)]
     public class SpineAnimation : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SpineEvent : Attribute
     {
     }
 
@@ -59,6 +76,8 @@ namespace Spine.Unity
         public AnimationState AnimationState { get { return state; } }
 
         void Awake() { state.length = length; }
+
+        public void ClearState() { state.tracks.Clear(); }
 
         public Skeleton Skeleton { get { return skeleton; } }
 

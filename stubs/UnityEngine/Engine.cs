@@ -334,7 +334,8 @@ namespace UnityEngine
             SceneManagement.SceneManager.Activate();
         }
 
-        // OnTriggerEnter2D to both objects when two colliders of different bodies start to overlap.
+        // OnTriggerEnter2D to both objects when two colliders of different bodies, one of them a
+        // trigger, start to overlap.
         static void Triggers()
         {
             List<Collider2D> colliders = objects.Where(o => o.activeInHierarchy)
@@ -345,7 +346,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D bodyA = a.Body, bodyB = b.Body;
-                    if ((bodyA == null && bodyB == null) || bodyA == bodyB || !a.Overlaps(b)) continue;
+                    if ((bodyA == null && bodyB == null) || bodyA == bodyB || !(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
                     foreach (Component c in a.gameObject.components.ToArray()) if (c is MonoBehaviour) Send(c, "OnTriggerEnter2D", b);
@@ -426,5 +427,12 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
+    }
+
+    // An inspector heading: nothing to show here.
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HeaderAttribute : Attribute
+    {
+        public HeaderAttribute(string header) { }
     }
 }

@@ -10,6 +10,10 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
+
+        public static Color red { get { return new Color(1, 0, 0, 1); } }
+
+        public static Color green { get { return new Color(0, 1, 0, 1); } }
     }
 
     public static class Shader

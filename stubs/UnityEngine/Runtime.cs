@@ -37,11 +37,20 @@ namespace UnityEngine
         public static int Min(int a, int b) { return a < b ? a : b; }
 
         public static float Abs(float f) { return f < 0 ? -f : f; }
+
+        public static float Sin(float f) { return (float)Math.Sin(f); }
+
+        public static float Cos(float f) { return (float)Math.Cos(f); }
+
+        public static float Atan(float f) { return (float)Math.Atan(f); }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
+
+        // A line in the editor's scene view: there is no editor here to draw it in.
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     public enum NetworkReachability

@@ -58,6 +58,12 @@ namespace UnityEngine
 
         public float magnitude { get { return (float)System.Math.Sqrt(x * x + y * y + z * z); } }
 
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        {
+            t = t < 0 ? 0 : t > 1 ? 1 : t;
+            return a + (b - a) * t;
+        }
+
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
             Vector3 toward = target - current;
