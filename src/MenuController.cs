@@ -43,6 +43,7 @@ public class MenuController : MonoBehaviour
     public GameObject loadingPanel;
     public GameObject warningNumberSlotInventory;
     public GameObject selectmissionEffect;
+    public GameObject worldMap;
     public List<Image> tutImgs;
     public List<GameObject> charDisplays;
     public Text nameCharText;
@@ -50,7 +51,7 @@ public class MenuController : MonoBehaviour
     public List<Sprite> resourcessp;
     public Button btnget2Diamond;
     public Button btnVideoFree;
-    public int currentMap;
+    public int currentMap { get { return currentMission / 10; } }
     public AsyncOperation async;
     public RewardBasedVideoAd rewardBasedVideo;
     public string videoUnitId;
@@ -65,6 +66,17 @@ public class MenuController : MonoBehaviour
     void Start()
     {
         DisplayInfoChar();
+        if (outfromgameplay == 1)
+        {
+            worldMap.SetActive(true);
+            if (nextmapforwin == 1)
+            {
+                mode = 1;
+                currentMission++;
+                missioninfoPanel.DisplayCampainMode();
+            }
+            outfromgameplay = 0;
+        }
         StartCoroutine(InitPanels());
         if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
         {
@@ -144,6 +156,13 @@ public class MenuController : MonoBehaviour
         {
             confirmbuyNewitem.SetActive(false);
         }
+    }
+
+    public void BtnSurvival()
+    {
+        SoundController.instance.PlaySound(SoundController.soundGame.buttonclick);
+        mode = 2;
+        missioninfoPanel.DisplaySurvivalMode();
     }
 
     public void DisplayResources()

@@ -132,13 +132,13 @@ public class MissionInfoPanel : MonoBehaviour
                 if (!string.IsNullOrEmpty(WaveController.missions[MenuController.currentMission].nameitem[i]))
                 {
                     if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("Necklace"))
-                        rewards[i].sprite = Resources.Load<Sprite>("Item/Necklace/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rareweapon);
+                        rewards[i].sprite = Resources.Load<Sprite>("Item/Necklace/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rarejewelry);
                     else if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("Fist"))
                         rewards[i].sprite = Resources.Load<Sprite>("Item/Fist/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rareweapon);
                     else if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("Spear"))
                         rewards[i].sprite = Resources.Load<Sprite>("Item/Spear/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rareweapon);
                     else if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("Armor"))
-                        rewards[i].sprite = Resources.Load<Sprite>("Item/Armor/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rareweapon);
+                        rewards[i].sprite = Resources.Load<Sprite>("Item/Armor/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rarearmor);
                     else if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("Hammer"))
                         rewards[i].sprite = Resources.Load<Sprite>("Item/Hammer/" + WaveController.missions[MenuController.currentMission].nameitem[i] + WaveController.missions[MenuController.currentMission].rareweapon);
                     else if (WaveController.missions[MenuController.currentMission].nameitem[i].Contains("DB"))
