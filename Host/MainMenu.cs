@@ -26,13 +26,7 @@ namespace Host
             mc.coinText = Ui.Label("Coin", menu);
             mc.diamondText = Ui.Label("Diamond", menu);
             mc.nameCharText = Ui.Label("Hero", menu);
-            GameObject chars = Ui.Obj("Chars", menu);
-            mc.charDisplays = Heroes.Select(h => Ui.Obj(h, chars)).ToList();
-            foreach (GameObject hero in mc.charDisplays)
-            {
-                Ui.Obj("Model", hero);
-                Ui.Obj("WeaponGlow", hero, false);
-            }
+            mc.charDisplays = Models(Ui.Obj("Chars", menu));
             mc.warningArchivment = Ui.Label("AchievementBadge", menu, "!", false).gameObject;
             mc.warningDailyQuest = Ui.Label("DailyQuestBadge", menu, "!", false).gameObject;
             mc.warningDailygift = Ui.Label("DailyGiftBadge", menu, "!", false).gameObject;
@@ -44,6 +38,7 @@ namespace Host
             RaidShop(menu, mc);
             Packs(menu, mc);
             Daily(menu, mc);
+            Map(menu, mc);
         }
 
         // WaveController's inspector values: the item, skill and support art and the price lists.
