@@ -143,6 +143,6 @@ public class GamePlayTests : GameTest
         Run("GameControler.BtnHome");
         Run("wait 3.1");
         Assert.Contains("Menu/Coin: 300\n", screen);
-        Assert.Equal(1, MenuController.outfromgameplay);
+        Assert.True(MenuController.mc.worldMap.activeSelf);
     }
 }
