@@ -48,7 +48,6 @@ namespace Host
             ic.upgradeItemPanel = UpgradePanel(ic);
             ic.addeffectItemPanel = AddEffectPanel(ic);
             ic.specialAndActiveSkillPanel = SkillsPanel(panel);
-            mc.tutImgs = Enumerable.Range(0, 3).Select(Tutorial).ToList();
             SkillSupports(mc.ShopPanel);
         }
 
@@ -200,17 +199,6 @@ namespace Host
             sk.priceText = Ui.Label("Price", sk.btnUpgrade);
             sk.levelupeffect = Fx(go);
             return sk;
-        }
-
-        // A tutorial overlay: its OK closes it; its second child is the hint the code hides.
-        static Image Tutorial(int n)
-        {
-            Image tut = Ui.Add<Image>("Tutorial" + n, null, false);
-            SetFalseTut ok = Ui.Button("OK", tut.gameObject, null, "ClickTut").AddComponent<SetFalseTut>();
-            ok.myparent = tut.gameObject;
-            ok.GetComponent<Button>().target = ok;
-            Ui.Obj("Hint", tut.gameObject);
-            return tut;
         }
 
         // The six skill-support cards, in the shop's fifth tab (SkillSupportList/Grid).

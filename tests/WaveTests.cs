@@ -54,7 +54,7 @@ public class WaveTests : GameTest
         Assert.Contains("WinPanel/Coin: +140x2\n", screen);
         Run("GameControler.Next");
         Run("wait 3.1");
-        Assert.Equal((1, 1), (MenuController.outfromgameplay, MenuController.nextmapforwin));
+        Assert.Contains("Map/5/Selected: SELECTED\n", screen);
         Assert.Contains("Menu/Coin: 580\n", screen);
     }
 
@@ -125,7 +125,7 @@ public class WaveTests : GameTest
         Assert.Equal((700, 4, 4), (DataString.coin, DataString.diamond, DataString.bestwave));
         Run("GameControler.BtnGift");
         Run("wait 3.1");
-        Assert.Equal(1, MenuController.outfromgameplay);
+        Assert.True(Player.Find("Map").activeSelf);
         Assert.Contains("Menu/Coin: 700\n", screen);
         Assert.Contains(WaveController.items, i => i.type == 7);
     }
