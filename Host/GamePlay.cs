@@ -16,6 +16,7 @@ namespace Host
         // the hitboxes of its attacks and skills, tagged as the enemies read them.
         public static void Prefabs()
         {
+            LayerMask.layers["Character"] = CharacterLayer;
             Resources.assets["Prefab/DragonFist"] = Hero<Char1>("DragonFist", 1, hero =>
             {
                 hero.boxSkill1 = Hitbox("FireBall", hero.gameObject, "FireBall", 3, 4);
@@ -109,30 +110,123 @@ namespace Host
         {
             return Ui.Prefab(() =>
             {
-                Enemy enemy = Ui.Add<Enemy>("Enemy" + type, null, false);
-                GameObject go = enemy.gameObject;
-                enemy.typeE = type;
+                Enemy enemy = Body<Enemy>("Enemy" + type, type, 1);
                 enemy.speed = 2 + type % 3 * 0.5f;
-                enemy.allAnimEne = go.AddComponent<Spine.Unity.SkeletonAnimation>();
-                go.AddComponent<MeshRenderer>();
-                enemy.rid2d = go.AddComponent<Rigidbody2D>();
-                enemy.boxEne = go.AddComponent<BoxCollider2D>();
-                enemy.boxEne.size = new Vector2(1, 2);
-                enemy.adventAnimation = "advent";
-                enemy.idleAnimation = "idle";
-                enemy.walkAnimation = "walk";
-                enemy.attackAnimation = "attack";
-                enemy.dieAnimation = "die";
-                enemy.spawnHit = Ui.Obj("SpawnHit", go).transform;
-                enemy.spawnHit.localPosition = new Vector3(0, 2, 0);
                 return enemy;
             });
         }
 
-        // The spawn points (0-8 on the ground, 10-18 in the air), the enemies and the spawners.
+        // An Enemy's body: its skeleton, rigidbody and box, its clips and where its hit numbers show.
+        static T Body<T>(string name, int type, float width) where T : Enemy
+        {
+            T enemy = Ui.Add<T>(name, null, false);
+            GameObject go = enemy.gameObject;
+            enemy.typeE = type;
+            enemy.allAnimEne = go.AddComponent<Spine.Unity.SkeletonAnimation>();
+            go.AddComponent<MeshRenderer>();
+            enemy.rid2d = go.AddComponent<Rigidbody2D>();
+            enemy.boxEne = go.AddComponent<BoxCollider2D>();
+            enemy.boxEne.size = new Vector2(width, 2);
+            enemy.adventAnimation = "advent";
+            enemy.idleAnimation = "idle";
+            enemy.walkAnimation = "walk";
+            enemy.attackAnimation = "attack";
+            enemy.dieAnimation = "die";
+            enemy.spawnHit = Ui.Obj("SpawnHit", go).transform;
+            enemy.spawnHit.localPosition = new Vector3(0, 2, 0);
+            return enemy;
+        }
+
+        // A raid boss: its life is the HUD's boss bar, its attacks are the first commit's hitboxes.
+        static RaidBoss Boss(string name, params System.Type[] attacks)
+        {
+            return Ui.Prefab(() =>
+            {
+                RaidBoss boss = Body<RaidBoss>(name, 15, 2);
+                boss.levelEnemy = 5;
+                boss.speed = 1;
+                boss.attackRange = 2.5f;
+                boss.healthMax = 3000;
+                boss.attacks = attacks.Select(a =>
+                {
+                    GameObject attack = Ui.Obj(a.Name, boss.gameObject, false);
+                    attack.AddComponent(a);
+                    BoxCollider2D box = attack.AddComponent<BoxCollider2D>();
+                    box.size = new Vector2(3, 2);
+                    box.isTrigger = true;
+                    return attack;
+                }).ToList();
+                return boss;
+            });
+        }
+
+        // MiniBoss1..6 with what their code uses: sight points, life bar, hitbox, hit spot, and
+        // MiniBoss4's bullet and spawns, MiniBoss5's and 6's hitbox scripts, MiniBoss6's skills.
+        static MiniBossControl MiniBoss(int n)
+        {
+            return Ui.Prefab(() =>
+            {
+                var mb = (MiniBossControl)Ui.Obj("MiniBoss" + n, null, false).AddComponent(System.Type.GetType("MiniBoss" + n + ", Game"));
+                GameObject go = mb.gameObject;
+                mb.animMiniBoss = go.AddComponent<Spine.Unity.SkeletonAnimation>();
+                go.AddComponent<MeshRenderer>();
+                mb.rid2d = go.AddComponent<Rigidbody2D>();
+                mb.box = go.AddComponent<BoxCollider2D>();
+                mb.box.size = new Vector2(1.5f, 2.5f);
+                mb.adventAnimation = "advent";
+                mb.idleAnimation = "idle";
+                foreach (string clip in new[] { "walk", "walk_back", "attack1", "attack2", "Skill_start", "Skill_End", "die", "def" }) Set(mb, clip, clip);
+                foreach (var sight in new[] { ("sightStart", 0f), ("sightEndLeft", -15f), ("sightEndRight", 15f), ("sightAtkLeft", -2f), ("sightAtkRight", 2f), ("spawnLeft", -3f), ("spawnRight", 3f) })
+                {
+                    Transform point = Ui.Obj(sight.Item1, go).transform;
+                    point.localPosition = new Vector3(sight.Item2, 0.5f, 0);
+                    Set(mb, sight.Item1, point);
+                }
+                Set(mb, "spawnHit", Ui.Obj("SpawnHit", go).transform);
+                Set(mb, "nbHit", Ui.Obj("NbHit", go));
+                Set(mb, "effMiniBoss" + n, Effect("Effect", go));
+                GameObject bar = Ui.Label("Health", go, "MINI BOSS", false).gameObject;
+                Slider life = Ui.Add<Slider>("Bar", bar);
+                life.maxValue = 400;
+                Set(mb, "healthMiniBoss" + n, bar);
+                Set(mb, "healthMnBo" + n, life);
+                GameObject hitbox = Ui.Obj("Attack", go);
+                System.Reflection.FieldInfo field = mb.GetType().GetField(n == 4 ? "boxAt1" : "boxAttack");
+                var collider = (Collider2D)hitbox.AddComponent(field.FieldType);
+                collider.isTrigger = true;
+                Set(collider, "size", new Vector2(5, 2));
+                Set(collider, "radius", 2.5f);
+                field.SetValue(mb, collider);
+                if (n == 5) hitbox.AddComponent<BoxMiniBoss5>().heal = (MiniBoss5)mb;
+                if (n == 6)
+                {
+                    hitbox.AddComponent<BoxMiniBoss6>().heal = (MiniBoss6)mb;
+                    foreach (string skill in new[] { "skillLeft", "skillRight" })
+                    {
+                        GameObject box = Ui.Obj(skill, go, false);
+                        box.transform.localPosition = new Vector3(skill == "skillLeft" ? -2 : 2, 0, 0);
+                        box.AddComponent<BoxCollider2D>().isTrigger = true;
+                        box.AddComponent<BoxMiniBoss6>().heal = (MiniBoss6)mb;
+                        Set(mb, skill, box);
+                    }
+                }
+                Set(mb, "bulletMiniBoss4", Effect("Bullet", go));
+                return mb;
+            });
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)?.SetValue(target, value);
+        }
+
+        // The spawn points (0-8 on the ground, 10-18 in the air), the enemies, mini-bosses and
+        // raid bosses, and the spawners.
         static void Spawn(SpawnEnemyCtrl spawn)
         {
             spawn.enemys = Enumerable.Range(1, 15).Select(EnemyPrefab).ToList();
+            spawn.miniBosses = Enumerable.Range(1, 6).Select(MiniBoss).ToList();
+            spawn.bosses = new List<RaidBoss> { Boss("Boss2", typeof(AttackBoss2)), Boss("Boss3", typeof(AttackNormal_Boss3), typeof(AttackSkill_Boss3)) };
             GameObject points = Ui.Obj("Points", spawn.gameObject);
             spawn.points = Enumerable.Range(0, 19).Select(i => Ui.Obj("Point" + i, points).transform).ToList();
             for (int i = 0; i < 19; i++) spawn.points[i].position = new Vector3(-12 + 3 * (i % 10), i < 10 ? 0 : 3, 0);
@@ -197,6 +291,7 @@ namespace Host
             gc.bloodEf = Effect("Blood", hud);
             gc.healthBar = Ui.Add<Slider>("Health", hud);
             gc.healthBoss = Ui.Add<Slider>("BossHealth", hud, false);
+            Ui.Label("Text", gc.healthBoss.gameObject, "BOSS");
             gc.txtLevelChar = Ui.Label("Level", hud);
             gc.txtExp = Ui.Label("Exp", hud);
             gc.imgLevelChar = Ui.Add<Image>("ExpBar", hud);

@@ -14,7 +14,13 @@ public class Enemy : EnemyController
 
     bool dead, attacking, checkIce;
 
-    void OnEnable()
+    protected virtual float Health
+    {
+        get { return health; }
+        set { health = value; }
+    }
+
+    protected virtual void OnEnable()
     {
         EnemyInfo info = WaveController.enemys[typeE - 1];
         health = info.HP * levelEnemy;
@@ -53,7 +59,7 @@ public class Enemy : EnemyController
         yield return new WaitForSeconds(timeHit);
         if (!dead && !checkIce && Mathf.Abs(CharControl._char.transform.position.x - transform.position.x) <= attackRange)
         {
-            HitChar();
+            Strike();
         }
         yield return new WaitForSeconds(timeAttack - timeHit);
         if (!dead)
@@ -61,6 +67,11 @@ public class Enemy : EnemyController
             allAnimEne.state.SetAnimation(0, idleAnimation, true);
         }
         attacking = false;
+    }
+
+    protected virtual void Strike()
+    {
+        HitChar();
     }
 
     // As the mini-bosses' hitboxes hurt the hero: not while he dashes or casts a special, his
@@ -77,8 +88,8 @@ public class Enemy : EnemyController
         }
         if (GameControler._gc.chkantiDame || CharControl._char.chkAntiDame_Char3)
         {
-            health -= damage * CharControl._char.reductionDame * GameControler._gc.antiDame * CharControl._char.antiame_Char3;
-            if (health <= 0)
+            Health -= damage * CharControl._char.reductionDame * GameControler._gc.antiDame * CharControl._char.antiame_Char3;
+            if (Health <= 0)
             {
                 Die(false);
             }
@@ -161,7 +172,7 @@ public class Enemy : EnemyController
         {
             CharControl._char.dameChar += CharControl._char.dameChar / 100 * CharControl._char.critHit;
         }
-        health -= CharControl._char.dameChar;
+        Health -= CharControl._char.dameChar;
         if (GameControler._gc.chkAddHpPssive)
         {
             CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
@@ -170,7 +181,7 @@ public class Enemy : EnemyController
         number.transform.position = spawnHit.position;
         number.SetActive(true);
         MutilKill._mtk.Combo();
-        if (health > 0)
+        if (Health > 0)
         {
             if (CharControl._char.typeChar == 1)
             {

@@ -6,6 +6,8 @@ public class SpawnEnemyCtrl : MonoBehaviour
 {
     public static SpawnEnemyCtrl sec;
     public List<Enemy> enemys;
+    public List<MiniBossControl> miniBosses;
+    public List<RaidBoss> bosses;
     public List<Transform> points;
     public List<SpawnController> spawners;
     public float timeSpawn = 1.5f, timeWave = 2f;
@@ -16,7 +18,7 @@ public class SpawnEnemyCtrl : MonoBehaviour
     List<Enemy> spawned = new List<Enemy>();
     Mission mission;
     int killWave;
-    bool nextWave;
+    bool nextWave, miniBoss;
 
     void Awake()
     {
@@ -26,36 +28,65 @@ public class SpawnEnemyCtrl : MonoBehaviour
     void Start()
     {
         GameControler.stateGame = StateGame.Begin;
-        mission = WaveController.missions[MenuController.currentMission];
+        mission = WaveController.missions[MenuController.mode == 3 ? MenuController.currentMissionRaid : MenuController.currentMission];
         StartCoroutine(BeginWave());
     }
 
     void Update()
     {
-        if (nextWave || GameControler.stateGame == StateGame.Win || GameControler._gc.currentEnemy < killWave)
+        if (nextWave || GameControler.stateGame == StateGame.Win)
         {
             return;
         }
-        if (MenuController.mode == 2 || totalwave < mission.waves.Count)
+        if (MenuController.mode == 3 && GameControler._gc.healthBoss.value <= 0)
+        {
+            Win();
+        }
+        else if (GameControler._gc.currentEnemy < killWave)
+        {
+            return;
+        }
+        else if (MenuController.mode != 1 || totalwave < mission.waves.Count)
         {
             StartCoroutine(BeginWave());
         }
-        else
+        else if (mission.miniboss != 0 && !miniBoss)
         {
-            GameControler.stateGame = StateGame.Win;
-            GameControler._gc.WinState();
+            miniBoss = chkMiniBoss1 = true;
+            MiniBossControl boss = Instantiate(miniBosses[mission.miniboss - 1]);
+            boss.transform.position = points[8].position;
+            boss.gameObject.SetActive(true);
+            boss.BeginUp();
+        }
+        else if (!chkMiniBoss1)
+        {
+            Win();
         }
     }
 
+    void Win()
+    {
+        GameControler.stateGame = StateGame.Win;
+        GameControler._gc.WinState();
+    }
+
     // The next wave: one spawner for each kind of enemy in it. Survival goes through the
-    // missions' first waves one after another.
+    // missions' first waves one after another; a raid's boss comes with its first wave, and its
+    // waves go round while the boss lives.
     IEnumerator BeginWave()
     {
         nextWave = true;
-        Wave wave = MenuController.mode == 2 ? WaveController.missions[totalwave % 60].waves[0] : mission.waves[totalwave];
+        Wave wave = MenuController.mode == 2 ? WaveController.missions[totalwave % 60].waves[0] : mission.waves[totalwave % mission.waves.Count];
         totalwave++;
         killWave += wave.totalkill;
         yield return new WaitForSeconds(timeWave);
+        if (MenuController.mode == 3 && totalwave == 1)
+        {
+            RaidBoss boss = Instantiate(bosses[MenuController.currentMissionRaid / 20 % bosses.Count]);
+            boss.transform.position = points[8].position;
+            boss.gameObject.SetActive(true);
+            boss.BeginUp();
+        }
         for (int i = 0; i < wave.nameUnit.Count; i++)
         {
             spawners[i].typeE = wave.nameUnit[i];
@@ -99,8 +130,7 @@ public class SpawnEnemyCtrl : MonoBehaviour
     {
         if (MenuController.mode == 2)
         {
-            GameControler.stateGame = StateGame.Win;
-            GameControler._gc.WinState();
+            Win();
         }
         else
         {

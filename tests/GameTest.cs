@@ -42,14 +42,20 @@ public abstract class GameTest : IDisposable
         return Enumerable.Range(1, 15).SelectMany(k => Player.FindAll("Enemy" + k)).Select(g => g.GetComponent<Enemy>()).ToList();
     }
 
-    // Plays as a player would until `done`: turns to the nearest enemy and attacks.
+    // Everything on the field that fights the hero: enemies, mini-bosses and raid bosses.
+    static IEnumerable<UnityEngine.GameObject> Foes()
+    {
+        return Enemies().Select(e => e.gameObject).Concat(new[] { "MiniBoss1(Clone)", "MiniBoss2(Clone)", "MiniBoss3(Clone)", "MiniBoss4(Clone)", "MiniBoss5(Clone)", "MiniBoss6(Clone)", "Boss2(Clone)", "Boss3(Clone)" }.SelectMany(Player.FindAll));
+    }
+
+    // Plays as a player would until `done`: turns to the nearest foe, steps up to it, attacks.
     protected void Fight(Func<bool> done, float seconds = 120)
     {
         for (float time = 0; time < seconds && !done(); time += 0.5f)
         {
             float x = CharControl._char.transform.position.x;
-            Enemy near = Enemies().OrderBy(e => Math.Abs(e.transform.position.x - x)).FirstOrDefault();
-            if (near != null && near.transform.position.x < x == CharAnimCtrl.ca.chkFace)
+            UnityEngine.GameObject near = Foes().OrderBy(e => Math.Abs(e.transform.position.x - x)).FirstOrDefault();
+            if (near != null && (near.transform.position.x < x == CharAnimCtrl.ca.chkFace || Math.Abs(near.transform.position.x - x) > 2.2f))
             {
                 Run("HUD.Move " + (near.transform.position.x < x ? -1 : 1));
                 Run("HUD.Move 0");
