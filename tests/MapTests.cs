@@ -134,8 +134,22 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Tutorials_TheMissionInfoTutorialShowsOnceAndItsButtonClosesIt()
+    public void Tutorials_TheInventoryMissionInfoAndUpgradeTutorialsShowOnceAndTheirButtonsCloseThem()
     {
+        WaveController.items.Add(new Item { name = "Fronze Fist", type = 0, rare = 1, level = 1, priceUpgrade = new int[12] });
+        Run("Inventory.SetActive true");
+        Assert.Contains("InventoryTutorial/Text: INVENTORY TUTORIAL\n", screen);
+        Run("InventoryTutorial/Close.ClickTut");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Assert.Contains("UpgradeTutorial/Text: UPGRADE TUTORIAL\n", screen);
+        Run("UpgradeTutorial/Close.ClickTut");
+        Assert.False(OnScreen("Tutorial/"));
+        Run("Menu.BtnExitInventory");
+        Run("Inventory.SetActive true");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Assert.False(OnScreen("Tutorial/"));
+        Run("Menu.BtnExitInventory");
+
         Run("Map.SetActive true");
         Run("1.SelectMode");
         Assert.Contains("MissionTutorial/Text: MISSION TUTORIAL\n", screen);
