@@ -122,16 +122,15 @@ public class MenuController : MonoBehaviour
 
     void Update()
     {
-        DisplayResources();
-        CheckWarningArchivment();
-        CheckWarningDailyQuest();
         if (CheckMaterialAndGemPanel.activeSelf)
         {
             DataString.diamond -= iapPanel.bouderIap.price;
             CheckMaterialAndGem(CheckMaterialAndGemPanel);
-            DisplayResources();
             DisplayWarningText(iapPanel.transform.position, DataString.SUCCESS);
         }
+        DisplayResources();
+        CheckWarningArchivment();
+        CheckWarningDailyQuest();
     }
 
     public void BtnConfirmBuyNewItem(int i)
@@ -300,7 +299,6 @@ public class MenuController : MonoBehaviour
         {
             DataString.diamond += (int)args.Amount;
         }
-        DisplayResources();
         RequestRewardedVideo();
         checkBtnVideoFree();
     }
