@@ -59,6 +59,25 @@ public class WaveTests : GameTest
     }
 
     [Fact]
+    public void ABonusQuestMetByTheWinAddsItsItemToTheGifts()
+    {
+        for (int tries = 0; tries < 40 && !WaveController.items.Any(i => i.type <= 6); tries++)
+        {
+            WaveController.items.Clear();
+            Play(0);
+            Run("wait 0.1");
+            GameControler._gc.numberSpecialKill = GameControler._gc.numberDash = 5;
+            GameControler.stateGame = StateGame.Win;
+            GameControler._gc.WinState();
+            Run("GameControler.BtnGift");
+        }
+        Item bonus = Assert.Single(WaveController.items, i => i.type <= 6);
+        Assert.Contains(bonus.rare, new[] { 1, 2 });
+        Assert.Equal(1, bonus.level);
+        Assert.True(Player.Find("QuestGift").activeSelf);
+    }
+
+    [Fact]
     public void WithOneFreeSlotOneGiftIsPickedAndWithNoneTheBagIsFull()
     {
         while (WaveController.items.Count < DataString.numberslotUnblock - 1) WaveController.items.Add(new Item { type = 5, name = "Armor" });
