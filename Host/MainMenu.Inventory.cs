@@ -26,13 +26,7 @@ namespace Host
             ic.btnnormalSp = tabNames.Select(t => new Sprite(t + "TabOff")).ToList();
 
             ic.nameCharText = Ui.Label("Name", panel);
-            GameObject chars = Ui.Obj("Chars", panel);
-            ic.charDisplays = Heroes.Select(h => Ui.Obj(h, chars, false)).ToList();
-            foreach (GameObject hero in ic.charDisplays)
-            {
-                Ui.Obj("Model", hero);
-                Ui.Obj("WeaponGlow", hero, false);
-            }
+            ic.charDisplays = Models(Ui.Obj("Chars", panel));
             GameObject stats = Ui.Obj("Stats", panel);
             ic.damageText = Ui.Label("Damage", stats);
             ic.hpText = Ui.Label("Hp", stats);

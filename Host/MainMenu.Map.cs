@@ -74,18 +74,6 @@ namespace Host
             Ui.Button("OpenInventory", warning, info, "BtnWarningSlotInventory", 1);
         }
 
-        // The heroes as the menu shows them: each its model, then (child 1) the glow of a rare weapon.
-        static List<GameObject> Models(GameObject parent)
-        {
-            List<GameObject> heroes = Heroes.Select(h => Ui.Obj(h, parent)).ToList();
-            foreach (GameObject hero in heroes)
-            {
-                Ui.Obj("Model", hero);
-                Ui.Obj("WeaponGlow", hero, false);
-            }
-            return heroes;
-        }
-
         // A tutorial image: its text, then (child 1) a part the code hides, and its close button.
         static Image Tutorial(string name)
         {

@@ -60,6 +60,18 @@ namespace Host
             wc.priceUpgardeActiveSkill = new List<int> { 500, 1000, 1500 };
         }
 
+        // The heroes as the menu shows them: each its model, then (child 1) the glow of a rare weapon.
+        static List<GameObject> Models(GameObject parent)
+        {
+            List<GameObject> heroes = Heroes.Select(h => Ui.Obj(h, parent)).ToList();
+            foreach (GameObject hero in heroes)
+            {
+                Ui.Obj("Model", hero);
+                Ui.Obj("WeaponGlow", hero, false);
+            }
+            return heroes;
+        }
+
         static ItemSprite Art(IEnumerable<string> names)
         {
             return new ItemSprite { itemSprite = names.Select(n => new Sprite(n)).ToList() };

@@ -42,25 +42,24 @@ public class SpawnEnemyCtrl : MonoBehaviour
         {
             Win();
         }
-        else if (GameControler._gc.currentEnemy < killWave)
+        else if (GameControler._gc.currentEnemy >= killWave)
         {
-            return;
-        }
-        else if (MenuController.mode != 1 || totalwave < mission.waves.Count)
-        {
-            StartCoroutine(BeginWave());
-        }
-        else if (mission.miniboss != 0 && !miniBoss)
-        {
-            miniBoss = chkMiniBoss1 = true;
-            MiniBossControl boss = Instantiate(miniBosses[mission.miniboss - 1]);
-            boss.transform.position = points[8].position;
-            boss.gameObject.SetActive(true);
-            boss.BeginUp();
-        }
-        else if (!chkMiniBoss1)
-        {
-            Win();
+            if (MenuController.mode != 1 || totalwave < mission.waves.Count)
+            {
+                StartCoroutine(BeginWave());
+            }
+            else if (mission.miniboss != 0 && !miniBoss)
+            {
+                miniBoss = chkMiniBoss1 = true;
+                MiniBossControl boss = Instantiate(miniBosses[mission.miniboss - 1]);
+                boss.transform.position = points[8].position;
+                boss.gameObject.SetActive(true);
+                boss.BeginUp();
+            }
+            else if (!chkMiniBoss1)
+            {
+                Win();
+            }
         }
     }
 
