@@ -113,22 +113,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            if (activeInHierarchy)
-            {
-                T own = GetComponent<T>();
-                if (own != null) return own;
-            }
-            foreach (Transform child in transform.children)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
-
-        public bool CompareTag(string value) { return tag == value; }
     }
 
     public class Component : Object
@@ -143,9 +127,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-
-        public bool CompareTag(string value) { return gameObject.tag == value; }
     }
 
     public class Behaviour : Component
@@ -164,8 +145,6 @@ namespace UnityEngine
                 if (awoken && gameObject.live && gameObject.activeInHierarchy) Engine.Toggle(this, value);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

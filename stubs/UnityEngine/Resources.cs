@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's assets: Resources.Load reads text files (the game data under
+// Stand-in for UnityEngine's assets: Resources.Load reads the game data (XML files under
 // Resources/ beside the program) as TextAssets, hands out the prefabs Host registered by path,
 // and gives a blank Sprite named after the path's last part for art that is not here.
 using System;
@@ -37,9 +37,8 @@ namespace UnityEngine
             if (assets.TryGetValue(path, out Object asset) && type.IsInstanceOfType(asset)) return asset;
             if (type == typeof(Sprite)) return assets[path] = new Sprite(path.Substring(path.LastIndexOf('/') + 1));
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-            foreach (string extension in new[] { ".xml", ".txt", ".json" })
-                if (type.IsAssignableFrom(typeof(TextAsset)) && File.Exists(file + extension))
-                    return new TextAsset(File.ReadAllText(file + extension)) { name = Path.GetFileName(path) };
+            if (type.IsAssignableFrom(typeof(TextAsset)) && File.Exists(file + ".xml"))
+                return new TextAsset(File.ReadAllText(file + ".xml")) { name = Path.GetFileName(path) };
             return null;
         }
     }

@@ -8,14 +8,10 @@ namespace UnityEngine
     {
         public static float time;
         public static float deltaTime;
-        public static float unscaledTime;
-        public static float unscaledDeltaTime;
         public static float timeScale = 1;
 
         internal static void Advance(float frameTime)
         {
-            unscaledDeltaTime = frameTime;
-            unscaledTime += frameTime;
             deltaTime = frameTime * timeScale;
             time += deltaTime;
         }
