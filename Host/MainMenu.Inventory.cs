@@ -27,6 +27,9 @@ namespace Host
 
             ic.nameCharText = Ui.Label("Name", panel);
             ic.charDisplays = Models(Ui.Obj("Chars", panel));
+            Ui.Button("NextHero", panel, ic, "BtnChangeChar", 0);
+            Ui.Button("PrevHero", panel, ic, "BtnChangeChar", 1);
+            Ui.Button("Shop", panel, ic, "BtnShowShop");
             GameObject stats = Ui.Obj("Stats", panel);
             ic.damageText = Ui.Label("Damage", stats);
             ic.hpText = Ui.Label("Hp", stats);

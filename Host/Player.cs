@@ -33,17 +33,27 @@ namespace Host
             SceneManager.Register("GamePlay", GamePlay.Build);
             GamePlay.Prefabs();
             SceneManager.Load(0);
+            // The first frame starts the scripts; MenuController.InitPanels builds the panels a frame later.
+            Engine.Tick();
             Engine.Tick();
             return Screen();
         }
 
-        // One typed line: `Object.Method [arg]` taps a button, `wait S` runs S seconds of frames.
+        // One typed line: `Object.Method [arg]` taps a button, `wait S` runs S seconds of frames,
+        // `buttons` lists the taps that work now, `pause` and `resume` put the game away and back.
         public static string Run(string line)
         {
             string[] words = line.Trim().Split(' ', 2);
             string said = "";
             if (words[0] == "wait")
                 Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+            else if (words[0] == "buttons")
+                said = Buttons();
+            else if (words[0] == "pause" || words[0] == "resume")
+            {
+                Pause(words[0] == "pause");
+                if (words[0] == "pause") PlayerPrefs.Save();
+            }
             else if (words[0].Length > 0)
             {
                 said = Tap(words[0], words.Length > 1 ? words[1].Trim() : null);
@@ -96,11 +106,8 @@ namespace Host
             int dot = target.LastIndexOf('.');
             if (dot < 0) return "can't tap " + target + ": say Object.Method [arg]\n";
             string path = target.Substring(0, dot), method = target.Substring(dot + 1);
-            Dictionary<GameObject, string> paths = Objects().ToDictionary(o => o.Value, o => o.Key);
-            List<Selectable> controls = paths.Keys.Select(o => o.GetComponent<Selectable>())
-                .Where(c => c != null && c.target != null && c.method == method && (c is Slider || string.Equals(c.argument, arg, StringComparison.OrdinalIgnoreCase))
-                    && Matches(paths[c.target as GameObject ?? ((Component)c.target).gameObject], path)).ToList();
-            Selectable control = controls.FirstOrDefault(c => c.gameObject.activeInHierarchy && c.interactable && c.GetComponent<Image>()?.raycastTarget != false);
+            List<Selectable> controls = Controls(Objects().ToDictionary(o => o.Value, o => o.Key), path, method, arg);
+            Selectable control = controls.FirstOrDefault(Tappable);
             if (control == null)
             {
                 string why = controls.Count == 0 ? "no button does that" : controls.Any(c => c.gameObject.activeInHierarchy) ? "not interactable" : "not on screen";
@@ -122,6 +129,35 @@ namespace Host
                 Engine.Report(e.InnerException);
             }
             return "";
+        }
+
+        // The buttons and sliders whose call is Method(arg) on the object at `path`.
+        static List<Selectable> Controls(Dictionary<GameObject, string> paths, string path, string method, string arg)
+        {
+            return paths.Keys.Select(o => o.GetComponent<Selectable>())
+                .Where(c => c != null && c.target != null && c.method == method && (c is Slider || string.Equals(c.argument, arg, StringComparison.OrdinalIgnoreCase))
+                    && Matches(paths[Target(c)], path)).ToList();
+        }
+
+        static GameObject Target(Selectable c) { return c.target as GameObject ?? ((Component)c.target).gameObject; }
+
+        static bool Tappable(Selectable c) { return c.gameObject.activeInHierarchy && c.interactable && c.GetComponent<Image>()?.raycastTarget != false; }
+
+        // Every tap that works now, as the shortest line that makes it, with the button's path beside it.
+        static string Buttons()
+        {
+            Dictionary<GameObject, string> paths = Objects().ToDictionary(o => o.Value, o => o.Key);
+            var output = new StringBuilder();
+            foreach (Selectable c in paths.Keys.Select(o => o.GetComponent<Selectable>()).Where(c => c != null && c.target != null && Tappable(c)))
+            {
+                string[] parts = paths[Target(c)].Split('/');
+                IEnumerable<string> suffixes = Enumerable.Range(1, parts.Length).Select(n => string.Join("/", parts.Skip(parts.Length - n)));
+                string arg = c is Slider slider ? slider.minValue + ".." + slider.maxValue : c.argument;
+                string path = suffixes.Select(p => Regex.Replace(p, @"\[\d+\]", "")).Concat(suffixes)
+                    .FirstOrDefault(p => Controls(paths, p, c.method, c.argument).FirstOrDefault(Tappable) == c);
+                if (path != null) output.Append("  " + path + "." + c.method + (arg == null ? "" : " " + arg) + "    (" + paths[c.gameObject] + ")\n");
+            }
+            return output.ToString();
         }
 
         // A path matches the end of an object's; without [n] it stands for any of the same name.
@@ -151,17 +187,22 @@ namespace Host
             }
         }
 
-        // The screen: every active Text by its path, "*" where it changed since the last screen,
-        // "-" for a text gone; then the errors the game raised meanwhile.
+        // The screen: every active Text by its path, each active Slider as value/max and each body
+        // on the field (an object with a Rigidbody2D) with its x; "*" where it changed since the
+        // last screen, "-" for one gone; then the errors the game raised meanwhile.
         public static string Screen()
         {
             var now = new Dictionary<string, string>();
             var output = new StringBuilder();
             foreach (KeyValuePair<string, GameObject> o in Objects())
             {
+                if (!o.Value.activeInHierarchy) continue;
                 Text text = o.Value.GetComponent<Text>();
-                if (text == null || !text.enabled || !o.Value.activeInHierarchy) continue;
-                now[o.Key] = text.text.Replace("\n", "\\n");
+                Slider slider = o.Value.GetComponent<Slider>();
+                if (text != null && text.enabled) now[o.Key] = text.text.Replace("\n", "\\n");
+                else if (slider != null) now[o.Key] = Number(slider.value) + "/" + Number(slider.maxValue);
+                else if (o.Value.GetComponent<Rigidbody2D>() != null) now[o.Key] = "x " + Number(o.Value.transform.position.x);
+                else continue;
                 string mark = shown.TryGetValue(o.Key, out string before) && before == now[o.Key] ? "  " : "* ";
                 output.Append(mark + o.Key + ": " + now[o.Key] + "\n");
             }
@@ -175,5 +216,7 @@ namespace Host
             shown = now;
             return output.ToString();
         }
+
+        static string Number(float value) { return value.ToString("0.#", CultureInfo.InvariantCulture); }
     }
 }

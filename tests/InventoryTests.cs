@@ -94,6 +94,33 @@ public class InventoryTests : GameTest
         Run("Inventory.BtnConfirmSelectItem");
         Assert.Same(second, WaveController.liecs[0].itemSelectedChar[0]);
         Assert.Equal(new[] { spear }, WaveController.items);
+
+        Run("Inventory.BtnChangeChar 0");
+        Assert.Contains("Inventory/Name: Silver Thunder Lv.1\n", screen);
+        Run("Slot0.SelectSlot");
+        Run("Inventory.BtnShowConfirmSelectItem 0");
+        Run("Inventory.BtnConfirmSelectItem");
+        Assert.Same(spear, WaveController.liecs[1].itemSelectedChar[0]);
+        Assert.Contains("Inventory/Equipped/Weapon/Level: Lv.1\n", screen);
+        Run("Inventory.BtnChangeChar 1");
+        Assert.Contains("Inventory/Name: Dragon Fist Lv.1\n", screen);
+    }
+
+    [Fact]
+    public void TheShopButtonOpensTheShopsCharactersUnlessTheUpgradePanelIsOpen()
+    {
+        WaveController.items.Add(Gear("Fronze Fist", 0));
+        Run("Inventory.SetActive true");
+        Run("Slot0.SelectSlot");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Run("Inventory.BtnShowShop");
+        Assert.True(OnScreen("Inventory/UpgradePanel/Name: Fronze Fist"));
+        Assert.False(OnScreen("Shop/"));
+
+        Run("Inventory.BtnShowUpgradePanel 1");
+        Run("Inventory.BtnShowShop");
+        Assert.Contains("Shop/Characters/Name: Dragon Fist Lv.1\n", screen);
+        Assert.False(OnScreen("Inventory/"));
     }
 
     [Fact]

@@ -55,15 +55,19 @@ public class StartAndSaveTests : GameTest
     }
 
     [Fact]
-    public void PauseAndFocusLossSaveButResumingDoesNot()
+    public void APauseSavesSoAStartWithoutQuitKeepsTheCoinsButResumingDoesNot()
     {
-        Player.Pause(false);
-        Player.Focus(true);
+        Run("resume");
         Assert.False(File.Exists(prefsFile));
+        Run("Shop.Display 0");
+        Run("Shop.Display 1");
+        Run("FistList/Grid/ItemCard(Clone)[0].BtnShowConfirm 0");
+        Run("Menu.BtnConfirmBuyNewItem 0");
+        Run("pause");
 
-        DataString.coin = 500;
-        Player.Pause(true);
-        Assert.Contains("\"coin\": 500", File.ReadAllText(prefsFile));
+        screen = Player.Launch();
+        Assert.Contains("Menu/Coin: 150\n", screen);
+        Assert.Single(WaveController.items);
 
         DataString.coin = 600;
         Player.Focus(false);
