@@ -30,7 +30,7 @@ public class WaveController : MonoBehaviour {
 	public Sprite selectedSp;
 	public Sprite selectSp;
 	public static WaveController wc;
-	private List<DailyQuest> dailyquests = new List<DailyQuest>();
+	private static List<DailyQuest> dailyquests = new List<DailyQuest>();
 	public static int begin = 0;
 	public static int loaddata = 0;
 	float energyAdd;
@@ -786,6 +786,7 @@ public class WaveController : MonoBehaviour {
 			if (n != null) {
 				
 				for (int i = 0; i < n.Count; i++) {										
+					_dailyquests [i] = new DailyQuest ();
 					_dailyquests [i].current = int.Parse ((string)n [i] ["current"]);
 					_dailyquests [i].index = int.Parse ((string)n [i] ["index"]);
 					_dailyquests [i].done = int.Parse ((string)n [i] ["done"]);
