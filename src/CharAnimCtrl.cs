@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -95,10 +94,63 @@ public class CharAnimCtrl : MonoBehaviour
         return true;
     }
 
-    IEnumerator After(float time, Action end)
+    IEnumerator EndAttack(CharBase hero)
     {
-        yield return new WaitForSeconds(time);
-        end();
+        yield return new WaitForSeconds(attackTime);
+        hero.EndEventAttack();
+        Idle();
+    }
+
+    IEnumerator EndDash()
+    {
+        yield return new WaitForSeconds(dashTime);
+        clickDash = false;
+        Idle();
+    }
+
+    IEnumerator EndSkill(int i, GameObject box)
+    {
+        yield return new WaitForSeconds(skillTime);
+        if (box != null)
+        {
+            box.SetActive(false);
+        }
+        SetSpecial(i, false);
+        Idle();
+    }
+
+    IEnumerator EndInvisible()
+    {
+        yield return new WaitForSeconds(buffTime);
+        Char2._chr2.chkInvisible = false;
+        CharControl._char.dameinvisible = 1;
+    }
+
+    IEnumerator EndCast(bool dame)
+    {
+        yield return new WaitForSeconds(castTime);
+        if (dame)
+        {
+            CharControl._char.chkBuffDame = false;
+        }
+        else
+        {
+            CharControl._char.chkBuffShield = false;
+        }
+        Idle();
+    }
+
+    IEnumerator EndBuffDame()
+    {
+        yield return new WaitForSeconds(buffTime);
+        CharControl._char.damebuff_Char = 1;
+    }
+
+    IEnumerator EndBuffShield()
+    {
+        yield return new WaitForSeconds(buffTime);
+        CharControl._char.chkAntiDame_Char3 = false;
+        CharControl._char.reductionDame = 1;
     }
 
     void Idle()
@@ -143,11 +195,7 @@ public class CharAnimCtrl : MonoBehaviour
         hero.AttackBox().SetActive(true);
         CharControl._char.allAnim.Play("Attack" + hero.atk + "Char" + CharControl._char.typeChar);
         hero.atk = hero.atk % 6 + 1;
-        StartCoroutine(After(attackTime, () =>
-        {
-            hero.EndEventAttack();
-            Idle();
-        }));
+        StartCoroutine(EndAttack(hero));
     }
 
     public void Dash()
@@ -162,11 +210,7 @@ public class CharAnimCtrl : MonoBehaviour
         rid.velocity = new Vector2(chkFace ? dashSpeed : -dashSpeed, 0);
         Instantiate(ghost).transform.position = CharControl._char.transform.position;
         CharControl._char.allAnim.Play("DashChar" + CharControl._char.typeChar);
-        StartCoroutine(After(dashTime, () =>
-        {
-            clickDash = false;
-            Idle();
-        }));
+        StartCoroutine(EndDash());
     }
 
     public void Skill1()
@@ -205,21 +249,9 @@ public class CharAnimCtrl : MonoBehaviour
         {
             Char2._chr2.chkInvisible = true;
             CharControl._char.dameinvisible = invisibleDamage;
-            StartCoroutine(After(buffTime, () =>
-            {
-                Char2._chr2.chkInvisible = false;
-                CharControl._char.dameinvisible = 1;
-            }));
+            StartCoroutine(EndInvisible());
         }
-        StartCoroutine(After(skillTime, () =>
-        {
-            if (box != null)
-            {
-                box.SetActive(false);
-            }
-            SetSpecial(i, false);
-            Idle();
-        }));
+        StartCoroutine(EndSkill(i, box));
     }
 
     void SetSpecial(int i, bool on)
@@ -248,12 +280,8 @@ public class CharAnimCtrl : MonoBehaviour
         CharControl._char.chkBuffDame = true;
         CharControl._char.damebuff_Char = buffDamage;
         CharControl._char.allAnim.Play("BuffDameChar" + CharControl._char.typeChar);
-        StartCoroutine(After(castTime, () =>
-        {
-            CharControl._char.chkBuffDame = false;
-            Idle();
-        }));
-        StartCoroutine(After(buffTime, () => CharControl._char.damebuff_Char = 1));
+        StartCoroutine(EndCast(true));
+        StartCoroutine(EndBuffDame());
     }
 
     public void BuffShield()
@@ -273,15 +301,7 @@ public class CharAnimCtrl : MonoBehaviour
             CharControl._char.reductionDame = buffReduction;
         }
         CharControl._char.allAnim.Play("BuffShieldChar" + CharControl._char.typeChar);
-        StartCoroutine(After(castTime, () =>
-        {
-            CharControl._char.chkBuffShield = false;
-            Idle();
-        }));
-        StartCoroutine(After(buffTime, () =>
-        {
-            CharControl._char.chkAntiDame_Char3 = false;
-            CharControl._char.reductionDame = 1;
-        }));
+        StartCoroutine(EndCast(false));
+        StartCoroutine(EndBuffShield());
     }
 }

@@ -14,13 +14,14 @@ public class Enemy : EnemyController
 
     bool dead, attacking, checkIce;
 
-    protected virtual float Health
+    // Takes `dame` from its health; the health left.
+    public virtual float Hurt(float dame)
     {
-        get { return health; }
-        set { health = value; }
+        health -= dame;
+        return health;
     }
 
-    protected virtual void OnEnable()
+    public virtual void OnEnable()
     {
         EnemyInfo info = WaveController.enemys[typeE - 1];
         health = info.HP * levelEnemy;
@@ -69,7 +70,7 @@ public class Enemy : EnemyController
         attacking = false;
     }
 
-    protected virtual void Strike()
+    public virtual void Strike()
     {
         HitChar();
     }
@@ -88,8 +89,7 @@ public class Enemy : EnemyController
         }
         if (GameControler._gc.chkantiDame || CharControl._char.chkAntiDame_Char3)
         {
-            Health -= damage * CharControl._char.reductionDame * GameControler._gc.antiDame * CharControl._char.antiame_Char3;
-            if (Health <= 0)
+            if (Hurt(damage * CharControl._char.reductionDame * GameControler._gc.antiDame * CharControl._char.antiame_Char3) <= 0)
             {
                 Die(false);
             }
@@ -172,7 +172,7 @@ public class Enemy : EnemyController
         {
             CharControl._char.dameChar += CharControl._char.dameChar / 100 * CharControl._char.critHit;
         }
-        Health -= CharControl._char.dameChar;
+        float left = Hurt(CharControl._char.dameChar);
         if (GameControler._gc.chkAddHpPssive)
         {
             CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
@@ -181,7 +181,7 @@ public class Enemy : EnemyController
         number.transform.position = spawnHit.position;
         number.SetActive(true);
         MutilKill._mtk.Combo();
-        if (Health > 0)
+        if (left > 0)
         {
             if (CharControl._char.typeChar == 1)
             {

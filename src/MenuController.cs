@@ -51,7 +51,7 @@ public class MenuController : MonoBehaviour
     public List<Sprite> resourcessp;
     public Button btnget2Diamond;
     public Button btnVideoFree;
-    public int currentMap { get { return currentMission / 10; } }
+    public int currentMap;
     public AsyncOperation async;
     public RewardBasedVideoAd rewardBasedVideo;
     public string videoUnitId;

@@ -174,6 +174,7 @@ public class MissionInfoPanel : MonoBehaviour
         }
         else
             rewardDiamondText.gameObject.SetActive(false);
+        MenuController.mc.currentMap = MenuController.currentMission / 10;
         mapnameText.text = DataString.NAMEMAP[MenuController.mc.currentMap];
         DisplayItemSelected();
         DisplaySkillSupportSelected();

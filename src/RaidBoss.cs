@@ -8,7 +8,7 @@ public class RaidBoss : Enemy
     public List<GameObject> attacks;
     public float timeStrike = 0.3f;
 
-    protected override void OnEnable()
+    public override void OnEnable()
     {
         base.OnEnable();
         GameControler._gc.healthBoss.maxValue = healthMax;
@@ -16,14 +16,15 @@ public class RaidBoss : Enemy
         GameControler._gc.healthBoss.gameObject.SetActive(true);
     }
 
-    protected override float Health
+    // Its health is the boss bar.
+    public override float Hurt(float dame)
     {
-        get { return GameControler._gc.healthBoss.value; }
-        set { GameControler._gc.healthBoss.value = value; }
+        GameControler._gc.healthBoss.value -= dame;
+        return GameControler._gc.healthBoss.value;
     }
 
     // One of its attack hitboxes, on the hero's side, hurts whoever it touches.
-    protected override void Strike()
+    public override void Strike()
     {
         StartCoroutine(ShowAttack(attacks[Random.Range(0, attacks.Count)]));
     }

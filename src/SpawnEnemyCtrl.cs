@@ -101,14 +101,29 @@ public class SpawnEnemyCtrl : MonoBehaviour
     // dead one of the same kind comes back from the pool.
     public void InsEnemy(int index, string name, int point)
     {
-        Enemy enemy = spawned.Find(e => e.name == name && !e.gameObject.activeSelf);
+        Enemy enemy = null;
+        for (int i = 0; i < spawned.Count && enemy == null; i++)
+        {
+            if (spawned[i].name == name && !spawned[i].gameObject.activeSelf)
+            {
+                enemy = spawned[i];
+            }
+        }
         if (enemy == null)
         {
             enemy = Instantiate(enemys[index]);
             enemy.name = name;
             spawned.Add(enemy);
         }
-        enemy.levelEnemy = spawners.Find(s => s.typeE == index + 1 && s.gameObject.activeSelf).lv;
+        SpawnController spawner = null;
+        for (int i = 0; i < spawners.Count && spawner == null; i++)
+        {
+            if (spawners[i].typeE == index + 1 && spawners[i].gameObject.activeSelf)
+            {
+                spawner = spawners[i];
+            }
+        }
+        enemy.levelEnemy = spawner.lv;
         enemy.transform.position = points[point].position;
         enemy.gameObject.SetActive(true);
         if (point >= 10)
