@@ -28,7 +28,7 @@ namespace Host
             Statics.Reset(typeof(WaveController).Assembly);
             shown.Clear();
             interstitials = 0;
-            RewardBasedVideoAd.Instance.reward = new Reward { Type = "reward", Amount = VideoReward };
+            RewardBasedVideoAd.Instance.reward = new Reward { Amount = VideoReward };
             SceneManager.Register("MainMenu", MainMenu.Build);
             SceneManager.Register("GamePlay", GamePlay.Build);
             GamePlay.Prefabs();

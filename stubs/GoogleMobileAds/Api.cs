@@ -10,7 +10,6 @@ namespace GoogleMobileAds.Api
 {
     public class Reward : EventArgs
     {
-        public string Type;
         public double Amount;
     }
 
@@ -35,11 +34,11 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         internal static List<BannerView> views = new List<BannerView>();
-        internal bool loaded, visible = true;
+        internal bool visible = true;
 
         public BannerView(string adUnitId, AdSize size, AdPosition position) { views.Add(this); }
 
-        public void LoadAd(AdRequest request) { loaded = true; }
+        public void LoadAd(AdRequest request) { }
 
         public void Show() { visible = true; }
 
@@ -83,7 +82,7 @@ namespace GoogleMobileAds.Api
         {
             if (loadedUnit == null) return;
             loadedUnit = null;
-            OnAdRewarded?.Invoke(this, new Reward { Type = reward.Type, Amount = reward.Amount });
+            OnAdRewarded?.Invoke(this, new Reward { Amount = reward.Amount });
         }
     }
 }

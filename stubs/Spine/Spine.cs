@@ -1,6 +1,6 @@
 // Stand-in for the Spine animation runtime (Spine and Spine.Unity): nothing is drawn or posed.
 // A SkeletonAnimation's AnimationState keeps the clip set on each track by name; every clip
-// lasts the skeleton's `length` in seconds, 1 unless Host sets it. The Skeleton keeps its flip.
+// lasts 1 second. The Skeleton keeps its flip.
 using System;
 using System.Collections.Generic;
 
@@ -28,11 +28,10 @@ namespace Spine
     public class AnimationState
     {
         internal Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
-        internal float length = 1;
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            return tracks[trackIndex] = new TrackEntry { animation = new Animation { name = animationName, duration = length } };
+            return tracks[trackIndex] = new TrackEntry { animation = new Animation { name = animationName, duration = 1 } };
         }
 
         // Nothing plays on the track afterwards (the delay and the mix are not timed here).
@@ -69,13 +68,10 @@ namespace Spine.Unity
 
     public class SkeletonAnimation : UnityEngine.MonoBehaviour
     {
-        [UnityEngine.SerializeField] internal float length = 1;
         [NonSerialized] public AnimationState state = new AnimationState();
         [NonSerialized] public Skeleton skeleton = new Skeleton();
 
         public AnimationState AnimationState { get { return state; } }
-
-        void Awake() { state.length = length; }
 
         public void ClearState() { state.tracks.Clear(); }
 

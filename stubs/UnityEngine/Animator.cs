@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Animator: no animation runs. Play records the state it is asked for,
-// and every state lasts `length` seconds, 1 unless Host sets it for the object.
+// Stand-in for UnityEngine.Animator: no animation runs, and every state lasts 1 second.
 namespace UnityEngine
 {
     public struct AnimatorStateInfo
@@ -9,13 +8,10 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        [SerializeField] internal float length = 1;
-        [SerializeField] internal string state;
+        public void Play(string stateName) { }
 
-        public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { }
 
-        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = length }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = 1 }; }
     }
 }

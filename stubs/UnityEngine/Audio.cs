@@ -1,14 +1,13 @@
-// Stand-in for UnityEngine.AudioSource: there is no sound device here, so a source only keeps
-// what it was last asked to play.
+// Stand-in for UnityEngine.AudioSource: there is no sound device here, so nothing is played;
+// a source keeps the clip set on it.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        internal AudioClip lastPlayed;
 
-        public void Play() { lastPlayed = clip; }
+        public void Play() { }
 
-        public void PlayOneShot(AudioClip oneShot) { lastPlayed = oneShot; }
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 }

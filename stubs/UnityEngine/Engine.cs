@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop, the part of the engine that no script calls by name:
 // it keeps the live objects, sends the lifecycle messages (Awake, OnEnable, Start, Update,
-// OnDisable, OnDestroy, OnApplication*), runs coroutines and frames, clones objects for
+// OnDisable, OnApplication*), runs coroutines and frames, clones objects for
 // Instantiate and destroys them. Host drives it: it builds scenes and prefabs, runs frames and
 // sends the application messages. An exception in a message is kept for Host to show and the
 // frame goes on, as in Unity.
@@ -119,7 +119,7 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
         }
 
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -128,7 +128,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, pair.Value, map);
             copy.name = source.name + "(Clone)";
-            if (parent != null) copy.transform.SetParent(parent);
             Go(made);
             return map[original];
         }
@@ -222,7 +221,6 @@ namespace UnityEngine
         {
             if (c is Behaviour b)
             {
-                if (b.awoken) Send(b, "OnDestroy");
                 starting.Remove(b);
                 StopCoroutines(b as MonoBehaviour);
             }
@@ -304,8 +302,8 @@ namespace UnityEngine
         }
 
         // One frame: Start for the behaviours that have not started, bodies moved by their
-        // velocity, Update, coroutines, LateUpdate, then the objects whose destruction is due and
-        // a scene waiting to load.
+        // velocity, Update, coroutines, then the objects whose destruction is due and a scene
+        // waiting to load.
         internal static void Tick()
         {
             frame++;
@@ -324,7 +322,6 @@ namespace UnityEngine
             foreach (Behaviour b in Running()) Send(b, "Update");
             foreach (Coroutine c in coroutines.ToArray())
                 if (!c.done && !Waiting(c)) Step(c);
-            foreach (Behaviour b in Running()) Send(b, "LateUpdate");
             foreach (KeyValuePair<Object, float> doom in doomed.ToArray())
                 if (doom.Value <= Time.time + 0.0001f)
                 {

@@ -32,11 +32,9 @@ namespace UnityEngine
 
         public override string ToString() { return name; }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
-
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
+        public static Object Instantiate(Object original) { return Engine.Clone(original); }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
 
@@ -154,8 +152,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
 
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
         public static void print(object message) { Debug.Log(message); }
     }

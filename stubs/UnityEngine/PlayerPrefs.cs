@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs: ints, floats and strings kept in one JSON file, the
+// Stand-in for UnityEngine.PlayerPrefs: ints and strings kept in one JSON file, the
 // path from the environment variable PLAYERPREFS_FILE, else PlayerPrefs.json in the working
 // folder. Read at first use, written on Save and when the application quits.
 using System;
@@ -23,8 +23,7 @@ namespace UnityEngine
                 values = new Dictionary<string, object>();
                 if (File.Exists(FilePath))
                     foreach (JProperty p in JObject.Parse(File.ReadAllText(FilePath)).Properties())
-                        values[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value
-                            : p.Value.Type == JTokenType.Float ? (float)p.Value : (object)(string)p.Value;
+                        values[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value : (object)(string)p.Value;
                 return values;
             }
         }
@@ -33,13 +32,9 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 
-        public static float GetFloat(string key, float defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 
         public static void SetInt(string key, int value) { Values[key] = value; }
-
-        public static void SetFloat(string key, float value) { Values[key] = value; }
 
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
 

@@ -3,11 +3,10 @@
 // scaled by its transform. The screen is a phone's in landscape.
 namespace UnityEngine
 {
+    // Nothing is drawn, so a colour holds nothing.
     public struct Color
     {
-        public float r, g, b, a;
-
-        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public Color(float r, float g, float b, float a) { }
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
 
@@ -29,11 +28,9 @@ namespace UnityEngine
 
     public class MaterialPropertyBlock
     {
-        internal System.Collections.Generic.Dictionary<int, object> values = new System.Collections.Generic.Dictionary<int, object>();
+        public void SetFloat(int nameID, float value) { }
 
-        public void SetFloat(int nameID, float value) { values[nameID] = value; }
-
-        public void SetColor(int nameID, Color value) { values[nameID] = value; }
+        public void SetColor(int nameID, Color value) { }
     }
 
     public struct Bounds
@@ -57,9 +54,7 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer
     {
-        internal MaterialPropertyBlock block;
-
-        public void SetPropertyBlock(MaterialPropertyBlock properties) { block = properties; }
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
     }
 
     public class SpriteRenderer : Renderer

@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public bool allowSceneActivation = true;
         public bool isDone;
-        public float progress = 0.9f;
     }
 }
 
@@ -46,7 +45,6 @@ namespace UnityEngine.SceneManagement
             KeyValuePair<int, AsyncOperation> load = loads[0];
             loads.RemoveAt(0);
             Load(load.Key);
-            load.Value.progress = 1;
             load.Value.isDone = true;
         }
     }
