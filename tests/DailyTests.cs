@@ -16,6 +16,12 @@ public class DailyTests : GameTest
         Run("wait 0.1");
     }
 
+    void OpenFists()
+    {
+        Run("Shop.Display 0");
+        Run("Shop.Display 1");
+    }
+
     void Buy(int card)
     {
         Run("FistList/Grid/ItemCard(Clone)[" + card + "].BtnShowConfirm 0");
@@ -50,14 +56,11 @@ public class DailyTests : GameTest
     [Fact]
     public void AnAchievementFilledByPlayIsClaimedForItsCoinsAndMarkedDone()
     {
-        Run("Shop.Display 0");
-        Run("Shop.Display 1");
+        OpenFists();
         Buy(0);
         Assert.Contains("Menu/AchievementBadge: !\n", screen);
-        MenuController.mc.DoArchivment(20, 40);
         Run("Achievements.SetActive true");
         Assert.Contains("AchievementCard(Clone)[16]/Progress/Text: 1/5\n", screen);
-        Assert.Contains("AchievementCard(Clone)[20]/Progress/Text: 40/100\n", screen);
         Run("AchievementCard(Clone)[15].BtnGet");
         Assert.Contains("Warning/Message: +200 Coin\n", screen);
         Assert.Contains("Menu/Coin: 350\n", screen);
@@ -69,21 +72,36 @@ public class DailyTests : GameTest
     public void DailyQuestsFilledByPlayAreClaimedAndTheFifthEnablesTheBonus()
     {
         DataString.coin = 2000;
-        Run("Shop.Display 0");
-        Run("Shop.Display 1");
+        OpenFists();
         Buy(0);
         Buy(1);
         Buy(1);
         Assert.Contains("Menu/DailyQuestBadge: !\n", screen);
-        MenuController.mc.DoDailyQuest(3, 30);
-        MenuController.mc.DoDailyQuest(IDQuest.firsttime, 3);
+        Run("Shop.SetActive false");
+        Run("Map.SetActive true");
+        Run("1.SelectMode");
+        Run("MissionTutorial/Close.ClickTut");
+        // Four campaign starts, each won with a hero that can't fall: 36 kills.
+        for (int i = 0; i < 4; i++)
+        {
+            Run("MissionInfo.BtnPlay");
+            Run("wait 2.1");
+            if (i == 0) Run("GameControler.BtnBackTut");
+            CharControl._char.totalHealth = CharControl._char.currentHealth = 100000;
+            Fight(() => GameControler.stateGame == StateGame.Win, 300);
+            Run("GameControler.Next");
+            Run("wait 3.1");
+        }
         Run("DailyQuests.SetActive true");
         Assert.Contains("DailyQuests/List/Quest1/Progress/Text: 1000/1000\n", screen);
+        Assert.Contains("DailyQuests/List/Quest2/Progress/Text: 30/30\n", screen);
+        Assert.Contains("DailyQuests/List/Quest4/Progress/Text: 3/3\n", screen);
+        int diamonds = DataString.diamond;
         for (int i = 0; i < 4; i++) Run("Quest" + i + ".BtnGet");
         Assert.False(MenuController.mc.btnget2Diamond.interactable);
         Run("Quest4.BtnGet");
         Assert.True(MenuController.mc.btnget2Diamond.interactable);
-        Assert.Contains("Menu/Diamond: 15\n", screen);
+        Assert.Contains("Menu/Diamond: " + (diamonds + 15) + "\n", screen);
         Assert.Contains("DailyQuests/List/Quest4/Done: DONE\n", screen);
         Assert.False(OnScreen("DailyQuestBadge"));
     }
@@ -115,24 +133,13 @@ public class DailyTests : GameTest
         Assert.Equal(5, WaveController.dqtemps.Select(q => q.index).Distinct().Count());
         Assert.All(WaveController.dqtemps, q => Assert.Equal((0, 0), (q.current, q.done)));
 
-        MenuController.mc.DoDailyQuest(WaveController.dqtemps[0].index, 1);
+        OpenFists();
+        Buy(0);
+        int[] progress = WaveController.dqtemps.Select(q => q.current).ToArray();
+        Assert.Contains(progress, p => p > 0);
         Player.Quit();
         screen = Player.Launch();
         Run("wait 0.1");
-        Assert.Equal(1, WaveController.dqtemps[0].current);
-    }
-
-    [Fact]
-    public void QuestProgressGoesOnlyToItsIdUpToItsTotal()
-    {
-        MenuController.mc.DoDailyQuest(3, 50);
-        Assert.Equal(new[] { 0, 0, 30, 0, 0 }, WaveController.dqtemps.Select(q => q.current));
-    }
-
-    [Fact]
-    public void AchievementProgressFillsEachTierOfItsGroupOnly()
-    {
-        MenuController.mc.DoArchivment(20, 150);
-        Assert.Equal(new[] { 0, 100, 150, 150, 150, 150, 0 }, WaveController.archis.Skip(19).Take(7).Select(a => a.numbercurrent));
+        Assert.Equal(progress, WaveController.dqtemps.Select(q => q.current));
     }
 }

@@ -37,7 +37,7 @@ public class GamePlayTests : GameTest
         Assert.Equal(0, WaveController.skillsupports[1].buy);
         Assert.NotNull(Player.Find("SkillSp2(Clone)"));
         Assert.True(Player.Find("Maps/DarkessJungle").activeSelf);
-        Assert.Equal("bgMusic1", SoundManager._sound.bgMusic.clip.name);
+        Assert.Same(SoundManager._sound.bgMusic1, SoundManager._sound.bgMusic.clip);
 
         Run("wait 25");
         Assert.Contains(new[] { "ItemSp1(Clone)", "ItemSp2(Clone)" }, n => Player.Find(n)?.activeSelf == true);

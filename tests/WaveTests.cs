@@ -5,12 +5,17 @@ using Xunit;
 
 public class WaveTests : GameTest
 {
-    // Plays the mission to its end with a hero that can't fall.
-    void Win(int mission)
+    // Plays the mission to its end with a hero that can't fall, who dashes `dashes` times first.
+    void Win(int mission, int dashes = 0)
     {
         Play(mission);
         Run("wait 0.1");
         CharControl._char.totalHealth = CharControl._char.currentHealth = 100000;
+        for (int i = 0; i < dashes; i++)
+        {
+            Run("HUD.Dash");
+            Run("wait 2.1");
+        }
         Fight(() => GameControler.stateGame == StateGame.Win, 300);
         Assert.Equal(StateGame.Win, GameControler.stateGame);
     }
@@ -48,6 +53,7 @@ public class WaveTests : GameTest
         Assert.Contains(WaveController.items, i => i.name == "Fronze Fist" && i.type == 0);
         Assert.Contains(WaveController.items, i => (i.type == 7 || i.type == 8) && i.number >= 2);
         Assert.Contains(WaveController.dqtemps, q => q.index == 3 && q.current == GameControler._gc.currentEnemy);
+        Assert.All(WaveController.archis.Skip(20).Take(5), a => Assert.Equal(GameControler._gc.currentEnemy, a.numbercurrent));
 
         Run("GameControler.BtnReward");
         Assert.Equal(580, DataString.coin);
@@ -61,14 +67,11 @@ public class WaveTests : GameTest
     [Fact]
     public void ABonusQuestMetByTheWinAddsItsItemToTheGifts()
     {
-        for (int tries = 0; tries < 40 && !WaveController.items.Any(i => i.type <= 6); tries++)
+        // Five dashes and no special kill meet three of the nine quests the win draws from.
+        for (int tries = 0; tries < 25 && !WaveController.items.Any(i => i.type <= 6); tries++)
         {
             WaveController.items.Clear();
-            Play(0);
-            Run("wait 0.1");
-            GameControler._gc.numberSpecialKill = GameControler._gc.numberDash = 5;
-            GameControler.stateGame = StateGame.Win;
-            GameControler._gc.WinState();
+            Win(0, 5);
             Run("GameControler.BtnGift");
         }
         Item bonus = Assert.Single(WaveController.items, i => i.type <= 6);
