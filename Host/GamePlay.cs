@@ -289,6 +289,8 @@ namespace Host
             ca.collision_Char = Effect("CollisionEffect", null);
             ca.ghost = Ui.Prefab(() => Ui.Add<Ghost>("Ghost", null).gameObject.AddComponent<SpriteRenderer>().gameObject);
             gc.bloodEf = Effect("Blood", hud);
+            gc.char3_Revival = Effect("Revival", hud);
+            Ui.Label("Text", gc.char3_Revival, "REVIVED");
             gc.healthBar = Ui.Add<Slider>("Health", hud);
             gc.healthBoss = Ui.Add<Slider>("BossHealth", hud, false);
             Ui.Label("Text", gc.healthBoss.gameObject, "BOSS");

@@ -18,7 +18,7 @@ public class CharAnimCtrl : MonoBehaviour
     public Image buffDame_Char3, buffShield_Char3, isSkill3_Char3;
     public float attackTime = 0.3f, skillTime = 0.8f, castTime = 0.5f, dashTime = 0.2f, collisionTime = 0.3f;
     public float dashSpeed = 20f, buffTime = 10f, buffDamage = 1.5f, buffReduction = 0.5f, invisibleDamage = 2f;
-    public float cdDash = 2f, cdSkill1 = 5f, cdSkill2 = 8f, cdSkill3 = 12f, cdBuff = 15f;
+    public float cdDash = 2f, cdSkill1 = 5f, cdSkill2 = 8f, cdSkill3 = 12f, cdBuff = 15f, cdSpecialChar2 = 0.85f;
     List<Image> cooling = new List<Image>();
     List<float> coolTimes = new List<float>();
     float collisionTimer;
@@ -77,7 +77,7 @@ public class CharAnimCtrl : MonoBehaviour
     bool Busy()
     {
         CharControl c = CharControl._char;
-        return c.chkattac || c.chkSpecial1 || c.chkSpecial2 || c.chkSpecial3 || c.chkBuffDame || c.chkBuffShield || clickDash;
+        return c.chkattac || c.chkSpecial1 || c.chkSpecial2 || c.chkSpecial3 || c.chkBuffDame || c.chkBuffShield || clickDash || c.currentHealth <= 0;
     }
 
     // The button's image is its cooldown: emptied when used, it fills again and then takes taps.
@@ -118,6 +118,10 @@ public class CharAnimCtrl : MonoBehaviour
 
     public void Move(int i)
     {
+        if (CharControl._char.currentHealth <= 0)
+        {
+            return;
+        }
         dir = i;
         CharControl._char.run = i != 0;
         if (i != 0)
@@ -189,7 +193,7 @@ public class CharAnimCtrl : MonoBehaviour
 
     void Skill(int i, GameObject button, float time)
     {
-        if (Busy() || !Cool(button, time))
+        if (Busy() || !Cool(button, CharControl._char.typeChar == 2 ? time * cdSpecialChar2 : time))
         {
             return;
         }

@@ -38,7 +38,7 @@ public class Enemy : EnemyController
         }
         Vector3 hero = CharControl._char.transform.position;
         allAnimEne.Skeleton.FlipX = hero.x > transform.position.x;
-        if (Mathf.Abs(hero.x - transform.position.x) > attackRange)
+        if (Vector2.Distance(hero, transform.position) > attackRange)
         {
             if (allAnimEne.AnimationName != walkAnimation)
             {
@@ -57,7 +57,7 @@ public class Enemy : EnemyController
         attacking = true;
         allAnimEne.state.SetAnimation(0, attackAnimation, false);
         yield return new WaitForSeconds(timeHit);
-        if (!dead && !checkIce && Mathf.Abs(CharControl._char.transform.position.x - transform.position.x) <= attackRange)
+        if (!dead && !checkIce && Vector2.Distance(CharControl._char.transform.position, transform.position) <= attackRange)
         {
             Strike();
         }

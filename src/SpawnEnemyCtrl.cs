@@ -13,7 +13,7 @@ public class SpawnEnemyCtrl : MonoBehaviour
     public float timeSpawn = 1.5f, timeWave = 2f;
     public int totalwave;
     public bool chkMiniBoss1;
-    public int numberCheck;
+    public int numberCheck = 1;
     public bool chkRevival_Char3;
     List<Enemy> spawned = new List<Enemy>();
     Mission mission;
@@ -127,7 +127,11 @@ public class SpawnEnemyCtrl : MonoBehaviour
 
     public void CharDie()
     {
-        if (MenuController.mode == 2)
+        if (chkRevival_Char3)
+        {
+            StartCoroutine(Revival());
+        }
+        else if (MenuController.mode == 2)
         {
             Win();
         }
@@ -136,5 +140,19 @@ public class SpawnEnemyCtrl : MonoBehaviour
             GameControler.stateGame = StateGame.Lose;
             GameControler._gc.LoseState();
         }
+    }
+
+    // Lady Of Death's special ability: once her death has played, her first death stands her up
+    // with 40% of her health.
+    IEnumerator Revival()
+    {
+        chkRevival_Char3 = false;
+        numberCheck = 0;
+        yield return new WaitForSeconds(CharControl._char.allAnim.GetCurrentAnimatorStateInfo(0).length);
+        CharControl._char.currentHealth = CharControl._char.totalHealth * 40 / 100;
+        CharControl._char.boxCharacter.enabled = true;
+        CharAnimCtrl.ca.rid.gravityScale = 10f;
+        CharControl._char.allAnim.Play("IdleChar3");
+        GameControler._gc.char3_Revival.SetActive(true);
     }
 }

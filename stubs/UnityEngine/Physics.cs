@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's 2D physics: a Rigidbody2D moves its object by its velocity each
-// frame; colliders are boxes around their transform, and each frame two enabled colliders of
-// different bodies, one of them a trigger, that start to overlap send OnTriggerEnter2D to both
-// objects (Engine runs it).
+// frame, and the ground's friction slows one with gravity; colliders are boxes around their
+// transform, and each frame two enabled colliders of different bodies, one of them a trigger,
+// that start to overlap send OnTriggerEnter2D to both objects (Engine runs it).
 // Linecast finds a collider of the masked layers crossing a segment; layers are named by Host.
 using System.Collections.Generic;
 

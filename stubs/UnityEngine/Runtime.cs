@@ -32,8 +32,6 @@ namespace UnityEngine
     {
         public static int Min(int a, int b) { return a < b ? a : b; }
 
-        public static float Abs(float f) { return f < 0 ? -f : f; }
-
         public static float Sin(float f) { return (float)Math.Sin(f); }
 
         public static float Cos(float f) { return (float)Math.Cos(f); }
