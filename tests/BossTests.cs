@@ -103,7 +103,7 @@ public class BossTests : GameTest
         Assert.Equal(StateGame.Lose, GameControler.stateGame);
 
         Run("GameControler.BtnRevival_Diamond");
-        CharControl._char.totalHealth = CharControl._char.currentHealth = 100000;
+        WaveController.charinfos[0].hp = CharControl._char.totalHealth = CharControl._char.currentHealth = 100000;
         Fight(() => GameControler.stateGame == StateGame.Win, 300);
         Assert.Equal(1, DataString.raidpoint);
         Assert.Contains("WinPanel/RaidPoint: +1 RAID POINT\n", screen);
