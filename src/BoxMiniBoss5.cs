@@ -16,7 +16,7 @@ public class BoxMiniBoss5 : MonoBehaviour
                 {
                     heal.healthMnBo5.value -= 140 * SpawnController._spCtrl.lv * CharControl._char.reductionDame * GameControler._gc.antiDame * CharControl._char.antiame_Char3;
                 }
-                if (heal.healthMnBo5.value <= 0 && GameControler._gc.chkantiDame == true)
+                if (heal.healthMnBo5.value <= 0 && (GameControler._gc.chkantiDame == true || CharControl._char.chkAntiDame_Char3 == true))
                 {
                     heal.Die();
                     MutilKill._mtk.Combo();

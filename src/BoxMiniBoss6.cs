@@ -17,7 +17,7 @@ public class BoxMiniBoss6 : MonoBehaviour
                 {
                     heal.healthMnBo6.value -= 160 * SpawnController._spCtrl.lv * CharControl._char.reductionDame * GameControler._gc.antiDame * CharControl._char.antiame_Char3;
                 }
-                if (heal.healthMnBo6.value <= 0 && GameControler._gc.chkantiDame == true)
+                if (heal.healthMnBo6.value <= 0 && (GameControler._gc.chkantiDame == true || CharControl._char.chkAntiDame_Char3 == true))
                 {
                     heal.Die();
                     MutilKill._mtk.Combo();

@@ -37,6 +37,7 @@ public class MiniBoss1 : MiniBossControl
     public void OnDisable()
     {
         animMiniBoss.ClearState();
+        healthMnBo1.maxValue /= WaveController.missions[MenuController.currentMission].levelminiboss;
         healthMiniBoss1.SetActive(false);
         checkAt = false;
         stoppedLeft = false;
@@ -419,6 +420,8 @@ public class MiniBoss1 : MiniBossControl
         effIce.transform.position = transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1);
+        if (healthMnBo1.value <= 0)
+            yield break;
         AddDame(4f, GameControler._gc.addDameSkillPassive);
         if (healthMnBo1.value > 0)
         {
@@ -479,7 +482,7 @@ public class MiniBoss1 : MiniBossControl
     {
         AddSound();
         int rate = Random.Range(0, 100);
-        if (rate <= CharControl._char.critRate)
+        if (rate < CharControl._char.critRate)
         {
             CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100)) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
             CharControl._char.dameChar += CharControl._char.dameChar / 100 * CharControl._char.critHit;

@@ -49,8 +49,10 @@ public class MiniBoss2 : MiniBossControl
 	public void OnDisable()
 	{
 		animMiniBoss.ClearState ();
+		healthMnBo2.maxValue /= WaveController.missions[MenuController.currentMission].levelminiboss;
 		healthMiniBoss2.SetActive(false);
 		checkAt = false;
+		checkIce = false;
 		stoppedLeft = false;
 		stoppedRight = false;
 		chkAtLeft = false;
@@ -607,6 +609,8 @@ public class MiniBoss2 : MiniBossControl
 		effIce.transform.position = transform.position;
 		effIce.SetActive(true);
 		yield return new WaitForSeconds(1f);
+		if (healthMnBo2.value <= 0)
+			yield break;
 		AddDame (4, GameControler._gc.addDameSkillPassive);
 		if (healthMnBo2.value > 0) 
 		{
@@ -675,7 +679,7 @@ public class MiniBoss2 : MiniBossControl
 	{
 		AddSound ();
 		int rate = UnityEngine.Random.Range (0, 100);
-		if (rate <= CharControl._char.critRate) 
+		if (rate < CharControl._char.critRate) 
 		{
 			CharControl._char.dameChar = ((float)WaveController.charinfos [DataString.currentChar].damage + (((int)WaveController.liecs [DataString.currentChar].itemSelectedChar [0].damage * 80) / 100)) * dameSpecial * dameSkillPassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
 			CharControl._char.dameChar = CharControl._char.dameChar + CharControl._char.dameChar / 100 * CharControl._char.critHit;

@@ -38,6 +38,7 @@ public class MiniBoss3 : MiniBossControl {
 
     public void OnDisable(){
 	    animMiniBoss.ClearState();
+	    healthMnBo3.maxValue /= WaveController.missions[MenuController.currentMission].levelminiboss;
         checkAt = false;
 	    stoppedLeft = false;
 	    stoppedRight = false;
@@ -460,6 +461,8 @@ public class MiniBoss3 : MiniBossControl {
         effIce.transform.position = transform.position;
 		effIce.SetActive(true);
 		yield return new WaitForSeconds (1);
+		if (healthMnBo3.value <= 0)
+			yield break;
         AddDame (4f, GameControler._gc.addDameSkillPassive);
         EffectChar2 ();
 		if (healthMnBo3.value > 0) {
@@ -505,7 +508,7 @@ public class MiniBoss3 : MiniBossControl {
 
         MutilKill._mtk.Combo();
 
-		if (i <= CharControl._char.critRate) {
+		if (i < CharControl._char.critRate) {
 			CharControl._char.dameChar = (((float)WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100)) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp );
 			CharControl._char.dameChar += CharControl._char.dameChar / 100 * CharControl._char.critHit;
 			AppearTextCrit ();

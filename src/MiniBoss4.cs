@@ -29,6 +29,7 @@ public class MiniBoss4 : MiniBossControl
     void OnDisable()
     {
         animMiniBoss.ClearState();
+        healthMnBo4.maxValue /= WaveController.missions[MenuController.currentMission].levelminiboss;
         healthMiniBoss4.SetActive(false);
         checkAt = false;
         stoppedLeft = false;
@@ -141,7 +142,7 @@ public class MiniBoss4 : MiniBossControl
                     case 0:
                         animMiniBoss.state.SetAnimation(0, attack1, false);
                         boxAt1.enabled = true;
-                        transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 1), transform.position.y, transform.position.z), 0.25f);
+                        transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 2), transform.position.y, transform.position.z), 0.25f);
                         float mimAt1 = animMiniBoss.AnimationState.GetCurrent(0).Animation.Duration;
                         StartCoroutine(DellayAnimMnBoss4(mimAt1));
                         break;
@@ -164,7 +165,7 @@ public class MiniBoss4 : MiniBossControl
             {
                 animMiniBoss.state.SetAnimation(0, attack2, false);
                 SoundManager._sound.PlayAttack_Enemy5();
-                transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 1), transform.position.y, transform.position.z), 0.25f);
+                transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 2), transform.position.y, transform.position.z), 0.25f);
                 float tim = animMiniBoss.AnimationState.GetCurrent(0).Animation.Duration;
                 StartCoroutine(DellayAnimMnBoss4(tim));
                 bulletMiniBoss4.transform.position = spawnLeft.transform.position;
@@ -179,7 +180,7 @@ public class MiniBoss4 : MiniBossControl
             {
                 animMiniBoss.state.SetAnimation(0, attack2, false);
                 SoundManager._sound.PlayAttack_Enemy5();
-                transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 1), transform.position.y, transform.position.z), 0.25f);
+                transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 2), transform.position.y, transform.position.z), 0.25f);
                 float tim = animMiniBoss.AnimationState.GetCurrent(0).Animation.Duration;
                 StartCoroutine(DellayAnimMnBoss4(tim));
                 bulletMiniBoss4.transform.position = spawnRight.transform.position;
@@ -544,6 +545,8 @@ public class MiniBoss4 : MiniBossControl
         effIce.transform.position = transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1);
+        if (healthMnBo4.value <= 0)
+            yield break;
         AddDame(4, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if (healthMnBo4.value > 0)
@@ -599,7 +602,7 @@ public class MiniBoss4 : MiniBossControl
         int rdCrit = Random.Range(0, 100);
 
         MutilKill._mtk.Combo();
-        if (rdCrit <= CharControl._char.critRate)
+        if (rdCrit < CharControl._char.critRate)
         {
             CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
             CharControl._char.dameChar += (CharControl._char.dameChar / 100) * CharControl._char.critHit;

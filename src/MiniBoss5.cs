@@ -38,6 +38,7 @@ public class MiniBoss5 : MiniBossControl
     public void OnDisable()
     {
         animMiniBoss.ClearState();
+        healthMnBo5.maxValue /= WaveController.missions[MenuController.currentMission].levelminiboss;
         healthMiniBoss5.SetActive(false);
         checkAt = false;
         stoppedLeft = stoppedRight = false;
@@ -537,6 +538,8 @@ public class MiniBoss5 : MiniBossControl
         effIce.transform.position = transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1);
+        if (healthMnBo5.value <= 0)
+            yield break;
         AddDame(4, GameControler._gc.addDameSkillPassive);
         EffectChar2();
 
@@ -586,7 +589,7 @@ public class MiniBoss5 : MiniBossControl
         AddSound();
         int critChild = Random.Range(0, 100);
         MutilKill._mtk.Combo();
-        if (critChild <= CharControl._char.critRate)
+        if (critChild < CharControl._char.critRate)
         {
             CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100)
                             * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;

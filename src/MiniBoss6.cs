@@ -43,6 +43,7 @@ public class MiniBoss6 : MiniBossControl {
 	public void OnDisable()
 	{
 		animMiniBoss.ClearState ();
+		healthMnBo6.maxValue = healthMnBo6.maxValue / WaveController.missions[MenuController.currentMission].levelminiboss;
 		healthMiniBoss6.SetActive (false);
 		skillLeft.SetActive (false);
 		skillRight.SetActive (false);
@@ -174,7 +175,7 @@ public class MiniBoss6 : MiniBossControl {
 		if(animMiniBoss.Skeleton.FlipX)
 			skillRight.SetActive (true);
 		yield return new WaitForSeconds (1);
-		if (!checkIce) {
+		if (!checkIce && healthMnBo6.value > 0) {
 			animMiniBoss.state.SetAnimation (0, idleAnimation, true);
 		}
 		checkAt = false;
@@ -480,6 +481,8 @@ public class MiniBoss6 : MiniBossControl {
 		effIce.transform.position = this.transform.position;
 		effIce.SetActive (true);
 		yield return new WaitForSeconds (1);
+		if (healthMnBo6.value <= 0)
+			yield break;
 		AddDame (4, GameControler._gc.addDameSkillPassive);
 		EffectChar2 ();
 		if (healthMnBo6.value > 0) {
@@ -521,7 +524,7 @@ public class MiniBoss6 : MiniBossControl {
 		AddSound ();
 		int critRate = Random.Range (0, 100);
 		MutilKill._mtk.Combo ();
-		if (critRate <= CharControl._char.critRate) {
+		if (critRate < CharControl._char.critRate) {
 			CharControl._char.dameChar = (float)(WaveController.charinfos [DataString.currentChar].damage + (int)(WaveController.liecs [DataString.currentChar].itemSelectedChar [0].damage) * 80 / 100) * (dameSpecial) * (dameSkillPassive) * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
 			CharControl._char.dameChar += (CharControl._char.dameChar / 100) * (CharControl._char.critHit);
 			AppearTextCrit ();

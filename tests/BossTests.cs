@@ -1,11 +1,12 @@
 using System;
 using Host;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class BossTests : GameTest
 {
-    // A mission up to its mini-boss, with a hero that can't fall; the waves counted as cleared.
+    // A mission up to its mini-boss (mission 4 brings mini-boss 1, 14 mini-boss 2, and so on), with a hero that can't fall; the waves counted as cleared.
     T MiniBoss<T>(int mission, int character = 0) where T : MiniBossControl
     {
         Play(mission, 1, character);
@@ -13,7 +14,7 @@ public class BossTests : GameTest
         CharControl._char.totalHealth = CharControl._char.currentHealth = 100000;
         GameControler._gc.currentEnemy = 100000;
         WaitFor(() => SpawnEnemyCtrl.sec.chkMiniBoss1, 30);
-        return Player.Find(typeof(T).Name + "(Clone)").GetComponent<T>();
+        return Player.Find("MiniBoss" + (mission / 10 + 1) + "(Clone)").GetComponent<T>();
     }
 
     [Fact]
@@ -64,6 +65,59 @@ public class BossTests : GameTest
         Assert.Equal(0, (boss.healthMnBo5.maxValue - boss.healthMnBo5.value) % (140 * 0.25f), 3);
         Assert.True(boss.healthMnBo5.value < boss.healthMnBo5.maxValue);
         Assert.True(CharControl._char.currentHealth <= 100000 - 140);
+    }
+
+    // Any mini-boss and its health bar, near a hero at the last level (his skills all open, his exp only growing) with no enemies about.
+    MiniBossControl AnyMiniBoss(int mission, int character, out Slider health)
+    {
+        WaveController.charinfos[character].level = 40;
+        MiniBossControl boss = MiniBoss<MiniBossControl>(mission, character);
+        health = (Slider)boss.GetType().GetField("healthMnBo" + (mission / 10 + 1)).GetValue(boss);
+        WaitFor(() => Math.Abs(boss.transform.position.x - CharControl._char.transform.position.x) < 2.5f, 60);
+        foreach (Enemy enemy in Enemies()) enemy.gameObject.SetActive(false);
+        return boss;
+    }
+
+    [Theory]
+    [InlineData(4)]
+    [InlineData(14)]
+    [InlineData(24)]
+    [InlineData(34)]
+    [InlineData(44)]
+    [InlineData(54)]
+    public void AMiniBossFrozenThenKilledBeforeTheIceStrikesDiesOnceGivingItsExpOnce(int mission)
+    {
+        MiniBossControl boss = AnyMiniBoss(mission, 1, out Slider health);
+        Run("HUD.Move " + (boss.transform.position.x < CharControl._char.transform.position.x ? -1 : 1));
+        Run("HUD.Move 0");
+        double exp = WaveController.charinfos[1].exp;
+        Run("HUD.Skill1");
+        Assert.True((bool)boss.GetType().GetField("checkIce").GetValue(boss));
+        health.value = 1;
+        Run("wait 0.85");
+        Run("HUD.Attack");
+        Run("wait 0.1");
+        Assert.Equal(0, health.value);
+        Assert.Equal(exp + boss.exp, WaveController.charinfos[1].exp);
+        Run("wait 0.5");
+        Assert.Equal(exp + boss.exp, WaveController.charinfos[1].exp);
+    }
+
+    [Theory]
+    [InlineData(44)]
+    [InlineData(54)]
+    public void ABlowReflectedByLadyOfDeathsShieldKillsTheMiniBoss(int mission)
+    {
+        MiniBossControl boss = AnyMiniBoss(mission, 2, out Slider health);
+        double exp = WaveController.charinfos[2].exp;
+        health.value = 1;
+        Run("HUD.BuffShield");
+        WaitFor(() => health.value <= 0, 10);
+        Run("wait 0.1");
+        Assert.Equal("die", boss.animMiniBoss.AnimationName);
+        Assert.Equal(exp + boss.exp, WaveController.charinfos[2].exp);
+        Run("wait 2");
+        Assert.Equal(StateGame.Win, GameControler.stateGame);
     }
 
     [Fact]
