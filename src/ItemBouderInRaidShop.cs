@@ -40,8 +40,16 @@ public class ItemBouderInRaidShop : MonoBehaviour {
             critrateText.gameObject.SetActive(true);
         } else if (WaveController.allitemInShopRaid[indexlist].alliteminShops[index].type == 5) {
             hpText.text = WaveController.allitemInShopRaid[indexlist].alliteminShops[index].hps[0] + "-" + WaveController.allitemInShopRaid[indexlist].alliteminShops[index].hps[1];
-            crithitText.text = WaveController.allitemInShopRaid[indexlist].alliteminShops[index].crithits[0] + "-" + WaveController.allitemInShopRaid[indexlist].alliteminShops[index].crithits[1] + "(%)";
-            critrateText.text = WaveController.allitemInShopRaid[indexlist].alliteminShops[index].critrates[0] + "-" + WaveController.allitemInShopRaid[indexlist].alliteminShops[index].critrates[1] + "(%)";
+            if (WaveController.allitemInShopRaid[indexlist].alliteminShops[index].crithits.Count > 0) {
+                crithitText.text = WaveController.allitemInShopRaid[indexlist].alliteminShops[index].crithits[0] + "-" + WaveController.allitemInShopRaid[indexlist].alliteminShops[index].crithits[1] + "(%)";
+            } else {
+                crithitText.text = "0%";
+            }
+            if (WaveController.allitemInShopRaid[indexlist].alliteminShops[index].critrates.Count > 0) {
+                critrateText.text = WaveController.allitemInShopRaid[indexlist].alliteminShops[index].critrates[0] + "-" + WaveController.allitemInShopRaid[indexlist].alliteminShops[index].critrates[1] + "(%)";
+            } else {
+                critrateText.text = "0%";
+            }
             damageText.gameObject.SetActive(false);
             hpText.gameObject.SetActive(true);
             crithitText.gameObject.SetActive(true);

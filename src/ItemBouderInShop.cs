@@ -59,10 +59,20 @@ public class ItemBouderInShop : MonoBehaviour {
 			hpText.text =
 				WaveController.allitemInShop[indexlist].alliteminShops[index].hps[0]+"-"
 					+WaveController.allitemInShop[indexlist].alliteminShops[index].hps[1];
-			crithitText.text = WaveController.allitemInShop[indexlist].alliteminShops[index].crithits[0]+"-"
-				+WaveController.allitemInShop[indexlist].alliteminShops[index].crithits[1]+"(%)";
-			critrateText.text = WaveController.allitemInShop[indexlist].alliteminShops[index].critrates[0]+"-"
-				+WaveController.allitemInShop[indexlist].alliteminShops[index].critrates[1]+"(%)";
+			if(WaveController.allitemInShop[indexlist].alliteminShops[index].crithits.Count>0){
+				crithitText.text = WaveController.allitemInShop[indexlist].alliteminShops[index].crithits[0]+"-"
+					+WaveController.allitemInShop[indexlist].alliteminShops[index].crithits[1]+"(%)";
+			}
+			else{
+				crithitText.text = "0%";
+			}
+			if(WaveController.allitemInShop[indexlist].alliteminShops[index].critrates.Count>0){
+				critrateText.text = WaveController.allitemInShop[indexlist].alliteminShops[index].critrates[0]+"-"
+					+WaveController.allitemInShop[indexlist].alliteminShops[index].critrates[1]+"(%)";
+			}
+			else{
+				critrateText.text = "0%";
+			}
 
 			damageText.gameObject.SetActive(false);
 			hpText.gameObject.SetActive(true);

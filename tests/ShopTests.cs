@@ -167,4 +167,19 @@ public class ShopTests : GameTest
         Run("Packs.BtnConfirm 0");
         Assert.Equal(new[] { (8, 0, 5), (7, 2, 10) }, WaveController.items.Select(i => (i.type, i.indexSprite, i.number)));
     }
+
+    [Fact]
+    public void AnArmorWithoutCritRangesShowsNoneAndStillItsPrice()
+    {
+        WaveController.allitemInShop[1].alliteminShops[0].crithits.Clear();
+        WaveController.allitemInShopRaid[1].alliteminShops[0].critrates.Clear();
+        Run("Shop.Display 0");
+        Run("Shop.Display 2");
+        Assert.Contains("ItemCard(Clone)[0]/Stats/CritHit: 0%\n", screen);
+        Assert.Contains("ItemCard(Clone)[0]/BuyCoin/Price: 150\n", screen);
+        Run("RaidShop.Display 0");
+        Run("RaidShop.Display 1");
+        Assert.Contains("RaidCard(Clone)[0]/Stats/CritRate: 0%\n", screen);
+        Assert.Contains("RaidCard(Clone)[0]/Buy/Price: 1\n", screen);
+    }
 }
