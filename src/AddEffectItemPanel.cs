@@ -59,18 +59,20 @@ public class AddEffectItemPanel : MonoBehaviour {
     }
     public void BtnAddEffect () {
         SoundController.instance.PlaySound(SoundController.soundGame.buttonclick);
-        if (scroll != null && scroll.number >= tempscroll && DataString.coin >= 500) {
+        if (scroll != null && DataString.scroll >= tempscroll && DataString.coin >= 500) {
             if (!MenuController.mc.warningCanvas.activeSelf && !addeffect.activeSelf) {
                 DataString.coin -= 500;
                 MenuController.mc.DoDailyQuest(2, 500);
                 MenuController.mc.DisplayResources();
                 MenuController.mc.InventoryPanel.itemselectforChange.effect = Random.Range(1, 7);
                 DataString.scroll -= tempscroll;
-                scroll.number -= tempscroll;
-                if (scroll.number == 0) {
-                    WaveController.items.Remove(scroll);
-                    print(WaveController.items.Count);
-                    CheckScrollItem();
+                for (int i = 0; i < tempscroll; i++) {
+                    scroll.number -= 1;
+                    if (scroll.number == 0) {
+                        WaveController.items.Remove(scroll);
+                        print(WaveController.items.Count);
+                        CheckScrollItem();
+                    }
                 }
                 MenuController.mc.InventoryPanel.DisplayAllItem();
                 DisplayCurrentEffectInfo();

@@ -566,7 +566,7 @@ public class UpgradeItemPanel : MonoBehaviour
 
 
                         ran = Random.Range(0, 100);
-                        if (ran <= cer)
+                        if (ran < cer)
                         {
                             LevelUp();
                             DisplayInfoItem();
@@ -607,7 +607,7 @@ public class UpgradeItemPanel : MonoBehaviour
                         }
 
                         ran = Random.Range(0, 100);
-                        if (ran <= cer)
+                        if (ran < cer)
                         {
                             LevelUp();
                             DisplayInfoItem();
@@ -647,7 +647,7 @@ public class UpgradeItemPanel : MonoBehaviour
                         DataString.coin -= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1];
                         MenuController.mc.DoDailyQuest(2, MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1]);
                         ran = Random.Range(0, 100);
-                        if (ran <= cer)
+                        if (ran < cer)
                         {
                             LevelUp();
                             DisplayInfoItem();
@@ -679,11 +679,14 @@ public class UpgradeItemPanel : MonoBehaviour
                 if (itemgem != null && DataString.gem >= 2 && DataString.coin >= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1])
                 {
                     DataString.gem -= 2;
-                    itemgem.number -= 2;
-                    if (itemgem.number == 0)
+                    for (int i = 0; i < 2; i++)
                     {
-                        WaveController.items.Remove(itemgem);
-                        CheckMaterialOrGemItem();
+                        itemgem.number -= 1;
+                        if (itemgem.number == 0)
+                        {
+                            WaveController.items.Remove(itemgem);
+                            CheckMaterialOrGemItem();
+                        }
                     }
 
                     DataString.coin -= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1];
@@ -727,7 +730,7 @@ public class UpgradeItemPanel : MonoBehaviour
                         DataString.coin -= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1];
                         MenuController.mc.DoDailyQuest(2, MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1]);
                         ran = Random.Range(0, 100);
-                        if (ran <= cer)
+                        if (ran < cer)
                         {
                             LevelUp();
                             DisplayInfoItem();
@@ -767,7 +770,7 @@ public class UpgradeItemPanel : MonoBehaviour
                         }
 
                         ran = Random.Range(0, 100);
-                        if (ran <= cer)
+                        if (ran < cer)
                         {
                             LevelUp();
                             DisplayInfoItem();
@@ -807,7 +810,7 @@ public class UpgradeItemPanel : MonoBehaviour
                         DataString.coin -= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1];
                         MenuController.mc.DoDailyQuest(2, MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1]);
                         ran = Random.Range(0, 100);
-                        if (ran <= cer)
+                        if (ran < cer)
                         {
                             LevelUp();
                             DisplayInfoItem();
@@ -838,11 +841,14 @@ public class UpgradeItemPanel : MonoBehaviour
                 if (itemgem != null && DataString.gem >= 4 && DataString.coin >= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1])
                 {
                     DataString.gem -= 4;
-                    itemgem.number -= 4;
-                    if (itemgem.number == 0)
+                    for (int i = 0; i < 4; i++)
                     {
-                        WaveController.items.Remove(itemgem);
-                        CheckMaterialOrGemItem();
+                        itemgem.number -= 1;
+                        if (itemgem.number == 0)
+                        {
+                            WaveController.items.Remove(itemgem);
+                            CheckMaterialOrGemItem();
+                        }
                     }
 
                     DataString.coin -= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1];
@@ -884,7 +890,7 @@ public class UpgradeItemPanel : MonoBehaviour
                     DataString.coin -= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1];
                     MenuController.mc.DoDailyQuest(2, MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1]);
                     ran = Random.Range(0, 100);
-                    if (ran <= cer)
+                    if (ran < cer)
                     {
                         LevelUp();
                         DisplayInfoItem();
@@ -924,7 +930,7 @@ public class UpgradeItemPanel : MonoBehaviour
                     }
 
                     ran = Random.Range(0, 100);
-                    if (ran <= cer)
+                    if (ran < cer)
                     {
                         LevelUp();
                         DisplayInfoItem();
@@ -964,7 +970,7 @@ public class UpgradeItemPanel : MonoBehaviour
                     DataString.coin -= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1];
                     MenuController.mc.DoDailyQuest(2, MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1]);
                     ran = Random.Range(0, 100);
-                    if (ran <= cer)
+                    if (ran < cer)
                     {
                         LevelUp();
                         DisplayInfoItem();

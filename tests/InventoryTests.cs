@@ -336,4 +336,26 @@ public class InventoryTests : GameTest
         Assert.Contains("ItemInfo/Box/Hp: 60\n", screen);
         Assert.Equal(2, WaveController.items.Count);
     }
+
+    [Fact]
+    public void GemsAreTakenAcrossStacksForARarityUpgrade()
+    {
+        DataString.coin = 1000;
+        Item fist = Gear("Fronze Fist", 0, level: 3), armor = Gear("Fronze Armor", 5, level: 7, rare: 2);
+        Item two = Stack(9, 2), last = Stack(9, 3);
+        WaveController.items.AddRange(new[] { fist, Stack(9, 1), Stack(9, 1), armor, two, last });
+        Run("Inventory.SetActive true");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Run("UpgradePanel.BtnUpgrade");
+        Assert.Equal(new[] { fist, armor, two, last }, WaveController.items);
+        Run("wait 1.1");
+        Run("Inventory.BtnShowUpgradePanel 1");
+        Run("Slot1.SelectSlot");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Run("UpgradePanel.BtnUpgrade");
+        Assert.Equal((2, 3), (fist.rare, armor.rare));
+        Assert.Equal(new[] { fist, armor, last }, WaveController.items);
+        Assert.Contains("Slot2/Icon/Number: 1\n", screen);
+    }
+
 }
