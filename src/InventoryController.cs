@@ -501,7 +501,7 @@ public class InventoryController : MonoBehaviour
                 {
                     if(WaveController.items.Count > 0)
                     {
-                        if (WaveController.items[currentSlot].type < 7)
+                        if (inventorySlots[currentSlot].haveitem == 0 || WaveController.items[currentSlot].type < 7)
                         {
                             //check have item
                             if (inventorySlots[currentSlot].haveitem == 1)
@@ -796,6 +796,8 @@ public class InventoryController : MonoBehaviour
         //setup
         DisplayChar();
         DisplayItemSelected();
+        DisplayDetail();
+        CheckItemEffect();
     }
     
     public void BtnShowInfoItem(int i)

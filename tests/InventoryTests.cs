@@ -358,4 +358,23 @@ public class InventoryTests : GameTest
         Assert.Contains("Slot2/Icon/Number: 1\n", screen);
     }
 
+    [Fact]
+    public void ASlotEmptiedByAnEffectWarnsOnEquipAndAnotherHeroShowsItsOwnStats()
+    {
+        DataString.coin = 500;
+        WaveController.items.AddRange(new[] { Stack(8, 2), Gear("Fronze Fist", 0) });
+        WaveController.liecs[1].itemSelectedChar[0] = Gear("Fronze Spear", 1, rare: 2);
+        Run("Inventory.SetActive true");
+        Run("Slot1.SelectSlot");
+        Run("Inventory.BtnShowAddEffectPanel 0");
+        Run("EffectPanel.BtnAddEffect");
+        Run("Inventory.BtnShowAddEffectPanel 1");
+        Run("Inventory.BtnShowConfirmSelectItem 0");
+        Assert.Contains("Warning/Message: SELECT ONE\n", screen);
+
+        Run("Inventory.BtnChangeChar 0");
+        Assert.Contains("Inventory/Stats/Damage: 33\n", screen);
+        Assert.Contains("Inventory/Stats/Hp: 280\n", screen);
+        Assert.True(Player.Find("Inventory/Chars/SilverThunder/WeaponGlow").activeSelf);
+    }
 }
