@@ -336,4 +336,45 @@ public class InventoryTests : GameTest
         Assert.Contains("ItemInfo/Box/Hp: 60\n", screen);
         Assert.Equal(2, WaveController.items.Count);
     }
+
+    [Fact]
+    public void GemsAreTakenAcrossStacksForARarityUpgrade()
+    {
+        DataString.coin = 1000;
+        Item fist = Gear("Fronze Fist", 0, level: 3), armor = Gear("Fronze Armor", 5, level: 7, rare: 2);
+        Item two = Stack(9, 2), last = Stack(9, 3);
+        WaveController.items.AddRange(new[] { fist, Stack(9, 1), Stack(9, 1), armor, two, last });
+        Run("Inventory.SetActive true");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Run("UpgradePanel.BtnUpgrade");
+        Assert.Equal(new[] { fist, armor, two, last }, WaveController.items);
+        Run("wait 1.1");
+        Run("Inventory.BtnShowUpgradePanel 1");
+        Run("Slot1.SelectSlot");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Run("UpgradePanel.BtnUpgrade");
+        Assert.Equal((2, 3), (fist.rare, armor.rare));
+        Assert.Equal(new[] { fist, armor, last }, WaveController.items);
+        Assert.Contains("Slot2/Icon/Number: 1\n", screen);
+    }
+
+    [Fact]
+    public void ASlotEmptiedByAnEffectWarnsOnEquipAndAnotherHeroShowsItsOwnStats()
+    {
+        DataString.coin = 500;
+        WaveController.items.AddRange(new[] { Stack(8, 2), Gear("Fronze Fist", 0) });
+        WaveController.liecs[1].itemSelectedChar[0] = Gear("Fronze Spear", 1, rare: 2);
+        Run("Inventory.SetActive true");
+        Run("Slot1.SelectSlot");
+        Run("Inventory.BtnShowAddEffectPanel 0");
+        Run("EffectPanel.BtnAddEffect");
+        Run("Inventory.BtnShowAddEffectPanel 1");
+        Run("Inventory.BtnShowConfirmSelectItem 0");
+        Assert.Contains("Warning/Message: SELECT ONE\n", screen);
+
+        Run("Inventory.BtnChangeChar 0");
+        Assert.Contains("Inventory/Stats/Damage: 33\n", screen);
+        Assert.Contains("Inventory/Stats/Hp: 280\n", screen);
+        Assert.True(Player.Find("Inventory/Chars/SilverThunder/WeaponGlow").activeSelf);
+    }
 }
