@@ -825,7 +825,12 @@ public class WaveController : MonoBehaviour {
 					item.rare = int.Parse ((string)n [i] ["rare"]);
 					item.name = (string)n [i] ["name"];
 					for(int j=0; j<priceUpgradeWeaponArmor.Count; j++){
-						item.priceUpgrade[j] = priceUpgradeWeaponArmor[j];
+						if(item.type!=6){
+							item.priceUpgrade[j] = priceUpgradeWeaponArmor[j];
+						}
+						else{
+							item.priceUpgrade[j] = priceUpgradeNecklace[j];
+						}
 					}
 					items.Add (item);
 				}

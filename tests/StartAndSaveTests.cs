@@ -55,6 +55,22 @@ public class StartAndSaveTests : GameTest
     }
 
     [Fact]
+    public void ANecklaceLoadedIntoTheBagHasTheNecklacesUpgradePrices()
+    {
+        Run("Shop.Display 0");
+        Run("Shop.Display 3");
+        Run("NecklaceList/Grid/ItemCard(Clone)[0].BtnShowConfirm 0");
+        Run("Menu.BtnConfirmBuyNewItem 0");
+        Player.Quit();
+
+        screen = Player.Launch();
+        Run("Inventory.SetActive true");
+        Run("Inventory.BtnShowUpgradePanel 0");
+        Assert.Contains("UpgradePanel/Name: Fronze Necklace\n", screen);
+        Assert.Contains("UpgradePanel/Upgrade/Price: 80\n", screen);
+    }
+
+    [Fact]
     public void APauseSavesSoAStartWithoutQuitKeepsTheCoinsButResumingDoesNot()
     {
         Run("resume");
