@@ -175,7 +175,7 @@ public class Enemy : EnemyController
         float left = Hurt(CharControl._char.dameChar);
         if (GameControler._gc.chkAddHpPssive)
         {
-            CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+            CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
         }
         GameObject number = ObjectPooler.sharedInstance.GetPooledObject(crit ? "NumBerCritHit" : "NumBerHit");
         number.transform.position = spawnHit.position;

@@ -487,7 +487,7 @@ public class MiniBoss1 : MiniBossControl
             healthMnBo1.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive == true)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
         else
@@ -497,7 +497,7 @@ public class MiniBoss1 : MiniBossControl
             healthMnBo1.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive == true)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
     }

@@ -683,7 +683,7 @@ public class MiniBoss2 : MiniBossControl
 			healthMnBo2.value -= CharControl._char.dameChar;
 			if (GameControler._gc.chkAddHpPssive == true) 
 			{
-				CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+				CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
 			}
 		}
 		else 
@@ -693,7 +693,7 @@ public class MiniBoss2 : MiniBossControl
 			healthMnBo2.value -= CharControl._char.dameChar;
 			if (GameControler._gc.chkAddHpPssive == true) 
 			{
-				CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+				CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
 			}
 		}
 

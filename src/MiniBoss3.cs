@@ -512,7 +512,7 @@ public class MiniBoss3 : MiniBossControl {
 			healthMnBo3.value -= CharControl._char.dameChar;
 
 			if (GameControler._gc.chkAddHpPssive) {
-				CharControl._char.currentHealth +=  CharControl._char.dameChar * GameControler._gc.addHpPssive;
+				CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
 			}
 
 		} else {
@@ -520,7 +520,7 @@ public class MiniBoss3 : MiniBossControl {
 			AppearText ();
 			healthMnBo3.value -= CharControl._char.dameChar;
 			if (GameControler._gc.chkAddHpPssive) {
-				CharControl._char.currentHealth +=  CharControl._char.dameChar * GameControler._gc.addHpPssive ;
+				CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
 			}
 		}
 	}

@@ -607,7 +607,7 @@ public class MiniBoss4 : MiniBossControl
             healthMnBo4.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
         else
@@ -617,7 +617,7 @@ public class MiniBoss4 : MiniBossControl
             healthMnBo4.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
     }

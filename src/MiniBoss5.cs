@@ -595,7 +595,7 @@ public class MiniBoss5 : MiniBossControl
             healthMnBo5.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
 
@@ -609,7 +609,7 @@ public class MiniBoss5 : MiniBossControl
 
             if (GameControler._gc.chkAddHpPssive)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
 

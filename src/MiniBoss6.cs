@@ -527,14 +527,14 @@ public class MiniBoss6 : MiniBossControl {
 			AppearTextCrit ();
 			healthMnBo6.value -= CharControl._char.dameChar;
 			if (GameControler._gc.chkAddHpPssive) {
-				CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+				CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
 			}
 		} else {
 			CharControl._char.dameChar = (float)(WaveController.charinfos [DataString.currentChar].damage + (int)(WaveController.liecs [DataString.currentChar].itemSelectedChar [0].damage) * 80 / 100) * (dameSpecial) * (dameSkillPassive) * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
 			AppearText ();
 			healthMnBo6.value -= CharControl._char.dameChar;
 			if (GameControler._gc.chkAddHpPssive) {
-				CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+				CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
 			}
 		}
 	}

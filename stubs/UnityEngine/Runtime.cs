@@ -32,6 +32,8 @@ namespace UnityEngine
     {
         public static int Min(int a, int b) { return a < b ? a : b; }
 
+        public static float Min(float a, float b) { return a < b ? a : b; }
+
         public static float Sin(float f) { return (float)Math.Sin(f); }
 
         public static float Cos(float f) { return (float)Math.Cos(f); }
