@@ -115,6 +115,7 @@ namespace Host
             }
             if (control is Slider slider)
             {
+                if (arg == null) return "can't tap " + target + ": say the value to drag it to\n";
                 slider.value = float.Parse(arg, CultureInfo.InvariantCulture);
                 arg = null;
             }
