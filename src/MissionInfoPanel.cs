@@ -262,6 +262,10 @@ public class MissionInfoPanel : MonoBehaviour
                 MenuController.mc.loadingPanel.SetActive(true);
                 MenuController.mc.async = SceneManager.LoadSceneAsync(1);
                 MenuController.mc.async.allowSceneActivation = false;
+                if (MenuController.mode == 1)
+                {
+                    MenuController.mc.DoDailyQuest(IDQuest.firsttime, 1);
+                }
                 StartCoroutine(DelayLoadScene());
                 if (MenuController.mc.rewardBasedVideo != null && MenuController.mc.rewardBasedVideo.IsLoaded())
                 {
