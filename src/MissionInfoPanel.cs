@@ -113,6 +113,8 @@ public class MissionInfoPanel : MonoBehaviour
         }
         else
         {
+            rewardCoinText.gameObject.SetActive(true);
+            rewardLuckyBoxText.gameObject.SetActive(true);
             rewardDiamondText.gameObject.SetActive(false);
         }
         DisplayItemSelected();
@@ -173,7 +175,11 @@ public class MissionInfoPanel : MonoBehaviour
             rewardLuckyBoxText.gameObject.SetActive(true);
         }
         else
+        {
+            rewardCoinText.gameObject.SetActive(true);
+            rewardLuckyBoxText.gameObject.SetActive(true);
             rewardDiamondText.gameObject.SetActive(false);
+        }
         MenuController.mc.currentMap = MenuController.currentMission / 10;
         mapnameText.text = DataString.NAMEMAP[MenuController.mc.currentMap];
         DisplayItemSelected();
