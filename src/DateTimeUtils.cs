@@ -45,7 +45,8 @@ public class DateTimeUtils : MonoBehaviour {
         int days = time.Days;
         if (days>0) {
             day = ""+days+":";
-        } else if (hour >0) {
+        }
+        if (days > 0 || hour > 0) {
             hourstring = "" + hour + ":";
         }
         minutestring = (minute>=10?""+minute:"0"+minute)+":";
