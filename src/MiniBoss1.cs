@@ -490,7 +490,7 @@ public class MiniBoss1 : MiniBossControl
             healthMnBo1.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive == true)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
         else
@@ -500,7 +500,7 @@ public class MiniBoss1 : MiniBossControl
             healthMnBo1.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive == true)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
     }

@@ -610,7 +610,7 @@ public class MiniBoss4 : MiniBossControl
             healthMnBo4.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
         else
@@ -620,7 +620,7 @@ public class MiniBoss4 : MiniBossControl
             healthMnBo4.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
     }

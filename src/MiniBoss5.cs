@@ -598,7 +598,7 @@ public class MiniBoss5 : MiniBossControl
             healthMnBo5.value -= CharControl._char.dameChar;
             if (GameControler._gc.chkAddHpPssive)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
 
@@ -612,7 +612,7 @@ public class MiniBoss5 : MiniBossControl
 
             if (GameControler._gc.chkAddHpPssive)
             {
-                CharControl._char.currentHealth += CharControl._char.dameChar * GameControler._gc.addHpPssive;
+                CharControl._char.currentHealth = Mathf.Min(CharControl._char.currentHealth + CharControl._char.dameChar * GameControler._gc.addHpPssive, CharControl._char.totalHealth);
             }
         }
 

@@ -113,6 +113,8 @@ public class MissionInfoPanel : MonoBehaviour
         }
         else
         {
+            rewardCoinText.gameObject.SetActive(true);
+            rewardLuckyBoxText.gameObject.SetActive(true);
             rewardDiamondText.gameObject.SetActive(false);
         }
         DisplayItemSelected();
@@ -173,7 +175,11 @@ public class MissionInfoPanel : MonoBehaviour
             rewardLuckyBoxText.gameObject.SetActive(true);
         }
         else
+        {
+            rewardCoinText.gameObject.SetActive(true);
+            rewardLuckyBoxText.gameObject.SetActive(true);
             rewardDiamondText.gameObject.SetActive(false);
+        }
         MenuController.mc.currentMap = MenuController.currentMission / 10;
         mapnameText.text = DataString.NAMEMAP[MenuController.mc.currentMap];
         DisplayItemSelected();
@@ -262,6 +268,10 @@ public class MissionInfoPanel : MonoBehaviour
                 MenuController.mc.loadingPanel.SetActive(true);
                 MenuController.mc.async = SceneManager.LoadSceneAsync(1);
                 MenuController.mc.async.allowSceneActivation = false;
+                if (MenuController.mode == 1)
+                {
+                    MenuController.mc.DoDailyQuest(IDQuest.firsttime, 1);
+                }
                 StartCoroutine(DelayLoadScene());
                 if (MenuController.mc.rewardBasedVideo != null && MenuController.mc.rewardBasedVideo.IsLoaded())
                 {
