@@ -167,7 +167,7 @@ public class Enemy : EnemyController
     {
         AddSound();
         CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
-        bool crit = Random.Range(0, 100) <= CharControl._char.critRate;
+        bool crit = Random.Range(0, 100) < CharControl._char.critRate;
         if (crit)
         {
             CharControl._char.dameChar += CharControl._char.dameChar / 100 * CharControl._char.critHit;
