@@ -138,7 +138,9 @@ public class ItemBouderInRaidShop : MonoBehaviour {
         }
 
         for (int i = 0; i < WaveController.wc.priceUpgradeWeaponArmor.Count; i++) {
-            item.priceUpgrade[i] = WaveController.wc.priceUpgradeWeaponArmor[i];
+            if (item.type == 6) {
+                item.priceUpgrade[i] = WaveController.wc.priceUpgradeNecklace[i];
+            }
         }
 
         if (item.type <= 4) {

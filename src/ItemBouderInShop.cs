@@ -196,7 +196,12 @@ public class ItemBouderInShop : MonoBehaviour {
 		item.pricesell = UnityEngine.Random.Range(50,100);
 		item.name =  nameText.text;
 		for(int i =0;i<WaveController.wc.priceUpgradeWeaponArmor.Count;i++){
-			item.priceUpgrade[i] = WaveController.wc.priceUpgradeWeaponArmor[i];
+			if(item.type!=6){
+				item.priceUpgrade[i] = WaveController.wc.priceUpgradeWeaponArmor[i];
+			}
+			else{
+				item.priceUpgrade[i] = WaveController.wc.priceUpgradeNecklace[i];
+			}
 		}
 
 

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Host;
 using Xunit;
 
@@ -55,12 +56,19 @@ public class StartAndSaveTests : GameTest
     }
 
     [Fact]
-    public void ANecklaceLoadedIntoTheBagHasTheNecklacesUpgradePrices()
+    public void ANecklaceBoughtOrLoadedIntoTheBagHasTheNecklacesUpgradePrices()
     {
+        DataString.raidpoint = 1;
         Run("Shop.Display 0");
         Run("Shop.Display 3");
         Run("NecklaceList/Grid/ItemCard(Clone)[0].BtnShowConfirm 0");
         Run("Menu.BtnConfirmBuyNewItem 0");
+        Run("RaidShop.Display 0");
+        Run("RaidShop.Display 2");
+        Run("NecklaceList/Grid/RaidCard(Clone)[0].BtnShowConfirm");
+        Run("Menu.BtnConfirmBuyNewItem 0");
+        Assert.Equal(new[] { 6, 6 }, WaveController.items.Select(i => i.type));
+        Assert.Equal(new[] { 80, 80 }, WaveController.items.Select(i => i.priceUpgrade[0]));
         Player.Quit();
 
         screen = Player.Launch();
