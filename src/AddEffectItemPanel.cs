@@ -65,8 +65,8 @@ public class AddEffectItemPanel : MonoBehaviour {
                 MenuController.mc.DoDailyQuest(2, 500);
                 MenuController.mc.DisplayResources();
                 MenuController.mc.InventoryPanel.itemselectforChange.effect = Random.Range(1, 7);
-                DataString.scroll -= tempscroll;
                 for (int i = 0; i < tempscroll; i++) {
+                    DataString.scroll -= 1;
                     scroll.number -= 1;
                     if (scroll.number == 0) {
                         WaveController.items.Remove(scroll);

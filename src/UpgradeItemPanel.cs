@@ -678,9 +678,9 @@ public class UpgradeItemPanel : MonoBehaviour
             {
                 if (itemgem != null && DataString.gem >= 2 && DataString.coin >= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1])
                 {
-                    DataString.gem -= 2;
                     for (int i = 0; i < 2; i++)
                     {
+                        DataString.gem -= 1;
                         itemgem.number -= 1;
                         if (itemgem.number == 0)
                         {
@@ -840,9 +840,9 @@ public class UpgradeItemPanel : MonoBehaviour
             {
                 if (itemgem != null && DataString.gem >= 4 && DataString.coin >= MenuController.mc.InventoryPanel.itemselectforChange.priceUpgrade[MenuController.mc.InventoryPanel.itemselectforChange.level - 1])
                 {
-                    DataString.gem -= 4;
                     for (int i = 0; i < 4; i++)
                     {
+                        DataString.gem -= 1;
                         itemgem.number -= 1;
                         if (itemgem.number == 0)
                         {

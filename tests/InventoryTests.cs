@@ -305,10 +305,11 @@ public class InventoryTests : GameTest
     {
         DataString.coin = 1000;
         Item fist = Gear("Fronze Fist", 0);
-        WaveController.items.AddRange(new[] { fist, Stack(8, 4) });
+        WaveController.items.AddRange(new[] { fist, Stack(8, 1), Stack(8, 3) });
         Run("Inventory.SetActive true");
         Run("Inventory.BtnShowAddEffectPanel 0");
         Run("EffectPanel.BtnAddEffect");
+        Assert.Contains("EffectPanel/Scrolls: 2/2\n", screen);
         Assert.True(Player.Find("EffectPanel/Fx").activeSelf);
         Run("wait 1.1");
         Assert.False(Player.Find("EffectPanel/Fx").activeSelf);
@@ -356,6 +357,7 @@ public class InventoryTests : GameTest
         Assert.Equal((2, 3), (fist.rare, armor.rare));
         Assert.Equal(new[] { fist, armor, last }, WaveController.items);
         Assert.Contains("Slot2/Icon/Number: 1\n", screen);
+        Assert.Equal(1, DataString.gem);
     }
 
     [Fact]
