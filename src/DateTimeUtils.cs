@@ -21,11 +21,10 @@ public class DateTimeUtils : MonoBehaviour {
     }
     public float GetDurationMinute (string key) {
         if (PlayerPrefs.GetString (key).Trim ().Length > 1) {
-            string[] temp = GetPutDateTime (key).Split('#');
-            DateTime datestart = new DateTime(int.Parse(temp[0]), int.Parse(temp[1]), int.Parse(temp[2]), int.Parse(temp[3]), int.Parse(temp[4]), int.Parse(temp[5]));
+            string[] parts = GetPutDateTime (key).Split('#');
+            DateTime datestart = new DateTime(int.Parse(parts[0]), int.Parse(parts[1]), int.Parse(parts[2]), int.Parse(parts[3]), int.Parse(parts[4]), int.Parse(parts[5]));
             TimeSpan time = datestart - DateTime.Now;
-            double check = time.TotalSeconds;
-            return (float)check;
+            return (float)time.TotalSeconds;
         } else {
             DateTime datestart = DateTime.Now;
             TimeSpan time = datestart - DateTime.Now;
@@ -35,7 +34,7 @@ public class DateTimeUtils : MonoBehaviour {
     }
     public string GetStringDateTime (float duration) {
         TimeSpan time = TimeSpan.FromSeconds(duration);
-        string day = string.Empty;
+        string daystring = string.Empty;
         string hourstring = string.Empty;
         string minutestring = string.Empty;
         string secondstring = string.Empty;
@@ -44,7 +43,7 @@ public class DateTimeUtils : MonoBehaviour {
         int hour = time.Hours;
         int days = time.Days;
         if (days>0) {
-            day = ""+days+":";
+            daystring = ""+days+":";
         }
         if (days > 0 || hour > 0) {
             hourstring = "" + hour + ":";
@@ -54,7 +53,6 @@ public class DateTimeUtils : MonoBehaviour {
         if (minute == 0) {
             minutestring = "00:";
         }
-        string stringtimeout = day + hourstring+  minutestring+ secondstring+"";
-        return stringtimeout;
+        return daystring + hourstring+  minutestring+ secondstring+"";
     }
 }

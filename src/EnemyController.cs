@@ -37,7 +37,7 @@ public class EnemyController : MonoBehaviour
 
     private int fillAlpha;
     private int fillColor;
-    private int a;
+    private int rotationY;
 
 
     public void BeginUp()
@@ -226,10 +226,10 @@ public class EnemyController : MonoBehaviour
         {
           
             case 0:
-                a = 0;
+                rotationY = 0;
                 break;
             case 1:
-                a = 180;
+                rotationY = 180;
                 break;
             
         }
@@ -238,7 +238,7 @@ public class EnemyController : MonoBehaviour
         {
             GameObject og2 = ObjectPooler.sharedInstance.GetPooledObject("ExplosionChar2");
             og2.transform.position = new Vector3(this.transform.position.x + Random.Range(0, 1f), transform.position.y + Random.Range(1f, 1.6f), -6);
-            og2.transform.rotation = Quaternion.Euler(0, a, 0);
+            og2.transform.rotation = Quaternion.Euler(0, rotationY, 0);
             og2.SetActive(true);
         }
 
@@ -246,7 +246,7 @@ public class EnemyController : MonoBehaviour
         {
             GameObject og = ObjectPooler.sharedInstance.GetPooledObject("ExplosionChar2");
             og.transform.position = new Vector3(this.transform.position.x - Random.Range(0, 1f), transform.position.y + Random.Range(1f, 1.6f), -6);
-            og.transform.rotation = Quaternion.Euler(0, a, 0);
+            og.transform.rotation = Quaternion.Euler(0, rotationY, 0);
             og.SetActive(true);
         }
     }
@@ -256,10 +256,10 @@ public class EnemyController : MonoBehaviour
         switch (Random.Range(0, 2))
         {
             case 0:
-                a = 0;
+                rotationY = 0;
                 break;
             case 1:
-                a = 180;
+                rotationY = 180;
                 break;
         }
 
@@ -267,7 +267,7 @@ public class EnemyController : MonoBehaviour
         {
             GameObject og2 = ObjectPooler.sharedInstance.GetPooledObject("ExplosionChar3");
             og2.transform.position = new Vector3(this.transform.position.x + Random.Range(0, 1f), transform.position.y + Random.Range(1f, 1.6f), -6);
-            og2.transform.rotation = Quaternion.Euler(0, a, 0);
+            og2.transform.rotation = Quaternion.Euler(0, rotationY, 0);
             og2.SetActive(true);
         }
 
@@ -275,7 +275,7 @@ public class EnemyController : MonoBehaviour
         {
             GameObject og = ObjectPooler.sharedInstance.GetPooledObject("ExplosionChar3");
             og.transform.position = new Vector3(this.transform.position.x - Random.Range(0, 1f), transform.position.y + Random.Range(1f, 1.6f), -6);
-            og.transform.rotation = Quaternion.Euler(0, a, 0);
+            og.transform.rotation = Quaternion.Euler(0, rotationY, 0);
             og.SetActive(true);
         }
     }

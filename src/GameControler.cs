@@ -37,8 +37,8 @@ public class GameControler : MonoBehaviour
     public GameObject move;
     public int currentEnemy;
     public int chkUnlockSkill = 1;
-    private float a;
-    private float b;
+    private float expValue;
+    private float totalExpValue;
     public float upDame;
     public int numberSpecialKill;
     public int numberDash;
@@ -246,10 +246,10 @@ public class GameControler : MonoBehaviour
         if (WaveController.charinfos[DataString.currentChar].level < 40)
         {
             WaveController.charinfos[DataString.currentChar].totalExp = levels[WaveController.charinfos[DataString.currentChar].level - 1];
-            a = (float)WaveController.charinfos[DataString.currentChar].exp;
-            b = (float)WaveController.charinfos[DataString.currentChar].totalExp;
+            expValue = (float)WaveController.charinfos[DataString.currentChar].exp;
+            totalExpValue = (float)WaveController.charinfos[DataString.currentChar].totalExp;
             txtExp.text = "" + WaveController.charinfos[DataString.currentChar].exp + "/" + WaveController.charinfos[DataString.currentChar].totalExp;
-            imgLevelChar.fillAmount = a / b;
+            imgLevelChar.fillAmount = expValue / totalExpValue;
 
             if (WaveController.charinfos[DataString.currentChar].exp >= WaveController.charinfos[DataString.currentChar].totalExp)
             {
@@ -2839,7 +2839,7 @@ public class GameControler : MonoBehaviour
     }
 
 
-    int n;
+    int adRoll;
     public bool chkantiDame=false,chkAddHpPssive=false;
     public float addDamePassive = 1, addHpPssive = 1, addHpStart = 1, antiDame = 1, addDameSkillPassive = 1;
 
@@ -3051,8 +3051,8 @@ public class GameControler : MonoBehaviour
                     }
                 }
 
-                n = Random.Range(0, 100);
-                if (n <= 30)
+                adRoll = Random.Range(0, 100);
+                if (adRoll <= 30)
                 {
                     AdsController.Instance.ShowFull();
                 }
@@ -3228,8 +3228,8 @@ public class GameControler : MonoBehaviour
         panelPause.SetActive(true);
 
         AdsController.Instance.ShowBanner();
-        n = Random.Range(0, 100);
-        if (n <= 30)
+        adRoll = Random.Range(0, 100);
+        if (adRoll <= 30)
         {
             AdsController.Instance.ShowFull();
         }

@@ -136,8 +136,8 @@ public class MiniBoss1 : MiniBossControl
                     animMiniBoss.state.SetAnimation(0, "attack", false);
                     StartCoroutine(DellayBoxAt());
                 }
-                float dellaName = animMiniBoss.AnimationState.GetCurrent(0).Animation.duration;
-                StartCoroutine(DellayAnimMnBoss1(dellaName));
+                float timer = animMiniBoss.AnimationState.GetCurrent(0).Animation.duration;
+                StartCoroutine(DellayAnimMnBoss1(timer));
             }
 
         }
@@ -177,9 +177,9 @@ public class MiniBoss1 : MiniBossControl
 
     public void InEffDie()
     {
-        GameObject obj = (GameObject)ObjectPooler.sharedInstance.GetPooledObject("EfEnemy4Die");
-        obj.transform.position = transform.position;
-        obj.SetActive(true);
+        GameObject effDie = ObjectPooler.sharedInstance.GetPooledObject("EfEnemy4Die");
+        effDie.transform.position = transform.position;
+        effDie.SetActive(true);
     }
     private void OnTriggerEnter2D(Collider2D collision)
     {

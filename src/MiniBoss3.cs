@@ -504,11 +504,11 @@ public class MiniBoss3 : MiniBossControl {
 
 		AddSound ();
 
-		int i = Random.Range (0, 100);
+		int rate = Random.Range (0, 100);
 
         MutilKill._mtk.Combo();
 
-		if (i < CharControl._char.critRate) {
+		if (rate < CharControl._char.critRate) {
 			CharControl._char.dameChar = (((float)WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100)) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp );
 			CharControl._char.dameChar += CharControl._char.dameChar / 100 * CharControl._char.critHit;
 			AppearTextCrit ();

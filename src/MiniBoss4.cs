@@ -143,8 +143,8 @@ public class MiniBoss4 : MiniBossControl
                         animMiniBoss.state.SetAnimation(0, attack1, false);
                         boxAt1.enabled = true;
                         transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 2), transform.position.y, transform.position.z), 0.25f);
-                        float mimAt1 = animMiniBoss.AnimationState.GetCurrent(0).Animation.Duration;
-                        StartCoroutine(DellayAnimMnBoss4(mimAt1));
+                        float timerAt = animMiniBoss.AnimationState.GetCurrent(0).Animation.Duration;
+                        StartCoroutine(DellayAnimMnBoss4(timerAt));
                         break;
                     case 1:
                         animMiniBoss.state.SetAnimation(0, walk_back, true);

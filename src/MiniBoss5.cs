@@ -228,9 +228,9 @@ public class MiniBoss5 : MiniBossControl
 
     public void InEffDie()
     {
-        GameObject effBoss3 = ObjectPooler.sharedInstance.GetPooledObject("EfEnemy3Die");
-        effBoss3.transform.position = transform.position;
-        effBoss3.SetActive(true);
+        GameObject effDie = ObjectPooler.sharedInstance.GetPooledObject("EfEnemy3Die");
+        effDie.transform.position = transform.position;
+        effDie.SetActive(true);
     }
     public void AnimationFall()
     {
@@ -587,9 +587,9 @@ public class MiniBoss5 : MiniBossControl
     void AddDame(float dameSpecial, float dameSkillPassive)
     {
         AddSound();
-        int critChild = Random.Range(0, 100);
+        int rate = Random.Range(0, 100);
         MutilKill._mtk.Combo();
-        if (critChild < CharControl._char.critRate)
+        if (rate < CharControl._char.critRate)
         {
             CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100)
                             * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;

@@ -513,18 +513,18 @@ public class MiniBoss6 : MiniBossControl {
 
 	void AppearTextCrit(){
 		if (healthMnBo6.value > 0) {
-			GameObject nbHit = ObjectPooler.sharedInstance.GetPooledObject ("NumBerCritHit", null);
-			nbHit.transform.position = new Vector3 (spawnHit.transform.position.x + Random.Range (-1, 1), spawnHit.transform.position.y + Random.Range (0, 2), nbHit.transform.position.z);
-			nbHit.SetActive (true);
+			GameObject nbCritHit = ObjectPooler.sharedInstance.GetPooledObject ("NumBerCritHit", null);
+			nbCritHit.transform.position = new Vector3 (spawnHit.transform.position.x + Random.Range (-1, 1), spawnHit.transform.position.y + Random.Range (0, 2), nbCritHit.transform.position.z);
+			nbCritHit.SetActive (true);
 		}
 	}
 
 	void AddDame(float dameSpecial, float dameSkillPassive)
 	{
 		AddSound ();
-		int critRate = Random.Range (0, 100);
+		int rate = Random.Range (0, 100);
 		MutilKill._mtk.Combo ();
-		if (critRate < CharControl._char.critRate) {
+		if (rate < CharControl._char.critRate) {
 			CharControl._char.dameChar = (float)(WaveController.charinfos [DataString.currentChar].damage + (int)(WaveController.liecs [DataString.currentChar].itemSelectedChar [0].damage) * 80 / 100) * (dameSpecial) * (dameSkillPassive) * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
 			CharControl._char.dameChar += (CharControl._char.dameChar / 100) * (CharControl._char.critHit);
 			AppearTextCrit ();

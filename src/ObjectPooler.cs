@@ -39,22 +39,22 @@ public class ObjectPooler : MonoBehaviour
 				return this.pooledObjects[i];
 			}
 		}
-		foreach (ObjectPooler.ObjectPoolItem current in this.itemsToPool)
+		foreach (ObjectPooler.ObjectPoolItem item in this.itemsToPool)
 		{
-			if (current.objectToPool.tag == tag && current.shouldExpand)
+			if (item.objectToPool.tag == tag && item.shouldExpand)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(current.objectToPool);
+				GameObject pooledObject = UnityEngine.Object.Instantiate<GameObject>(item.objectToPool);
 				if (parent != null)
 				{
-					gameObject.transform.SetParent(parent, false);
+					pooledObject.transform.SetParent(parent, false);
 				}
 				else
 				{
-					gameObject.transform.SetParent(base.transform, false);
+					pooledObject.transform.SetParent(base.transform, false);
 				}
-				gameObject.SetActive(false);
-				this.pooledObjects.Add(gameObject);
-				return gameObject;
+				pooledObject.SetActive(false);
+				this.pooledObjects.Add(pooledObject);
+				return pooledObject;
 			}
 		}
 		return null;

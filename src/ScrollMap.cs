@@ -12,14 +12,14 @@ public class ScrollMap : MonoBehaviour
 
 	private void OnEnable()
 	{
-		Renderer component = base.GetComponent<Renderer>();
-		float x = component.bounds.size.x;
-		float y = component.bounds.size.y;
-		float num = Camera.main.orthographicSize * 2f;
-		float num2 = num / Screen.height * Screen.width;
-		float x2 = num2 / x;
-		float y2 = num / y;
-		base.transform.localScale = new Vector3(x2, y2, 1f);
+		Renderer bgRenderer = base.GetComponent<Renderer>();
+		float width = bgRenderer.bounds.size.x;
+		float height = bgRenderer.bounds.size.y;
+		float viewHeight = Camera.main.orthographicSize * 2f;
+		float viewWidth = viewHeight / Screen.height * Screen.width;
+		float scaleX = viewWidth / width;
+		float scaleY = viewHeight / height;
+		base.transform.localScale = new Vector3(scaleX, scaleY, 1f);
 	}
 
 	private void Start()
