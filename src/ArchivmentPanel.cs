@@ -7,7 +7,7 @@ public class ArchivmentPanel : MonoBehaviour {
     BouderArchivment _ba;
     public void InitArchivment () {
         for (int i = 0; i < WaveController.archis.Count; i++) {
-            _ba = Instantiate(ba) as BouderArchivment;
+            _ba = Instantiate(ba);
             _ba.index = i;
             _ba.transform.parent = Grid.transform;
             _ba.transform.localScale = new Vector2(1, 1);

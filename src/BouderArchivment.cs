@@ -15,7 +15,7 @@ public class BouderArchivment : MonoBehaviour {
         if (WaveController.archis[index].done == 0) {
             if (WaveController.archis[index].total > 1) {
                 progressText.text = WaveController.archis[index].numbercurrent+ "/" + WaveController.archis[index].total;
-                fillprogress.fillAmount = (float)WaveController.archis[index].numbercurrent /(float)WaveController.archis[index].total;
+                fillprogress.fillAmount = (float)WaveController.archis[index].numbercurrent /WaveController.archis[index].total;
                 bouderprogress.SetActive(true);
             } else {
                 bouderprogress.SetActive(false);

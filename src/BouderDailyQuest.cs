@@ -16,7 +16,7 @@ public class BouderDailyQuest : MonoBehaviour {
             gameObject.SetActive(false);
             return;
         }
-        fill.fillAmount = (float)WaveController.dqtemps[index].current / (float)WaveController.dqtemps[index].total;
+        fill.fillAmount = (float)WaveController.dqtemps[index].current / WaveController.dqtemps[index].total;
         progresstext.text = WaveController.dqtemps[index].current + "/" + WaveController.dqtemps[index].total;
         if (WaveController.dqtemps[index].levelunlock > DataString.missionpass) {
             btnget.SetActive(false);

@@ -20,7 +20,7 @@ public class DailyGiftPanel : MonoBehaviour {
     }
     public void InitDailyGift () {
         for (int i = 0; i < WaveController.dailygifts.Count; i++) {
-            _bdg = Instantiate(bdg) as BouderDailyGift;
+            _bdg = Instantiate(bdg);
             _bdg.index = i;
             _bdg.nameText.text = "DAY " + (i + 1);
             _bdg.numbergetText.text = "" +WaveController.dailygifts[i].numberreward;

@@ -15,8 +15,7 @@ public class DateTimeUtils : MonoBehaviour {
         return PlayerPrefs.GetString (key, " ");
     }
     public void PutDateTime (DateTime dateInput, string key) {
-        string temp = dateInput.Year + "#" + dateInput.Month + "#" + dateInput.Day + "#" + dateInput.Hour + "#" + dateInput.Minute + "#" + dateInput.Second;
-        PlayerPrefs.SetString (key, temp);
+        PlayerPrefs.SetString (key, dateInput.Year + "#" + dateInput.Month + "#" + dateInput.Day + "#" + dateInput.Hour + "#" + dateInput.Minute + "#" + dateInput.Second);
         PlayerPrefs.Save ();
     }
     public float GetDurationMinute (string key) {
@@ -28,8 +27,7 @@ public class DateTimeUtils : MonoBehaviour {
         } else {
             DateTime datestart = DateTime.Now;
             TimeSpan time = datestart - DateTime.Now;
-            double check = time.TotalSeconds;
-            return (float)check;
+            return (float)time.TotalSeconds;
         }
     }
     public string GetStringDateTime (float duration) {

@@ -2904,8 +2904,7 @@ public class GameControler : MonoBehaviour
     int chkGiftQuest=0;
     public void QuestGamePlay()
     {
-        int temp = Random.Range(0, 9);
-        switch(temp)
+        switch(Random.Range(0, 9))
         {
             case 0:
                 if (numberSpecialKill >= 5 && numberDash >= 5)

@@ -416,7 +416,7 @@ public class MiniBoss1 : MiniBossControl
     IEnumerator DameIce()
     {
         animMiniBoss.state.SetAnimation(0, idleAnimation, false);
-        GameObject effIce = (GameObject)ObjectPooler.sharedInstance.GetPooledObject("ice_skill_area");
+        GameObject effIce = ObjectPooler.sharedInstance.GetPooledObject("ice_skill_area");
         effIce.transform.position = transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1);
@@ -463,7 +463,7 @@ public class MiniBoss1 : MiniBossControl
     {
         if (healthMnBo1.value > 0)
         {
-            nbHit = (GameObject)ObjectPooler.sharedInstance.GetPooledObject("NumBerHit");
+            nbHit = ObjectPooler.sharedInstance.GetPooledObject("NumBerHit");
             nbHit.transform.position = new Vector3(spawnHit.transform.position.x + Random.Range(-1, 1), spawnHit.transform.position.y + Random.Range(0, 2), spawnHit.transform.position.z);
             nbHit.SetActive(true);
         }
@@ -472,7 +472,7 @@ public class MiniBoss1 : MiniBossControl
     {
         if (healthMnBo1.value > 0)
         {
-            GameObject nbCritHit = (GameObject)ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
+            GameObject nbCritHit = ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
             nbCritHit.transform.position = spawnHit.transform.position;
             nbCritHit.SetActive(true);
         }

@@ -61,7 +61,7 @@ public class ScrollMap : MonoBehaviour
 	{
 		if (!CharControl._char.chkattac && !CharAnimCtrl.ca.chkCollision)
 		{
-			this.pos += this.speed * (float)i;
+			this.pos += this.speed * i;
 			if (this.pos > 1f)
 			{
 				this.pos -= 1f;

@@ -118,11 +118,9 @@ public class WaveController : MonoBehaviour {
 		{
 		
 			for(int i=0; i<5; i++){
-				ListItemEachChar liec = new ListItemEachChar();
-				liecs.Add(liec);
+				liecs.Add(new ListItemEachChar());
 				for(int j=0; j<3; j++){
-					Item temp = new Item();
-					liecs[i].itemSelectedChar.Add(temp);
+					liecs[i].itemSelectedChar.Add(new Item());
 				}
 			}
 			for(int i=0; i<3; i++){
@@ -362,7 +360,7 @@ public class WaveController : MonoBehaviour {
 			}
 		}
 		for(int i=0; i<5; i++){
-			randq = Random.Range(0,(int)dqbegintemps.Count);
+			randq = Random.Range(0,dqbegintemps.Count);
 			dqtemps.Add(dqbegintemps[randq]);
 			dqbegintemps.RemoveAt(randq);
 		}

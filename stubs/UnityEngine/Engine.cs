@@ -318,7 +318,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (go.activeInHierarchy && go.GetComponent<Rigidbody2D>() is Rigidbody2D body)
                 {
-                    go.transform.position += (Vector3)body.velocity * Time.deltaTime;
+                    go.transform.position += body.velocity * Time.deltaTime;
                     // Held on the ground by gravity, a body is slowed by the friction there (Unity's
                     // default 0.4 of gravity's 9.81 a second squared).
                     if (body.gravityScale > 0) body.velocity = Vector3.MoveTowards(body.velocity, Vector3.zero, 0.4f * 9.81f * body.gravityScale * Time.deltaTime);
@@ -400,8 +400,7 @@ namespace UnityEngine
         internal static void Report(Exception e)
         {
             string where = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
-            string line = e.GetType().Name + ": " + e.Message + (where == null ? "" : " " + where);
-            errors.Add(line);
+            errors.Add(e.GetType().Name + ": " + e.Message + (where == null ? "" : " " + where));
         }
     }
 

@@ -101,8 +101,7 @@ namespace UnityEngine
 
         Vector3 Min()
         {
-            Vector3 scale = transform.lossyScale;
-            return transform.position + Vector3.Scale((Vector3)Offset, scale) - Extent() * 0.5f;
+            return transform.position + Vector3.Scale(Offset, transform.lossyScale) - Extent() * 0.5f;
         }
     }
 
