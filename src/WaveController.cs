@@ -84,26 +84,26 @@ public class WaveController : MonoBehaviour {
 			}
 			itemteps.Add(item);
 		}
-		PlayerPrefs.SetString("keyitem",JsonMapper.ToJson(itemteps));
+		PlayerPrefs.SetString(DataString.KEY_ITEM,JsonMapper.ToJson(itemteps));
 	}
 	void Awake()
 	{
 		wc = this;
-		if(!PlayerPrefs.HasKey("username"))
+		if(!PlayerPrefs.HasKey(DataString.USERNAME))
 		{
-			PlayerPrefs.SetString("username","Hero");
-			PlayerPrefs.SetInt("currentchar",0);
-			PlayerPrefs.SetInt("numberslotunlock",8);
-			PlayerPrefs.SetInt("currentchar",0);
-			PlayerPrefs.SetInt("missionpass",0);
-			PlayerPrefs.SetInt("currentday",1);
-			PlayerPrefs.SetInt("coin",300);
-			PlayerPrefs.SetInt("diamond",0);
-			PlayerPrefs.SetInt("bronze",1);
-			PlayerPrefs.SetInt("silver",1);
-			PlayerPrefs.SetInt("gold",1);
-			PlayerPrefs.SetInt("gem",1);
-			PlayerPrefs.SetInt("scroll",1);
+			PlayerPrefs.SetString(DataString.USERNAME,"Hero");
+			PlayerPrefs.SetInt(DataString.CURRENTCHAR,0);
+			PlayerPrefs.SetInt(DataString.NUMBERSLOTUNLOCK,8);
+			PlayerPrefs.SetInt(DataString.CURRENTCHAR,0);
+			PlayerPrefs.SetInt(DataString.MISSIONPASS,0);
+			PlayerPrefs.SetInt(DataString.CURRENTDAY,1);
+			PlayerPrefs.SetInt(DataString.COIN,300);
+			PlayerPrefs.SetInt(DataString.DIAMOND,0);
+			PlayerPrefs.SetInt(DataString.BRONZE,1);
+			PlayerPrefs.SetInt(DataString.SILVER,1);
+			PlayerPrefs.SetInt(DataString.GOLD,1);
+			PlayerPrefs.SetInt(DataString.GEM,1);
+			PlayerPrefs.SetInt(DataString.SCROLL,1);
 		}
 		if(!PlayerPrefs.HasKey("tut4")){
 			PlayerPrefs.SetInt("tut4",0);
@@ -627,23 +627,23 @@ public class WaveController : MonoBehaviour {
 	
 	public void SaveData()
 	{
-		PlayerPrefs.SetInt("coin",DataString.coin);
-		PlayerPrefs.SetInt("diamond",DataString.diamond);
-		PlayerPrefs.SetInt("energy",DataString.energy);
+		PlayerPrefs.SetInt(DataString.COIN,DataString.coin);
+		PlayerPrefs.SetInt(DataString.DIAMOND,DataString.diamond);
+		PlayerPrefs.SetInt(DataString.ENERGY,DataString.energy);
 
-		PlayerPrefs.SetInt("bronze",DataString.bronze);
-		PlayerPrefs.SetInt("silver",DataString.silver);
-		PlayerPrefs.SetInt("gold",DataString.gold);
-		PlayerPrefs.SetInt("scroll",DataString.scroll);
-		PlayerPrefs.SetInt("missionpass",DataString.missionpass);
-		PlayerPrefs.SetInt("currentchar",DataString.currentChar);
-		PlayerPrefs.SetInt("numberslotunlock",DataString.numberslotUnblock);
-		PlayerPrefs.SetInt("bestwave",DataString.bestwave);
-		PlayerPrefs.SetInt("music",DataString.music);
-		PlayerPrefs.SetInt("sound",DataString.sound);
-		PlayerPrefs.SetInt("currentday",DataString.currentday);
-		PlayerPrefs.SetInt("raidpoint",DataString.raidpoint);
-		PlayerPrefs.SetInt("totaldailyquestdone",DataString.totaldailyquestdone);
+		PlayerPrefs.SetInt(DataString.BRONZE,DataString.bronze);
+		PlayerPrefs.SetInt(DataString.SILVER,DataString.silver);
+		PlayerPrefs.SetInt(DataString.GOLD,DataString.gold);
+		PlayerPrefs.SetInt(DataString.SCROLL,DataString.scroll);
+		PlayerPrefs.SetInt(DataString.MISSIONPASS,DataString.missionpass);
+		PlayerPrefs.SetInt(DataString.CURRENTCHAR,DataString.currentChar);
+		PlayerPrefs.SetInt(DataString.NUMBERSLOTUNLOCK,DataString.numberslotUnblock);
+		PlayerPrefs.SetInt(DataString.BESTWAVE,DataString.bestwave);
+		PlayerPrefs.SetInt(DataString.MUSIC,DataString.music);
+		PlayerPrefs.SetInt(DataString.SOUND,DataString.sound);
+		PlayerPrefs.SetInt(DataString.CURRENTDAY,DataString.currentday);
+		PlayerPrefs.SetInt(DataString.RAIDPOINT,DataString.raidpoint);
+		PlayerPrefs.SetInt(DataString.TOTALDAILYQUESTDONE,DataString.totaldailyquestdone);
 		strItemSupportSelected = null;
 		for(int i=0; i<itemsupportselected.Count; i++){
 			strItemSupportSelected += itemsupportselected[i]+"@";
@@ -652,10 +652,10 @@ public class WaveController : MonoBehaviour {
 		for(int i=0; i<skillsupportselected.Count; i++){
 			strSkillSupportSelected += skillsupportselected[i]+"@";
 		}
-		PlayerPrefs.SetString("itemsupportselected", strItemSupportSelected);
-		PlayerPrefs.SetString("skillsupportselected", strSkillSupportSelected);
+		PlayerPrefs.SetString(DataString.ITEMSUPPORTSELECTED, strItemSupportSelected);
+		PlayerPrefs.SetString(DataString.SKILLSUPPORTSELECTED, strSkillSupportSelected);
 		SaveJson();
-		DateTimeUtils.GetInstance().PutDateTime(System.DateTime.Now.AddMinutes(0.0),"totaltimewhenout");
+		DateTimeUtils.GetInstance().PutDateTime(System.DateTime.Now.AddMinutes(0.0),DataString.TOTALTIMEWHENOUT);
 	}
 
 	public void LoadMission(List<Mission> _missioninfo)
@@ -778,7 +778,7 @@ public class WaveController : MonoBehaviour {
 
 	public void LoadDailyQuest(List<DailyQuest> _dailyquests)
 	{
-		strDailyQuest = PlayerPrefs.GetString("dailyquest");
+		strDailyQuest = PlayerPrefs.GetString(DataString.DAILYQUEST);
 		if (!string.IsNullOrEmpty (strDailyQuest)) {
 			var n = SimpleJSON.JSON.Parse (strDailyQuest);
 			if (n != null) {
@@ -835,7 +835,7 @@ public class WaveController : MonoBehaviour {
 			}
 		}
 		for (int i = 0; i < liecs.Count; i++) {
-			LoadItemEachChar ("keyitemselectedchar" + i, i);
+			LoadItemEachChar (DataString.KEY_ITEMSELECTEDCHAR + i, i);
 		}
 		LoadCharInfo (charinfos);
 		LoadMission (missions);
@@ -844,32 +844,32 @@ public class WaveController : MonoBehaviour {
 		LoadSkillSupportList (skillsupports);
 		LoadActiveSkill (activeSkills);
 		LoadDailyQuest (dqtemps);
-		DataString.music = PlayerPrefs.GetInt("music");
-		DataString.sound = PlayerPrefs.GetInt("sound");
-		DataString.coin = PlayerPrefs.GetInt("coin");
-		DataString.diamond = PlayerPrefs.GetInt("diamond");
-		DataString.energy = PlayerPrefs.GetInt("energy");
-		DataString.bronze = PlayerPrefs.GetInt("bronze");
-		DataString.silver = PlayerPrefs.GetInt("silver");
-		DataString.gold = PlayerPrefs.GetInt("gold");
-		DataString.scroll = PlayerPrefs.GetInt("scroll");
-		DataString.gem = PlayerPrefs.GetInt("gem");
-		DataString.numberslotUnblock = PlayerPrefs.GetInt("numberslotunlock");
-		DataString.missionpass = PlayerPrefs.GetInt("missionpass");
-		DataString.currentChar = PlayerPrefs.GetInt("currentchar");
-		DataString.currentday = PlayerPrefs.GetInt("currentday");
-		DataString.bestwave = PlayerPrefs.GetInt("bestwave");
-		DataString.raidpoint = PlayerPrefs.GetInt("raidpoint");
-		DataString.totaldailyquestdone = PlayerPrefs.GetInt("totaldailyquestdone");
+		DataString.music = PlayerPrefs.GetInt(DataString.MUSIC);
+		DataString.sound = PlayerPrefs.GetInt(DataString.SOUND);
+		DataString.coin = PlayerPrefs.GetInt(DataString.COIN);
+		DataString.diamond = PlayerPrefs.GetInt(DataString.DIAMOND);
+		DataString.energy = PlayerPrefs.GetInt(DataString.ENERGY);
+		DataString.bronze = PlayerPrefs.GetInt(DataString.BRONZE);
+		DataString.silver = PlayerPrefs.GetInt(DataString.SILVER);
+		DataString.gold = PlayerPrefs.GetInt(DataString.GOLD);
+		DataString.scroll = PlayerPrefs.GetInt(DataString.SCROLL);
+		DataString.gem = PlayerPrefs.GetInt(DataString.GEM);
+		DataString.numberslotUnblock = PlayerPrefs.GetInt(DataString.NUMBERSLOTUNLOCK);
+		DataString.missionpass = PlayerPrefs.GetInt(DataString.MISSIONPASS);
+		DataString.currentChar = PlayerPrefs.GetInt(DataString.CURRENTCHAR);
+		DataString.currentday = PlayerPrefs.GetInt(DataString.CURRENTDAY);
+		DataString.bestwave = PlayerPrefs.GetInt(DataString.BESTWAVE);
+		DataString.raidpoint = PlayerPrefs.GetInt(DataString.RAIDPOINT);
+		DataString.totaldailyquestdone = PlayerPrefs.GetInt(DataString.TOTALDAILYQUESTDONE);
 
 
-		string[] tempitem = PlayerPrefs.GetString("itemsupportselected").Split('@');
+		string[] tempitem = PlayerPrefs.GetString(DataString.ITEMSUPPORTSELECTED).Split('@');
 		for(int i=0; i<tempitem.Length; i++){
 			if(!string.IsNullOrEmpty(tempitem[i])){
 				itemsupportselected.Add(int.Parse(tempitem[i]));
 			}
 		}
-		string[] tempitem1 = PlayerPrefs.GetString("skillsupportselected").Split('@');
+		string[] tempitem1 = PlayerPrefs.GetString(DataString.SKILLSUPPORTSELECTED).Split('@');
 		for(int i=0; i<tempitem1.Length; i++){
 			if(!string.IsNullOrEmpty (tempitem1 [i])) {
 				skillsupportselected.Add(int.Parse(tempitem1[i]));
@@ -878,78 +878,69 @@ public class WaveController : MonoBehaviour {
 	}
 	void SaveJson()
 	{
-		PlayerPrefs.SetString("keyitem",null);
-		PlayerPrefs.SetString ("keyitem", JsonMapper.ToJson (items));
-		PlayerPrefs.SetString("charinfo",null);
-		PlayerPrefs.SetString ("charinfo", JsonMapper.ToJson (charinfos));
-		PlayerPrefs.SetString("missioninfo",null);
-		PlayerPrefs.SetString ("missioninfo", JsonMapper.ToJson (missions));
-		PlayerPrefs.SetString("archivmentinfo",null);
-		PlayerPrefs.SetString ("archivmentinfo", JsonMapper.ToJson (archis));
-		PlayerPrefs.SetString("dailygiftinfo",null);
-		PlayerPrefs.SetString ("dailygiftinfo", JsonMapper.ToJson (dailygifts));
-		PlayerPrefs.SetString("skillsupportlist",null);
-		PlayerPrefs.SetString ("skillsupportlist", JsonMapper.ToJson (skillsupports));
-		PlayerPrefs.SetString("activeskill",null);
-		PlayerPrefs.SetString ("activeskill", JsonMapper.ToJson (activeSkills));
-		PlayerPrefs.SetString("dailyquest",null);
-		PlayerPrefs.SetString ("dailyquest", JsonMapper.ToJson (dqtemps));
+		PlayerPrefs.SetString(DataString.KEY_ITEM,null);
+		PlayerPrefs.SetString (DataString.KEY_ITEM, JsonMapper.ToJson (items));
+		PlayerPrefs.SetString(DataString.CHARINFO,null);
+		PlayerPrefs.SetString (DataString.CHARINFO, JsonMapper.ToJson (charinfos));
+		PlayerPrefs.SetString(DataString.MISSIONINFO,null);
+		PlayerPrefs.SetString (DataString.MISSIONINFO, JsonMapper.ToJson (missions));
+		PlayerPrefs.SetString(DataString.ARCHIVMENTINFO,null);
+		PlayerPrefs.SetString (DataString.ARCHIVMENTINFO, JsonMapper.ToJson (archis));
+		PlayerPrefs.SetString(DataString.DAILYGIFTINFO,null);
+		PlayerPrefs.SetString (DataString.DAILYGIFTINFO, JsonMapper.ToJson (dailygifts));
+		PlayerPrefs.SetString(DataString.SKILLSUPPORTLIST,null);
+		PlayerPrefs.SetString (DataString.SKILLSUPPORTLIST, JsonMapper.ToJson (skillsupports));
+		PlayerPrefs.SetString(DataString.ACTIVESKILL,null);
+		PlayerPrefs.SetString (DataString.ACTIVESKILL, JsonMapper.ToJson (activeSkills));
+		PlayerPrefs.SetString(DataString.DAILYQUEST,null);
+		PlayerPrefs.SetString (DataString.DAILYQUEST, JsonMapper.ToJson (dqtemps));
 		for(int i=0; i<liecs.Count; i++){
-			PlayerPrefs.SetString("keyitemselectedchar"+i,null);
-			PlayerPrefs.SetString ("keyitemselectedchar"+i, JsonMapper.ToJson (liecs[i].itemSelectedChar));
+			PlayerPrefs.SetString(DataString.KEY_ITEMSELECTEDCHAR+i,null);
+			PlayerPrefs.SetString (DataString.KEY_ITEMSELECTEDCHAR+i, JsonMapper.ToJson (liecs[i].itemSelectedChar));
 		}
 
 		PlayerPrefs.Save ();
 	}
 	string GetAllItem ()
 	{
-		string temp = PlayerPrefs.GetString ("keyitem", "null éo có thằng nào");
-		return temp;
+		return PlayerPrefs.GetString (DataString.KEY_ITEM, "null éo có thằng nào");
 	}
 
 	string GetAllArchivment()
 	{
-		string temp = PlayerPrefs.GetString ("archivmentinfo", "null éo có thằng nào");
-		return temp;
+		return PlayerPrefs.GetString (DataString.ARCHIVMENTINFO, "null éo có thằng nào");
 	}
 
 	string GetAllMission()
 	{
-		string temp = PlayerPrefs.GetString ("missioninfo", "null éo có thằng nào");
-		return temp;
+		return PlayerPrefs.GetString (DataString.MISSIONINFO, "null éo có thằng nào");
 	}
 
 	string GetAllDailygift()
 	{
-		string temp = PlayerPrefs.GetString ("dailygiftinfo", "null éo có thằng nào");
-		return temp;
+		return PlayerPrefs.GetString (DataString.DAILYGIFTINFO, "null éo có thằng nào");
 	}
 
 	string GetCharInfo ()
 	{
-		string temp = PlayerPrefs.GetString ("charinfo","null éo có thằng nào");
-		return temp;
+		return PlayerPrefs.GetString (DataString.CHARINFO,"null éo có thằng nào");
 	}
 
 	string GetAllItemSelected(string key)
 	{
-		string temp = PlayerPrefs.GetString (key, "null éo có thằng nào");
-		return temp;
+		return PlayerPrefs.GetString (key, "null éo có thằng nào");
 	}
 	string GetAllItemSupportList()
 	{
-		string temp = PlayerPrefs.GetString ("itemsupportlist","null eo co thang nao");
-		return temp;
+		return PlayerPrefs.GetString (DataString.ITEMSUPPORTLIST,"null eo co thang nao");
 	}
 	string GetAllSkillSupportList()
 	{
-		string temp = PlayerPrefs.GetString ("skillsupportlist","null eo co thang nao");
-		return temp;
+		return PlayerPrefs.GetString (DataString.SKILLSUPPORTLIST,"null eo co thang nao");
 	}
 	string GetAllActiveSkill()
 	{
-		string temp = PlayerPrefs.GetString ("activeskill","null eo co thang nao");
-		return temp;
+		return PlayerPrefs.GetString (DataString.ACTIVESKILL,"null eo co thang nao");
 	}
 	void LoadItemEachChar(string key, int j)
 	{
@@ -989,8 +980,6 @@ public class WaveController : MonoBehaviour {
 
 	bool CheckPeoKey()
 	{
-		bool temp;
-		temp = PlayerPrefs.HasKey ("keyitem");
-		return temp;
+		return PlayerPrefs.HasKey (DataString.KEY_ITEM);
 	}
 }

@@ -10,7 +10,7 @@ public class DailyTests : GameTest
 
     void NextDay()
     {
-        PlayerPrefs.SetString("timedaily", Yesterday);
+        PlayerPrefs.SetString(DataString.TIMEDAILY, Yesterday);
         Player.Quit();
         screen = Player.Launch();
         Run("wait 0.1");
@@ -159,7 +159,7 @@ public class DailyTests : GameTest
         Run("MissionInfo.BtnPlay");
         Run("wait 2.1");
         Run("GameControler.BtnBackTut");
-        PlayerPrefs.SetString("timedaily", Yesterday);
+        PlayerPrefs.SetString(DataString.TIMEDAILY, Yesterday);
         Run("GameControler.BtnPause");
         Run("GameControler.BtnHome");
         Run("wait 3.1");
@@ -176,7 +176,7 @@ public class DailyTests : GameTest
     {
         for (int day = 2; day <= 8; day++)
         {
-            PlayerPrefs.SetString("timedaily", Yesterday);
+            PlayerPrefs.SetString(DataString.TIMEDAILY, Yesterday);
             Player.Quit();
             screen = Player.Launch();
             Run("wait 0.1");
