@@ -137,7 +137,7 @@ namespace Host
             return enemy;
         }
 
-        // A raid boss: its life is the HUD's boss bar, its attacks are the first commit's hitboxes.
+        // A raid boss: its life is the HUD's boss bar, its attacks are hitboxes, each with its attack script.
         static RaidBoss Boss(string name, params System.Type[] attacks)
         {
             return Ui.Prefab(() =>

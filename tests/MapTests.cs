@@ -79,7 +79,7 @@ public class MapTests : GameTest
         Assert.False(OnScreen("Loading/"));
         Run("MissionInfo.BtnWarningSlotInventory 1");
         Assert.False(OnScreen("SlotWarning/") || OnScreen("MissionInfo/"));
-        // The inventory is opened; what it shows is issue 4's (its OnEnable has no slots here yet).
+        // The inventory is opened; what it shows is left to InventoryTests.
         Assert.True(MenuController.mc.InventoryPanel.gameObject.activeSelf);
 
         WaveController.items.RemoveAt(0);
