@@ -18,7 +18,7 @@ public class DateTimeUtils : MonoBehaviour {
         PlayerPrefs.SetString (key, dateInput.Year + "#" + dateInput.Month + "#" + dateInput.Day + "#" + dateInput.Hour + "#" + dateInput.Minute + "#" + dateInput.Second);
         PlayerPrefs.Save ();
     }
-    public float GetDurationMinute (string key) {
+    public float GetDurationSecond (string key) {
         if (PlayerPrefs.GetString (key).Trim ().Length > 1) {
             string[] parts = GetPutDateTime (key).Split('#');
             DateTime datestart = new DateTime(int.Parse(parts[0]), int.Parse(parts[1]), int.Parse(parts[2]), int.Parse(parts[3]), int.Parse(parts[4]), int.Parse(parts[5]));

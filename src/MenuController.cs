@@ -98,7 +98,7 @@ public class MenuController : MonoBehaviour
 
     void CheckDailyGift()
     {
-        if (PlayerPrefs.GetString(DataString.TIMEDAILY) != "" && DateTimeUtils.GetInstance().GetDurationMinute(DataString.TIMEDAILY) <= 0)
+        if (PlayerPrefs.GetString(DataString.TIMEDAILY) != "" && DateTimeUtils.GetInstance().GetDurationSecond(DataString.TIMEDAILY) <= 0)
         {
             PlayerPrefs.SetString(DataString.TIMEDAILY, "");
             WaveController.wc.RandomDailyQuest();
@@ -116,7 +116,7 @@ public class MenuController : MonoBehaviour
                 }
             }
         }
-        DataString.cantakedailygift = DateTimeUtils.GetInstance().GetDurationMinute(DataString.TIMEDAILY) <= 0 ? 1 : 0;
+        DataString.cantakedailygift = DateTimeUtils.GetInstance().GetDurationSecond(DataString.TIMEDAILY) <= 0 ? 1 : 0;
         warningDailygift.SetActive(DataString.cantakedailygift == 1);
     }
 

@@ -978,7 +978,7 @@ public class WaveController : MonoBehaviour {
 		}
 	}
 
-	bool CheckPeoKey()
+	bool CheckItemKey()
 	{
 		return PlayerPrefs.HasKey (DataString.KEY_ITEM);
 	}
